@@ -1307,8 +1307,8 @@ namespace Selvoza.Lib
 #endregion
 
 #region 安全加密解密时使用的KEY
-		private const string ivBase64String  = "<IV_BASE64_PLACEHOLDER>";
-		private const string keyBase64String = "<KEY_BASE64_PLACEHOLDER>";
+		private const string ivBase64String  = "fnl1DzQAKwAf5sy+ckcs8Q==";
+		private const string keyBase64String = "H7N9P88jGKAu7DTda/zoGVpAShMjlhW2SP/Oiw3BDNg=";
 		
 		private const string snKeyBase64String = "<SN_KEY_BASE64_PLACEHOLDER>";
 

@@ -1145,7 +1145,7 @@ namespace Selvoza.Data
         {
             if (nsrsbm == null || nsrsbm.Length < 6) return null;
 
-            Stream stream = Assembly.Load("Selvoza.Data").GetManifestResourceStream("Selvoza.Data.WZXX.xml");
+            Stream stream = typeof(ApplicationManager).Assembly.GetManifestResourceStream("Selvoza.Data.WZXX.xml");
             try
             {
                 XmlDocument doc = new XmlDocument();
@@ -1191,7 +1191,7 @@ namespace Selvoza.Data
         /// <returns>string[]为所获取的结果,0位是外资代码1位是外资名称</returns>
         public static ArrayList GetAllWzxx()
         {
-            using (Stream stream = Assembly.Load("Selvoza.Data").GetManifestResourceStream("Selvoza.Data.WZXX.xml"))
+            using (Stream stream = typeof(ApplicationManager).Assembly.GetManifestResourceStream("Selvoza.Data.WZXX.xml"))
             {
                 XmlDocument doc = new XmlDocument();
                 doc.Load(stream);

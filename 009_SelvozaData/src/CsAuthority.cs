@@ -163,6 +163,14 @@ namespace Selvoza.Data
                 return isAuth;
             }
         }
+
+        public bool this[int index]
+        {
+            get
+            {
+                return this[(EAuthority)index];
+            }
+        }
     }
 
     /// <summary>
@@ -548,5 +556,23 @@ namespace Selvoza.Data
         /// 批量删除
         /// </summary>
         pi_liang_shan_chu,
+
+        //设置窗口各页面（依次为基本设置……更换开票种类）
+        QX001 = ji_ben_she_zhi,
+        QX002 = zeng_she_kai_piao_ji,
+        QX003 = kai_piao_ren_she_zhi,
+        QX004 = jiao_se_quan_xian_she_zhi,
+        QX005 = huo_pin_she_zhi,
+        QX006 = ke_hu_xin_xi_she_zhi,
+        QX007 = shang_hu_xin_xi_she_zhi,
+        QX008 = he_ding_xin_xi,
+        QX009 = geng_huan_kai_piao_zhong_lei,
+        //主页各模块的操作
+        领用发票操作 = fa_piao_gou_piao_lu_ru,
+        修改删除领用发票 = gou_piao_ji_lu_xiu_gai,
+        主页_发票库存_发票簿加锁 = fa_piao_bu_jiao_yan_jia_suo,
+        主页_发票库存_发票簿解锁 = fa_piao_bu_jie_suo,
+        EAuthPZGL = yi_shi_fa_piao_deng_ji,
+        USER_FPJX = jiao_xiao_fa_piao_deng_ji,
     }
 }

@@ -61,6 +61,11 @@ namespace Selvoza.Data
 			LoadTable(dataSet,tableName,sql,null);
 		}
 
+		public void LoadTable(DataSet dataSet, string tableName, string sql)
+		{
+			LoadTable(dataSet,tableName,sql,null);
+		}
+
 		public void LoadTable(DataSet dataSet, string tableName, string sql, OleDbTransaction transaction)
 		{
 			OleDbConnection connection=transaction==null ? new OleDbConnection(ConnectionString) : transaction.Connection;
@@ -323,6 +328,11 @@ namespace Selvoza.Data
 			UpdateDataSet(dataSet, tableName, null);
 		}
 
+		public void UpdateDataSet(DataSet dataSet, params string[] tableNames)
+		{
+			UpdateDataSet(dataSet, tableNames, null);
+		}
+
 		public void UpdateDataSet(DataSet dataSet, string[] tableNames, OleDbTransaction transaction)
 		{
 			OleDbConnection  connection=transaction==null ? new OleDbConnection (ConnectionString) : transaction.Connection;
@@ -526,6 +536,12 @@ namespace Selvoza.Data
 			return dbType;
 		}
 
+		public string GetInsertCommandSqlString(string tableName, string[] columns, DataRow dataRow)
+		{
+			string sql=GetInsertCommandSqlString(dataRow.Table, dataRow, columns);
+			return "INSERT INTO " + tableName + sql.Substring(("INSERT INTO " + dataRow.Table.TableName).Length);
+		}
+
 		public string GetInsertCommandSqlString(DataTable dataTable, DataRow dataRow, string[] columns)
 		{
 			string ns=this.GetInsertCommandString(dataTable.TableName, columns);
@@ -712,7 +728,7 @@ namespace Selvoza.Data
 					+ "Jet OLEDB:Database Password=YOUR_DB_PASSWORD;"
 					+ "Jet OLEDB:Engine Type=5";
 
-				object objJRO = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+				object objJRO = Activator.CreateInstance(typeof(JRO.JetEngine));
 
 				object[] Parameters;
 				Parameters = new object[2];
@@ -727,7 +743,7 @@ namespace Selvoza.Data
 				File.Delete(Path.Combine(ApplicationManager.DataDirectory, DataBaseFileName));
 				File.Move(@"C:\tempdb.mdb", Path.Combine(ApplicationManager.DataDirectory, DataBaseFileName));
 
-				Marshal.ReleaseComObject(objJRO);
+				if (Marshal.IsComObject(objJRO)) Marshal.ReleaseComObject(objJRO);
 				objJRO = null;
 			}
 			catch(Exception err)

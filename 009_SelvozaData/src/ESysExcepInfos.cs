@@ -58,5 +58,34 @@ namespace Selvoza.Data
 
         //数据收取
         SJQL_SJQL_Excep,
+
+        //各模块按名称查找的异常信息
+        ADD_FAIL,
+        AddRow,
+        ApplicationManager_保存权限出现异常,
+        ApplicationManager_删除角色出现异常,
+        ApplicationManager_增加角色出现异常,
+        ApplicationManager_编辑角色出现异常,
+        Begin_DataHandlerExcep,
+        DEL_FAIL,
+        EConnDBErr,
+        ESysExcepInfos36,
+        Exep_DeleteError,
+        Exep_InsertError,
+        Exep_UpdateError,
+        KPRWTSZERR,
+        SAVE_FAIL,
+        Unknown,
+        UploadException,
+        修改开票人失败,
+        停用发票,
+        删除开票人失败,
+        卡口日志写表出错,
+        启用发票,
+        数据入库异常,
+        数据库异常,
+        新增开票人失败,
+        月度回退失败,
+        月结转失败,
     }
 }
