@@ -585,7 +585,7 @@ namespace Selvoza.Lib
 		/// <param name="sMsg"></param>
 		public static void WarningMsg(string sMsg)
 		{
-			MessageBeep(BeepType.IconExclamation);
+			try { MessageBeep(BeepType.IconExclamation); } catch (TypeLoadException) { } //Mono 下没有 user32
 			MessageBox.Show(sMsg,"警告", MessageBoxButtons.OK,MessageBoxIcon.Warning);
 		}
 		/// <summary>
@@ -635,7 +635,7 @@ namespace Selvoza.Lib
 		/// </summary>
 		public static void AlarmingBeep()
 		{
-			MessageBeep(BeepType.IconExclamation);
+			try { MessageBeep(BeepType.IconExclamation); } catch (TypeLoadException) { } //Mono 下没有 user32
 
 		}
 		/// <summary>
@@ -891,18 +891,25 @@ namespace Selvoza.Lib
 		public static void SetSystemDate(DateTime newDate)
 		{
 			SystemTime sysDate = new SystemTime();
-			// 获取现在的系统时间
-			GetLocalTime(ref sysDate);
-			// 替换为新的系统时间
-			sysDate.wYear=(ushort)newDate.Year;
-			sysDate.wMonth=(ushort)newDate.Month;
-			sysDate.wDay=(ushort)newDate.Day;
-			sysDate.wHour=(ushort)newDate.Hour;
-			sysDate.wMinute=(ushort)newDate.Minute;
-			sysDate.wSecond=(ushort)newDate.Second;
+			//没有 Kernel32 时（Mono）系统时间不变
+			try
+			{
+				// 获取现在的系统时间
+				GetLocalTime(ref sysDate);
+				// 替换为新的系统时间
+				sysDate.wYear=(ushort)newDate.Year;
+				sysDate.wMonth=(ushort)newDate.Month;
+				sysDate.wDay=(ushort)newDate.Day;
+				sysDate.wHour=(ushort)newDate.Hour;
+				sysDate.wMinute=(ushort)newDate.Minute;
+				sysDate.wSecond=(ushort)newDate.Second;
 			
-			// 设置系统时间
-			SetLocalTime(ref sysDate);
+				// 设置系统时间
+				SetLocalTime(ref sysDate);
+			}
+			catch (TypeLoadException)
+			{
+			}
 		}
 		/// <summary>
 		/// 使用Win32API获取操作系统的版本信息，例如：Microsoft Windows XP Professional Build 2600 (Service Pack 1)

@@ -10,7 +10,7 @@ using System.IO;
 using System.Reflection;
 using Selvoza.Lib;
 using Selvoza.Lib.Zip;
-using Selvoza.Ralnevio.Restore;
+using Selvoza.Data;
 
 namespace Selvoza.Restore
 {
@@ -186,7 +186,7 @@ namespace Selvoza.Restore
                         this.Controls.Add(this.label2);
                         this.Controls.Add(this.panel1);
                         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-                        this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+                        this.Icon = ApplicationManager.Instance.LogoIcon;
                         this.MaximizeBox = false;
                         this.MinimizeBox = false;
                         this.Name = "FormRestore";
@@ -366,7 +366,7 @@ namespace Selvoza.Restore
 
                         foreach (string backupSqlFile in backupSqlFiles)
                         {
-                                sr = new StreamReader(backupSqlFile, System.Text.Encoding.Default, true);
+                                sr = new StreamReader(backupSqlFile, System.Text.Encoding.GetEncoding("gb2312"), true);
                                 string nodeStart = string.Empty;
                                 string innerXml = string.Empty;
                                 ArrayList values = new ArrayList();
@@ -581,6 +581,12 @@ namespace Selvoza.Restore
                                 return;
                         }
 
+                        if (!IsBackupFile(this.textBoxFileName.Text))
+                        {
+                                StaticLib.ErrMsg("所选文件不是数据备份文件，不能恢复！");
+                                return;
+                        }
+
                         if (StaticLib.OptionMsg("数据恢复后现有数据将永久丢失，不可恢复。要继续据进行数据恢复吗？")
                                 != DialogResult.Yes) return;
 
@@ -589,7 +595,7 @@ namespace Selvoza.Restore
 
                         // The backup is unpacked over Data before any database access, so every
                         // later step reads the restored database.
-                        ZipUtility.UnZip2(this.textBoxFileName.Text, Path.Combine(Application.StartupPath, "Data"));
+                        ZipUtility.UnZip2(this.textBoxFileName.Text, ApplicationManager.DataDirectory);
 
                         progressBar1.Value = 10;
 
@@ -638,7 +644,7 @@ namespace Selvoza.Restore
                                                 {
                                                         //开票日志的最小日期应该早与或等于回报文件的最小日期
                                                         FileInfo fiKPLog = new FileInfo(kpLogFileName);
-                                                        DateTime datMinLog = fiKPLog.CreationTime.CompareTo(fiKPLog.LastWriteTime) <= 0 ? fiKPLog.CreationTime : fiKPLog.LastWriteTime;
+                                                        DateTime datMinLog = FileBirthTime.Of(fiKPLog).CompareTo(fiKPLog.LastWriteTime) <= 0 ? FileBirthTime.Of(fiKPLog) : fiKPLog.LastWriteTime;
                                                         if (datMinLog.CompareTo(datHeBei) >= 0)
                                                                 break;
                                                 }
@@ -658,7 +664,7 @@ namespace Selvoza.Restore
                         }
 
                         // Removes every kplog* file in Data, so none stay there after the restore.
-                        string[] kplogfiles = Directory.GetFiles(Path.Combine(Application.StartupPath, "Data"), "kplog*");
+                        string[] kplogfiles = Directory.GetFiles(ApplicationManager.DataDirectory, "kplog*");
                         if (kplogfiles != null && kplogfiles.Length > 0)
                         {
                                 foreach (string kpfile in kplogfiles) File.Delete(kpfile);
@@ -668,6 +674,24 @@ namespace Selvoza.Restore
 
                         StaticLib.PromptMsg("数据库恢复成功，请重新运行软件！");
                         this.Close();
+                }
+
+                /// <summary>
+                /// 备份文件是压缩包，其中必须有数据库文件 DB_KP.mdb。
+                /// </summary>
+                private static bool IsBackupFile(string fileName)
+                {
+                        try
+                        {
+                                ICSharpCode.SharpZipLib.Zip.ZipFile zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(fileName);
+                                bool isBackup = zip.GetEntry(Database.DataBaseFileName) != null;
+                                zip.Close();
+                                return isBackup;
+                        }
+                        catch (Exception)
+                        {
+                                return false;
+                        }
                 }
 
                 private void buttonCancel_Click(object sender, System.EventArgs e)

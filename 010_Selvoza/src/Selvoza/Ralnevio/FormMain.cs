@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Selvoza.Data;
@@ -20,6 +22,9 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.MenuStrip menuStripMain;
 		private System.Windows.Forms.ToolStripMenuItem menuItemSystem;
 		private System.Windows.Forms.ToolStripMenuItem menuItemExit;
+		private System.Windows.Forms.ToolStripMenuItem menuItemTools;
+		private System.Windows.Forms.ToolStripMenuItem menuItemUpdate;
+		private System.Windows.Forms.ToolStripMenuItem menuItemRestore;
 		private System.Windows.Forms.StatusStrip statusStripMain;
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelUser;
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelYD;
@@ -52,6 +57,9 @@ namespace Selvoza.Ralnevio
 			this.menuStripMain = new System.Windows.Forms.MenuStrip();
 			this.menuItemSystem = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemExit = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemTools = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemUpdate = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemRestore = new System.Windows.Forms.ToolStripMenuItem();
 			this.statusStripMain = new System.Windows.Forms.StatusStrip();
 			this.statusLabelUser = new System.Windows.Forms.ToolStripStatusLabel();
 			this.statusLabelYD = new System.Windows.Forms.ToolStripStatusLabel();
@@ -63,7 +71,8 @@ namespace Selvoza.Ralnevio
 			// menuStripMain
 			// 
 			this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-			this.menuItemSystem});
+			this.menuItemSystem,
+			this.menuItemTools});
 			this.menuStripMain.Name = "menuStripMain";
 			// 
 			// menuItemSystem
@@ -78,6 +87,26 @@ namespace Selvoza.Ralnevio
 			this.menuItemExit.Name = "menuItemExit";
 			this.menuItemExit.Text = "退出";
 			this.menuItemExit.Click += new System.EventHandler(this.menuItemExit_Click);
+			// 
+			// menuItemTools
+			// 
+			this.menuItemTools.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.menuItemUpdate,
+			this.menuItemRestore});
+			this.menuItemTools.Name = "menuItemTools";
+			this.menuItemTools.Text = "工具";
+			// 
+			// menuItemUpdate
+			// 
+			this.menuItemUpdate.Name = "menuItemUpdate";
+			this.menuItemUpdate.Text = "软件更新";
+			this.menuItemUpdate.Click += new System.EventHandler(this.menuItemUpdate_Click);
+			// 
+			// menuItemRestore
+			// 
+			this.menuItemRestore.Name = "menuItemRestore";
+			this.menuItemRestore.Text = "数据恢复";
+			this.menuItemRestore.Click += new System.EventHandler(this.menuItemRestore_Click);
 			// 
 			// statusStripMain
 			// 
@@ -137,6 +166,26 @@ namespace Selvoza.Ralnevio
 
 		private void menuItemExit_Click(object sender, System.EventArgs e)
 		{
+			this.Close();
+		}
+
+		private void menuItemUpdate_Click(object sender, System.EventArgs e)
+		{
+			using (FormUpdateProgress form = new FormUpdateProgress())
+			{
+				//下载了新版本时关闭主窗口，由更新程序替换文件后重新启动
+				if (form.ShowDialog(this) == DialogResult.OK)
+				{
+					StartUpdator = true;
+					this.Close();
+				}
+			}
+		}
+
+		private void menuItemRestore_Click(object sender, System.EventArgs e)
+		{
+			//恢复程序覆盖数据库，开票程序先退出
+			Process.Start(Path.Combine(Application.StartupPath, "SelvozaRestore.exe"));
 			this.Close();
 		}
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Configuration;
 using Selvoza.Data;
+using DataKPLog = Selvoza.Data.DataKPLog;
 using Selvoza.Lib;
 using Selvoza.Common;
 using Selvoza.Common.App.Util;

@@ -48,10 +48,10 @@ namespace Selvoza.Ralnevio.Update
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.LoadXml(text); 
 
-			FileItem fileItem;
+			Selvoza.Ralnevio.FileItem fileItem;
 			foreach(XmlNode node in xmldoc.DocumentElement.SelectNodes("/QYDGXXY/FILE"))
 			{
-				fileItem = new FileItem();
+				fileItem = new Selvoza.Ralnevio.FileItem();
 				fileItem.FILENAME = node["FILENAME"].InnerText;
 
 				fileItem.CLIENT_PATH = node["CLIENT_PATH"].InnerText;
@@ -240,7 +240,7 @@ namespace Selvoza.Ralnevio.Update
 						hasUpdate = true;
 
 
-					foreach(FileItem fileItem in updateFilelist)
+					foreach(Selvoza.Ralnevio.FileItem fileItem in updateFilelist)
 					{
 						// Skips the updater's own file and the client exe already handled above.
 						if(string.Compare(fileItem.FILENAME, "Selvoza.Ralnevio.Update.exe", true) == 0

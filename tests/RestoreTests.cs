@@ -1,0 +1,121 @@
+extern alias Restore;
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Selvoza.Data;
+using Selvoza.Data.DataKPLog;
+using Selvoza.Lib.Zip;
+using Xunit;
+using FormRestore = Restore::Selvoza.Restore.FormRestore;
+
+namespace Selvoza.Tests
+{
+	/// <summary>
+	/// SelvozaRestore.exe compiles its own copy of Selvoza.Data (referenced here under the alias
+	/// Restore); it is pointed at the test database folder like the main program's copy.
+	/// </summary>
+	public class RestoreTests
+	{
+		private const string Nsrsbm = "310101000000077";
+
+		public RestoreTests()
+		{
+			Restore::Selvoza.Data.ApplicationManager.RootDirectory = TestDatabase.Root;
+			TestDatabase.Fresh();
+		}
+
+		[Fact]
+		public void RestoreBringsBackTheBackupAndReplaysTheLogWrittenAfterIt()
+		{
+			string logFolder = Path.Combine(Application.StartupPath, "Log", "KPLog", Nsrsbm);
+			if (Directory.Exists(logFolder)) Directory.Delete(logFolder, true);
+			Database.Instance.ExecuteNonQuery("INSERT INTO KPZH (NSRSBM, NSRMC, KPJID, KPZLID, HYFLID) VALUES ('" + Nsrsbm + "', '测试公司', 1, 2, 6)");
+			ApplicationManager.Instance.NSRSBM = Nsrsbm;
+			Logged("SFJL", "INSERT INTO SFJL (YD) VALUES ('202612')", "YD", "'202612'");
+
+			// the month-end backup: the database and the month's log, flat
+			string backup = Path.Combine(TestDatabase.Root, "DB_KP_backup.zip");
+			string logFile = Path.Combine(logFolder, "kplog" + DateTime.Now.ToString("yyyyMM") + ".txt");
+			ZipUtility.ZipFiles(new string[] { Path.Combine(ApplicationManager.DataDirectory, Database.DataBaseFileName), logFile }, backup);
+
+			Logged("KH", "INSERT INTO KH (KHID, KHMC) VALUES (2, '上海乙公司')", "KHID", "2");
+			Database.Instance.ExecuteNonQuery("INSERT INTO KH (KHID, KHMC) VALUES (3, '未记日志')");
+			ApplicationManager.Instance.NSRSBM = null;
+
+			Assert.Equal(new string[] { "数据恢复后现有数据将永久丢失，不可恢复。要继续据进行数据恢复吗？", "数据库恢复成功，请重新运行软件！" }, ClickRestore(backup));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("KH"));
+			Assert.Equal("上海乙公司", Database.Instance.ExecuteScalar2("SELECT KHMC FROM KH WHERE KHID = 2", null));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("SFJL"));
+			Assert.Empty(Directory.GetFiles(ApplicationManager.DataDirectory, "kplog*"));
+			Directory.Delete(logFolder, true);
+		}
+
+		[Fact]
+		public void AFileThatIsNoBackupIsRefused()
+		{
+			string notBackup = Path.Combine(TestDatabase.Root, "notes.txt");
+			File.WriteAllText(notBackup, "not a backup");
+			Database.Instance.ExecuteNonQuery("INSERT INTO KH (KHID, KHMC) VALUES (1, '上海甲公司')");
+
+			Assert.Equal(new string[] { "所选文件不是数据备份文件，不能恢复！" }, ClickRestore(notBackup));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("KH"));
+		}
+
+		[Fact]
+		public void ReplaySkipsAnInsertWhoseKeyExistsAndRunsTheRest()
+		{
+			Database.Instance.ExecuteNonQuery("INSERT INTO SFJL (YD) VALUES ('202611')");
+			string log = Path.Combine(TestDatabase.Root, "kplog-rules.txt");
+			File.WriteAllLines(log, new string[] {
+				"<SFJL>", "<PK>YD='202611'</PK>", "<SQL>INSERT INTO SFJL (YD) VALUES ('202611');</SQL>", "</SFJL>",
+				"<SFJL>", "<PK>YD='202612'</PK>", "<SQL>INSERT INTO SFJL (YD) VALUES ('202612');</SQL>", "</SFJL>",
+				"<SFJL>", "<PK></PK>", "<SQL>INSERT INTO SFJL (YD) VALUES ('202611');</SQL>", "</SFJL>",
+				"<SFJL>", "<PK>YD='202612'</PK>", "<SQL>UPDATE SFJL SET SSQS = '2026-12-01' WHERE YD = '202612';</SQL>", "</SFJL>",
+			}, Encoding.GetEncoding("gb2312"));
+
+			typeof(FormRestore).GetMethod("UpdateDataBase", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(new FormRestore(), new object[] { new ArrayList(new string[] { log }) });
+
+			Assert.Equal(2, Database.Instance.ExecuteScalar("SFJL", "YD = '202611'", null));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("SFJL", "YD = '202612' AND SSQS IS NOT NULL", null));
+		}
+
+		private static void Logged(string table, string sql, string keyColumn, string keyValue)
+		{
+			Database.Instance.ExecuteNonQuery(sql);
+			KPLog log = new KPLog(table, sql);
+			log.PrimaryKeys = new PrimaryKey[] { new PrimaryKey(keyColumn, keyValue) };
+			Database.WriteSqlLog(log);
+		}
+
+		/// <summary>Clicks 恢复 with the file named, answers every message box with Yes/OK and returns their texts.</summary>
+		private static string[] ClickRestore(string fileName)
+		{
+			List<string> messages = new List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
+					{
+						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
+						open.DialogResult = DialogResult.Yes;
+						return;
+					}
+			};
+			timer.Start();
+			FormRestore form = new FormRestore();
+			form.Controls["textBoxFileName"].Text = fileName;
+			typeof(FormRestore).GetMethod("buttonOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+			timer.Dispose();
+			form.Dispose();
+			return messages.ToArray();
+		}
+	}
+}
