@@ -28,9 +28,17 @@ namespace Selvoza.Ralnevio
 				return;
 			}
 
-			//新数据库时复制空数据库
-			manager.NeedInitialization();
+			//新数据库时复制空数据库；新纳税人（或上次初始化未完成）先初始化，取消时退出
+			bool needInit = manager.NeedInitialization();
 			manager.UpdateDatabase();
+			if (needInit || Database.Instance.ExecuteScalar("KPZH") == 0)
+			{
+				using (Initialization.FormInitialization formInit = new Initialization.FormInitialization())
+				{
+					if (formInit.ShowDialog() != DialogResult.OK)
+						return;
+				}
+			}
 
 			using (FormLogin formLogin = new FormLogin())
 			{

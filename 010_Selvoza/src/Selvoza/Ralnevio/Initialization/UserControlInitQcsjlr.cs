@@ -330,7 +330,7 @@ namespace Selvoza.Ralnevio.Initialization
 						StaticLib.PromptMsg("该卷发票簿信息已录入，请重新输入！");
 						return;
 					}
-					rows = DataSetFp.Tables["FPB_TZ"].Select("FPDM = '"+fpb.FPDM+"' and FPHZ >= '"+fpb.FPHQ+"' and FPHS <= '"+fpb.FPHZ+"'");
+					rows = DataSetFpb.Tables["FPB_TZ"].Select("FPDM = '"+fpb.FPDM+"' and FPHZ >= '"+fpb.FPHQ+"' and FPHS <= '"+fpb.FPHZ+"'");
 					if(rows != null && rows.Length > 0)
 					{
 						StaticLib.PromptMsg("发票开始号码或截止号码录入错误，请重新输入！");
@@ -386,7 +386,7 @@ namespace Selvoza.Ralnevio.Initialization
 			// removed, even when several are selected.
 			intFshj -= int.Parse(fpbRow["FS"].ToString());
 			GetFshj();
-			DataRow[] fps = DataSetFpb.Tables["FP_TZ"].Select("FPBID = "+fpbRow["FPBID"].ToString());
+			DataRow[] fps = DataSetFp.Tables["FP_TZ"].Select("FPBID = "+fpbRow["FPBID"].ToString());
 			foreach(DataRow row in fps)
 				row.Delete();
 			fpbRow.Delete();		
