@@ -72,7 +72,7 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 
 		private float pageWidth = 241f;
 		private float pageHeight = 177.8f;
-		private float printWidth = 200f;
+		protected float printWidth = 200f;
 		private float leftMargin;
 		private float topMargin;
 		private float rightMargin;
@@ -177,7 +177,8 @@ namespace Selvoza.Common.InvoiceTYPMBig {
         /// The width passed to CountRowsByFiledWidth when deciding how many rows a payer or payee
         /// name wraps to on paper.
         /// </summary>
-        private readonly int headTextLenght = 34;
+        protected int headTextLenght = 34;
+		protected string printConfigName = "Selvoza.Common.TYPMBig.InvoiceTYPMBig.Config.PrintConfig.xml";
 
 		/// <summary>
 		/// This is the number of name rows ChangePosition last applied, so that later calls shift
@@ -379,8 +380,6 @@ namespace Selvoza.Common.InvoiceTYPMBig {
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
             // 
             // pictureBox1
             // 
@@ -413,7 +412,7 @@ namespace Selvoza.Common.InvoiceTYPMBig {
             // 
             // pictureBoxBz
             // 
-            this.pictureBoxBz.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxBz.Image")));
+            this.pictureBoxBz.Image = this.imageList1.Images[0];
             this.pictureBoxBz.Location = new System.Drawing.Point(0, 462);
             this.pictureBoxBz.Name = "pictureBoxBz";
             this.pictureBoxBz.Size = new System.Drawing.Size(16, 16);
@@ -1221,7 +1220,6 @@ namespace Selvoza.Common.InvoiceTYPMBig {
             // labelHeader
             // 
             this.labelHeader.Font = new System.Drawing.Font("仿宋", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.labelHeader.Image = ((System.Drawing.Image)(resources.GetObject("labelHeader.Image")));
             this.labelHeader.Location = new System.Drawing.Point(219, 0);
             this.labelHeader.Name = "labelHeader";
             this.labelHeader.Size = new System.Drawing.Size(432, 96);
@@ -2040,8 +2038,8 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 		/// </summary>
 		private void LoadPrintConfig()
 		{
-			System.Reflection.Assembly ass = System.Reflection.Assembly.Load("Selvoza.Common.TYPMBig");
-			string path = "Selvoza.Common.TYPMBig.InvoiceTYPMBig.Config.PrintConfig.xml";
+			System.Reflection.Assembly ass = GetType().Assembly;
+			string path = printConfigName;
 			using (Stream stream = ass.GetManifestResourceStream(path))
 			{
 				try
