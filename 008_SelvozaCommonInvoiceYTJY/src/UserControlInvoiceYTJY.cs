@@ -248,8 +248,6 @@ namespace Selvoza.Common.InvoiceYTJY
             ((System.ComponentModel.ISupportInitialize)(this.repositoryItemTextEdit1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.repositoryItemHyperLinkEdit1)).BeginInit();
             this.SuspendLayout();
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
-            this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
             this.pictureBox1.Location = new System.Drawing.Point(5, 5);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new System.Drawing.Size(876, 626);
@@ -653,7 +651,6 @@ namespace Selvoza.Common.InvoiceYTJY
             this.label2.Text = "开票日期:";
             this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.labelHeader.Font = new System.Drawing.Font("仿宋", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.labelHeader.Image = ((System.Drawing.Image)(resources.GetObject("labelHeader.Image")));
             this.labelHeader.Location = new System.Drawing.Point(224, 7);
             this.labelHeader.Name = "labelHeader";
             this.labelHeader.Size = new System.Drawing.Size(424, 88);
@@ -729,7 +726,7 @@ namespace Selvoza.Common.InvoiceYTJY
         {
             // The layout comes from an embedded resource. If any float.Parse or lookup fails, the
             // remaining fields keep their old values and only a message is shown.
-            using (Stream stream = System.Reflection.Assembly.Load("Selvoza.Common.YTJY").GetManifestResourceStream("Selvoza.Common.YTJY.InvoiceYTJY.Config.PrintConfig.xml"))
+            using (Stream stream = GetType().Assembly.GetManifestResourceStream("Selvoza.Common.YTJY.InvoiceYTJY.Config.PrintConfig.xml"))
             {
                 try
                 {
