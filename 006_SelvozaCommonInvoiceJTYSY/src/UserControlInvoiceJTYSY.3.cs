@@ -22,9 +22,9 @@ namespace Selvoza.Common.InvoiceJTYSY
         /// </summary>
         private void LoadPrintConfig()
         {
-            // The layout is read from an embedded resource in the Selvoza.Common.JTYSY assembly,
+            // The layout is read from an embedded resource in this class's own assembly,
             // so edits to PrintConfig.xml take effect only after a rebuild.
-            using (Stream file = Assembly.Load("Selvoza.Common.JTYSY").GetManifestResourceStream("Selvoza.Common.JTYSY.InvoiceJTYSY.Config.PrintConfig.xml"))
+            using (Stream file = GetType().Assembly.GetManifestResourceStream("Selvoza.Common.JTYSY.InvoiceJTYSY.Config.PrintConfig.xml"))
             {
                 // One try covers every element. If any number fails to parse, the rest are skipped
                 // and keep their earlier values, and the error is only shown in a message box.

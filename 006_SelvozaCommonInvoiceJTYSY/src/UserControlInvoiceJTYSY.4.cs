@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Selvoza.Common.App.Util;
-using Selvoza.Common.Invoice;
 
 namespace Selvoza.Common.InvoiceJTYSY
 {

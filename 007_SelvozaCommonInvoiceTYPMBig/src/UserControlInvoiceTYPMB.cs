@@ -2400,7 +2400,7 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 		{
 			//列名
 			Pen myPen = new Pen(Color.Black, 0.2f); //构造线条
-			Font myFont = new Font("宋体", 9, FontStyle.Bold);
+			Font myFont = new Font("宋体", 9f * 25.4f / 72f, FontStyle.Bold);	//字号按毫米，同 PMInfoFont
 			// One width, measured for "项 目", centres all five headings, since each heading is two
 			// characters with a space between them.
 			float _froWidth = CountFiledValueWidth(g, "项 目", PMInfoValueFont);
@@ -2483,6 +2483,9 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 
             _print = "机打号码 " + InvoiceCommomDatas.Faphm;
             g.DrawString(_print, PMInfoHTFont, System.Drawing.Brushes.Black, beizFZLeft + 8, beizFZTop + 4);
+
+            _print = "税控码 " + shuikm;
+            g.DrawString(_print, PMInfoHTFont, System.Drawing.Brushes.Black, beizFZLeft + 8, beizFZTop + 8);
         }
 
 		public override void SetInvoiceCommomDatas(InvoiceCommonDatas invoiceCommomDatas)

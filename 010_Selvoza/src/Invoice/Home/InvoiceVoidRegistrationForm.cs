@@ -9,6 +9,7 @@ using System.Globalization;
 
 using Selvoza.Lib;
 using Selvoza.Data;
+using DataKPLog = Selvoza.Data.DataKPLog;
 
 namespace Invoice.Home
 {

@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Selvoza.Data;
+using Selvoza.Ralnevio.Home;
 
 namespace Selvoza.Ralnevio
 {
@@ -22,6 +23,8 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.MenuStrip menuStripMain;
 		private System.Windows.Forms.ToolStripMenuItem menuItemSystem;
 		private System.Windows.Forms.ToolStripMenuItem menuItemExit;
+		private System.Windows.Forms.ToolStripMenuItem menuItemSettings;
+		private System.Windows.Forms.ToolStripMenuItem menuItemSetup;
 		private System.Windows.Forms.ToolStripMenuItem menuItemTools;
 		private System.Windows.Forms.ToolStripMenuItem menuItemUpdate;
 		private System.Windows.Forms.ToolStripMenuItem menuItemRestore;
@@ -29,6 +32,27 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelUser;
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelYD;
 		private System.Windows.Forms.Panel panelMain;
+		private System.Windows.Forms.ToolStripMenuItem menuItemHome;
+		private System.Windows.Forms.ToolStripMenuItem menuItemGPJL;
+		private System.Windows.Forms.ToolStripMenuItem menuItemFPKC;
+		private System.Windows.Forms.ToolStripMenuItem menuItemYSFP;
+		private System.Windows.Forms.ToolStripMenuItem menuItemJXFP;
+		private System.Windows.Forms.ToolStripSeparator menuItemHomeSeparator;
+		private System.Windows.Forms.ToolStripMenuItem menuItemRefresh;
+		private System.Windows.Forms.ToolStripMenuItem menuItemPreview;
+		private System.Windows.Forms.ToolStripMenuItem menuItemExport;
+		private System.Windows.Forms.ToolStripMenuItem menuItemFpgl;
+		private System.Windows.Forms.ToolStripMenuItem menuItemAddGpjl;
+		private System.Windows.Forms.ToolStripMenuItem menuItemModifyGpjl;
+		private System.Windows.Forms.ToolStripMenuItem menuItemJiaS;
+		private System.Windows.Forms.ToolStripMenuItem menuItemJieS;
+		private System.Windows.Forms.ToolStripMenuItem menuItemAddYsfp;
+		private System.Windows.Forms.ToolStripMenuItem menuItemAddJxfp;
+		/// <summary>
+		/// 显示在 panelMain 中的主页模块
+		/// </summary>
+		private UserControlHomeBase currentModule = null;
+
 
 		public FormMain()
 		{
@@ -39,6 +63,17 @@ namespace Selvoza.Ralnevio
 			this.Icon = Manager.LogoIcon;
 			statusLabelUser.Text = "开票人：" + Manager.LoginUserName;
 			statusLabelYD.Text = "开票月度：" + Manager.YD;
+			//按权限显示主页模块及其操作
+			TypeUserGrant grant = TypeUserGrant.Instance;
+			menuItemGPJL.Visible = grant[EAuthority.gou_piao_ji_lu];
+			menuItemYSFP.Visible = grant[EAuthority.yi_shi_fa_piao];
+			menuItemJXFP.Visible = grant[EAuthority.shang_jiao_fa_piao];
+			menuItemAddGpjl.Visible = grant[EAuthority.领用发票操作];
+			menuItemModifyGpjl.Visible = grant[EAuthority.修改删除领用发票];
+			menuItemJiaS.Visible = grant[EAuthority.主页_发票库存_发票簿加锁];
+			menuItemJieS.Visible = grant[EAuthority.主页_发票库存_发票簿解锁];
+			menuItemAddYsfp.Visible = grant[EAuthority.EAuthPZGL];
+			menuItemAddJxfp.Visible = grant[EAuthority.USER_FPJX];
 		}
 
 		public static FormMain Instance
@@ -57,6 +92,8 @@ namespace Selvoza.Ralnevio
 			this.menuStripMain = new System.Windows.Forms.MenuStrip();
 			this.menuItemSystem = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemExit = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemSettings = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemSetup = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemTools = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemUpdate = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemRestore = new System.Windows.Forms.ToolStripMenuItem();
@@ -64,6 +101,22 @@ namespace Selvoza.Ralnevio
 			this.statusLabelUser = new System.Windows.Forms.ToolStripStatusLabel();
 			this.statusLabelYD = new System.Windows.Forms.ToolStripStatusLabel();
 			this.panelMain = new System.Windows.Forms.Panel();
+			this.menuItemHome = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemGPJL = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemFPKC = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemYSFP = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemJXFP = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemHomeSeparator = new System.Windows.Forms.ToolStripSeparator();
+			this.menuItemRefresh = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemPreview = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemExport = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemFpgl = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemAddGpjl = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemModifyGpjl = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemJiaS = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemJieS = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemAddYsfp = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemAddJxfp = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuStripMain.SuspendLayout();
 			this.statusStripMain.SuspendLayout();
 			this.SuspendLayout();
@@ -72,6 +125,9 @@ namespace Selvoza.Ralnevio
 			// 
 			this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.menuItemSystem,
+			this.menuItemHome,
+			this.menuItemFpgl,
+			this.menuItemSettings,
 			this.menuItemTools});
 			this.menuStripMain.Name = "menuStripMain";
 			// 
@@ -87,6 +143,124 @@ namespace Selvoza.Ralnevio
 			this.menuItemExit.Name = "menuItemExit";
 			this.menuItemExit.Text = "退出";
 			this.menuItemExit.Click += new System.EventHandler(this.menuItemExit_Click);
+			// 
+			// menuItemSettings
+			// 
+			this.menuItemSettings.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.menuItemSetup});
+			this.menuItemSettings.Name = "menuItemSettings";
+			this.menuItemSettings.Text = "设置";
+			// 
+			// menuItemSetup
+			// 
+			this.menuItemSetup.Name = "menuItemSetup";
+			this.menuItemSetup.Text = "系统设置";
+			this.menuItemSetup.Click += new System.EventHandler(this.menuItemSetup_Click);
+			// 
+			// menuItemHome
+			// 
+			this.menuItemHome.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.menuItemGPJL,
+			this.menuItemFPKC,
+			this.menuItemYSFP,
+			this.menuItemJXFP,
+			this.menuItemHomeSeparator,
+			this.menuItemRefresh,
+			this.menuItemPreview,
+			this.menuItemExport});
+			this.menuItemHome.Name = "menuItemHome";
+			this.menuItemHome.Text = "主页";
+			// 
+			// menuItemGPJL
+			// 
+			this.menuItemGPJL.Name = "menuItemGPJL";
+			this.menuItemGPJL.Text = "购票记录";
+			this.menuItemGPJL.Click += new System.EventHandler(this.menuItemGPJL_Click);
+			// 
+			// menuItemFPKC
+			// 
+			this.menuItemFPKC.Name = "menuItemFPKC";
+			this.menuItemFPKC.Text = "发票库存";
+			this.menuItemFPKC.Click += new System.EventHandler(this.menuItemFPKC_Click);
+			// 
+			// menuItemYSFP
+			// 
+			this.menuItemYSFP.Name = "menuItemYSFP";
+			this.menuItemYSFP.Text = "遗失发票";
+			this.menuItemYSFP.Click += new System.EventHandler(this.menuItemYSFP_Click);
+			// 
+			// menuItemJXFP
+			// 
+			this.menuItemJXFP.Name = "menuItemJXFP";
+			this.menuItemJXFP.Text = "缴销发票";
+			this.menuItemJXFP.Click += new System.EventHandler(this.menuItemJXFP_Click);
+			// 
+			// menuItemRefresh
+			// 
+			this.menuItemRefresh.Name = "menuItemRefresh";
+			this.menuItemRefresh.ShortcutKeys = System.Windows.Forms.Keys.F5;
+			this.menuItemRefresh.Text = "刷新";
+			this.menuItemRefresh.Click += new System.EventHandler(this.menuItemRefresh_Click);
+			// 
+			// menuItemPreview
+			// 
+			this.menuItemPreview.Name = "menuItemPreview";
+			this.menuItemPreview.Text = "打印预览";
+			this.menuItemPreview.Click += new System.EventHandler(this.menuItemPreview_Click);
+			// 
+			// menuItemExport
+			// 
+			this.menuItemExport.Name = "menuItemExport";
+			this.menuItemExport.Text = "导出";
+			this.menuItemExport.Click += new System.EventHandler(this.menuItemExport_Click);
+			// 
+			// menuItemFpgl
+			// 
+			this.menuItemFpgl.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.menuItemAddGpjl,
+			this.menuItemModifyGpjl,
+			this.menuItemJiaS,
+			this.menuItemJieS,
+			this.menuItemAddYsfp,
+			this.menuItemAddJxfp});
+			this.menuItemFpgl.Name = "menuItemFpgl";
+			this.menuItemFpgl.Text = "发票管理";
+			// 
+			// menuItemAddGpjl
+			// 
+			this.menuItemAddGpjl.Name = "menuItemAddGpjl";
+			this.menuItemAddGpjl.Text = "增加购票记录";
+			this.menuItemAddGpjl.Click += new System.EventHandler(this.menuItemAddGpjl_Click);
+			// 
+			// menuItemModifyGpjl
+			// 
+			this.menuItemModifyGpjl.Name = "menuItemModifyGpjl";
+			this.menuItemModifyGpjl.Text = "修改购票记录";
+			this.menuItemModifyGpjl.Click += new System.EventHandler(this.menuItemModifyGpjl_Click);
+			// 
+			// menuItemJiaS
+			// 
+			this.menuItemJiaS.Name = "menuItemJiaS";
+			this.menuItemJiaS.Text = "发票簿加锁";
+			this.menuItemJiaS.Click += new System.EventHandler(this.menuItemJiaS_Click);
+			// 
+			// menuItemJieS
+			// 
+			this.menuItemJieS.Name = "menuItemJieS";
+			this.menuItemJieS.Text = "发票簿解锁";
+			this.menuItemJieS.Click += new System.EventHandler(this.menuItemJieS_Click);
+			// 
+			// menuItemAddYsfp
+			// 
+			this.menuItemAddYsfp.Name = "menuItemAddYsfp";
+			this.menuItemAddYsfp.Text = "遗失登记";
+			this.menuItemAddYsfp.Click += new System.EventHandler(this.menuItemAddYsfp_Click);
+			// 
+			// menuItemAddJxfp
+			// 
+			this.menuItemAddJxfp.Name = "menuItemAddJxfp";
+			this.menuItemAddJxfp.Text = "缴销登记";
+			this.menuItemAddJxfp.Click += new System.EventHandler(this.menuItemAddJxfp_Click);
 			// 
 			// menuItemTools
 			// 
@@ -164,9 +338,127 @@ namespace Selvoza.Ralnevio
 			ShowException(error.ModualName, error.Qyxx + "\n" + error.ErrorMessage);
 		}
 
+		/// <summary>
+		/// 在 panelMain 中显示主页模块并刷新其数据
+		/// </summary>
+		public void ShowModule(UserControlHomeBase module)
+		{
+			if (currentModule != module)
+			{
+				panelMain.Controls.Clear();
+				module.Dock = DockStyle.Fill;
+				panelMain.Controls.Add(module);
+				currentModule = module;
+			}
+			module.RefreshData();
+		}
+
+		private void menuItemGPJL_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlGPJL.Instance);
+		}
+
+		private void menuItemFPKC_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlFPKC.Instance);
+		}
+
+		private void menuItemYSFP_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlYSFP.Instance);
+		}
+
+		private void menuItemJXFP_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlJiaoXiaoFP.Instance);
+		}
+
+		private void menuItemRefresh_Click(object sender, System.EventArgs e)
+		{
+			if (currentModule != null)
+				currentModule.RefreshData();
+		}
+
+		private void menuItemPreview_Click(object sender, System.EventArgs e)
+		{
+			if (currentModule != null)
+				new Util.DevXtraGridReport(currentModule.ReportGrid, currentModule.ReportTitle()).Preview();
+		}
+
+		/// <summary>
+		/// 按文件的扩展名把当前模块的表格导出为 xls、txt 或 html
+		/// </summary>
+		private void menuItemExport_Click(object sender, System.EventArgs e)
+		{
+			if (currentModule == null)
+				return;
+			string title = currentModule.ReportTitle();
+			title = title.Substring(0, title.IndexOf("\n\n"));
+			string fileName = SJSC.ShowSaveFileDialog(title, "Excel 文件(*.xls)|*.xls|文本文件(*.txt)|*.txt|网页文件(*.html)|*.html", title);
+			if (fileName.Length == 0)
+				return;
+			DevExpress.XtraGrid.Views.Grid.GridView view = (DevExpress.XtraGrid.Views.Grid.GridView)currentModule.ReportGrid.MainView;
+			string extension = Path.GetExtension(fileName).ToLower();
+			if (extension == ".txt")
+				SJSC.ExportTxt(fileName, view);
+			else if (extension == ".html" || extension == ".htm")
+				SJSC.ExportHtml(fileName, view);
+			else
+				SJSC.ExportExcel(fileName, view);
+			SJSC.OpenFile(fileName);
+		}
+
+		private void menuItemAddGpjl_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlGPJL.Instance);
+			UserControlGPJL.Instance.LoadDialogAddGpjl();
+		}
+
+		private void menuItemModifyGpjl_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlGPJL.Instance);
+			UserControlGPJL.Instance.LoadDialogModifyGpjl();
+		}
+
+		private void menuItemJiaS_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlFPKC.Instance);
+			UserControlFPKC.Instance.LoadDialogJiaS();
+		}
+
+		private void menuItemJieS_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlFPKC.Instance);
+			UserControlFPKC.Instance.LoadDialogJieS();
+		}
+
+		private void menuItemAddYsfp_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlYSFP.Instance);
+			UserControlYSFP.Instance.LoadDialogAddYsfp();
+		}
+
+		private void menuItemAddJxfp_Click(object sender, System.EventArgs e)
+		{
+			ShowModule(UserControlJiaoXiaoFP.Instance);
+			UserControlJiaoXiaoFP.Instance.LoadDialogAddJxfp();
+		}
+
 		private void menuItemExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
+		}
+
+		private void menuItemSetup_Click(object sender, System.EventArgs e)
+		{
+			using (Selvoza.Ralnevio.Setup.FormSetup form = new Selvoza.Ralnevio.Setup.FormSetup())
+			{
+				//Retry：修改了登录人的信息，关闭主窗口后由更新程序重新启动，重新登录
+				if (form.ShowDialog(this) == DialogResult.Retry)
+					this.Close();
+				else
+					Manager.LoadKPZH();
+			}
 		}
 
 		private void menuItemUpdate_Click(object sender, System.EventArgs e)

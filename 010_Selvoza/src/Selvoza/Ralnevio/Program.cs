@@ -46,6 +46,9 @@ namespace Selvoza.Ralnevio
 					return;
 			}
 			manager.LoadKPZH();
+			//当前周次和未申报的周次，遗失、缴销登记前核对
+			manager.CurrWeekofYear = int.Parse(DateTime.Now.Year + "" + Selvoza.Common.App.Util.CalendarUtil.GetWeekOfYear(DateTime.Now));
+			manager.UnSBWeek = Home.UserControlHomeBase.LoadUnSBWeek();
 
 			FormMain formMain = new FormMain();
 			Application.Run(formMain);

@@ -88,9 +88,12 @@ namespace Selvoza.Common
 		/// </summary>
 		protected ImageList imageList1;
 		protected ImageList imageList2;
-		protected Font PMInfoFont = new Font("宋体", 9f);
-		protected Font PMInfoValueFont = new Font("宋体", 9f);
-		protected Font PMInfoHTFont = new Font("黑体", 9f);
+		/// <summary>
+		/// 打印字体：页面按毫米绘制（SetPrintPageUnit），字号也按毫米给出，9 磅 = 9 × 25.4 / 72 毫米
+		/// </summary>
+		protected Font PMInfoFont = new Font("宋体", 9f * 25.4f / 72f);
+		protected Font PMInfoValueFont = new Font("宋体", 9f * 25.4f / 72f);
+		protected Font PMInfoHTFont = new Font("黑体", 9f * 25.4f / 72f);
 		protected Brush BlackBlush = Brushes.Black;
 		/// <summary>
 		/// 打印时一行文字的高度（毫米）
@@ -231,10 +234,22 @@ namespace Selvoza.Common
 		}
 
 		/// <summary>
-		/// 打印发票（调用者已把 PageUnit 设为毫米）
+		/// 打印发票（调用者已用 SetPrintPageUnit 把单位设为毫米）
 		/// </summary>
 		public virtual void SetInvoiceData(Graphics g)
 		{
+		}
+
+		/// <summary>
+		/// 打印前把一个单位设为 1 毫米。不用 PageUnit = Millimeter：Mono 的 libgdiplus 画文字时不换算
+		/// PageUnit，文字按设备单位（打印机为磅，预览图为像素）落下；世界变换则文字和线条都换算。
+		/// </summary>
+		/// <param name="preview">打印预览（画到位图上）</param>
+		public static void SetPrintPageUnit(Graphics g, bool preview)
+		{
+			g.PageUnit = preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+			float scale = (preview ? g.DpiX : 72f) / 25.4f;
+			g.ScaleTransform(scale, scale);
 		}
 
 		public virtual void SetFocusControl()

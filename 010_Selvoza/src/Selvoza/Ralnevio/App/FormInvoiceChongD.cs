@@ -78,7 +78,6 @@ namespace Selvoza.Ralnevio.App
         /// </summary>
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormInvoiceChongD));
             this.panelInvoice = new System.Windows.Forms.Panel();
             this.buttonZaicdy = new System.Windows.Forms.Button();
             this.buttonPrintSet = new System.Windows.Forms.Button();
@@ -104,7 +103,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonZaicdy
             // 
-            this.buttonZaicdy.Image = ((System.Drawing.Image)(resources.GetObject("buttonZaicdy.Image")));
             this.buttonZaicdy.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonZaicdy.Location = new System.Drawing.Point(16, 8);
             this.buttonZaicdy.Name = "buttonZaicdy";
@@ -116,7 +114,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintSet
             // 
-            this.buttonPrintSet.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintSet.Image")));
             this.buttonPrintSet.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintSet.Location = new System.Drawing.Point(104, 8);
             this.buttonPrintSet.Name = "buttonPrintSet";
@@ -128,7 +125,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonClose
             // 
-            this.buttonClose.Image = ((System.Drawing.Image)(resources.GetObject("buttonClose.Image")));
             this.buttonClose.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonClose.Location = new System.Drawing.Point(288, 8);
             this.buttonClose.Name = "buttonClose";
@@ -179,7 +175,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintView
             // 
-            this.buttonPrintView.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintView.Image")));
             this.buttonPrintView.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintView.Location = new System.Drawing.Point(192, 8);
             this.buttonPrintView.Name = "buttonPrintView";
@@ -195,7 +190,6 @@ namespace Selvoza.Ralnevio.App
             this.printPreviewDialog1.AutoScrollMinSize = new System.Drawing.Size(0, 0);
             this.printPreviewDialog1.ClientSize = new System.Drawing.Size(400, 300);
             this.printPreviewDialog1.Enabled = true;
-            this.printPreviewDialog1.Icon = ((System.Drawing.Icon)(resources.GetObject("printPreviewDialog1.Icon")));
             this.printPreviewDialog1.Location = new System.Drawing.Point(361, 17);
             this.printPreviewDialog1.MinimumSize = new System.Drawing.Size(375, 250);
             this.printPreviewDialog1.Name = "printPreviewDialog1";
@@ -467,7 +461,7 @@ namespace Selvoza.Ralnevio.App
         private void printDocumentInvoice_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             // The invoice control draws in millimetres, so the unit must be set before it draws.
-            e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Millimeter;
+            Selvoza.Common.UserControlInvioce.SetPrintPageUnit(e.Graphics, ((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview);
             userControlInvioce.SetInvoiceData(e.Graphics);
         }
         #endregion

@@ -56,7 +56,6 @@ namespace Selvoza.Ralnevio.App
         }
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormInvoiceKaiP));
             this.toolBarButton1 = new System.Windows.Forms.ToolBarButton();
             this.buttonSave = new System.Windows.Forms.Button();
             this.buttonPrint = new System.Windows.Forms.Button();
@@ -78,7 +77,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonSave
             // 
-            this.buttonSave.Image = ((System.Drawing.Image)(resources.GetObject("buttonSave.Image")));
             this.buttonSave.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonSave.Location = new System.Drawing.Point(15, 12);
             this.buttonSave.Name = "buttonSave";
@@ -92,7 +90,6 @@ namespace Selvoza.Ralnevio.App
             // buttonPrint
             // 
             this.buttonPrint.Enabled = false;
-            this.buttonPrint.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrint.Image")));
             this.buttonPrint.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrint.Location = new System.Drawing.Point(85, 12);
             this.buttonPrint.Name = "buttonPrint";
@@ -104,7 +101,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintSet
             // 
-            this.buttonPrintSet.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintSet.Image")));
             this.buttonPrintSet.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintSet.Location = new System.Drawing.Point(248, 12);
             this.buttonPrintSet.Name = "buttonPrintSet";
@@ -116,7 +112,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonClose
             // 
-            this.buttonClose.Image = ((System.Drawing.Image)(resources.GetObject("buttonClose.Image")));
             this.buttonClose.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonClose.Location = new System.Drawing.Point(352, 12);
             this.buttonClose.Name = "buttonClose";
@@ -129,7 +124,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintView
             // 
-            this.buttonPrintView.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintView.Image")));
             this.buttonPrintView.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintView.Location = new System.Drawing.Point(155, 12);
             this.buttonPrintView.Name = "buttonPrintView";
@@ -176,7 +170,6 @@ namespace Selvoza.Ralnevio.App
             this.printPreviewDialog1.AutoScrollMinSize = new System.Drawing.Size(0, 0);
             this.printPreviewDialog1.ClientSize = new System.Drawing.Size(400, 300);
             this.printPreviewDialog1.Enabled = true;
-            this.printPreviewDialog1.Icon = ((System.Drawing.Icon)(resources.GetObject("printPreviewDialog1.Icon")));
             this.printPreviewDialog1.Location = new System.Drawing.Point(198, 28);
             this.printPreviewDialog1.MinimumSize = new System.Drawing.Size(375, 250);
             this.printPreviewDialog1.Name = "printPreviewDialog1";
@@ -547,7 +540,7 @@ namespace Selvoza.Ralnevio.App
             {
                 // SetInvoiceData draws in millimetres. Its coordinates depend on this unit being
                 // set first.
-                e.Graphics.PageUnit = GraphicsUnit.Millimeter;//设置单位为毫米
+                Selvoza.Common.UserControlInvioce.SetPrintPageUnit(e.Graphics, ((PrintDocument)sender).PrintController.IsPreview);//设置单位为毫米
                 this.userControlInvioce.SetInvoiceData(e.Graphics);
             }
         }

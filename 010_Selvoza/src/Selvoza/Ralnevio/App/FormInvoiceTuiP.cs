@@ -70,7 +70,6 @@ namespace Selvoza.Ralnevio.App
         /// </summary>
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormInvoiceTuiP));
             this.panelInvoice = new System.Windows.Forms.Panel();
             this.buttonTuipSave = new System.Windows.Forms.Button();
             this.buttonTuipPrint = new System.Windows.Forms.Button();
@@ -95,7 +94,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonTuipSave
             // 
-            this.buttonTuipSave.Image = ((System.Drawing.Image)(resources.GetObject("buttonTuipSave.Image")));
             this.buttonTuipSave.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonTuipSave.Location = new System.Drawing.Point(16, 8);
             this.buttonTuipSave.Name = "buttonTuipSave";
@@ -108,7 +106,6 @@ namespace Selvoza.Ralnevio.App
             // buttonTuipPrint
             // 
             this.buttonTuipPrint.Enabled = false;
-            this.buttonTuipPrint.Image = ((System.Drawing.Image)(resources.GetObject("buttonTuipPrint.Image")));
             this.buttonTuipPrint.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonTuipPrint.Location = new System.Drawing.Point(104, 8);
             this.buttonTuipPrint.Name = "buttonTuipPrint";
@@ -120,7 +117,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintSet
             // 
-            this.buttonPrintSet.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintSet.Image")));
             this.buttonPrintSet.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintSet.Location = new System.Drawing.Point(280, 8);
             this.buttonPrintSet.Name = "buttonPrintSet";
@@ -132,7 +128,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonClose
             // 
-            this.buttonClose.Image = ((System.Drawing.Image)(resources.GetObject("buttonClose.Image")));
             this.buttonClose.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonClose.Location = new System.Drawing.Point(392, 8);
             this.buttonClose.Name = "buttonClose";
@@ -166,7 +161,6 @@ namespace Selvoza.Ralnevio.App
             // 
             // buttonPrintView
             // 
-            this.buttonPrintView.Image = ((System.Drawing.Image)(resources.GetObject("buttonPrintView.Image")));
             this.buttonPrintView.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonPrintView.Location = new System.Drawing.Point(192, 8);
             this.buttonPrintView.Name = "buttonPrintView";
@@ -182,7 +176,6 @@ namespace Selvoza.Ralnevio.App
             this.printPreviewDialog1.AutoScrollMinSize = new System.Drawing.Size(0, 0);
             this.printPreviewDialog1.ClientSize = new System.Drawing.Size(400, 300);
             this.printPreviewDialog1.Enabled = true;
-            this.printPreviewDialog1.Icon = ((System.Drawing.Icon)(resources.GetObject("printPreviewDialog1.Icon")));
             this.printPreviewDialog1.Location = new System.Drawing.Point(361, 17);
             this.printPreviewDialog1.MinimumSize = new System.Drawing.Size(375, 250);
             this.printPreviewDialog1.Name = "printPreviewDialog1";
@@ -527,6 +520,7 @@ namespace Selvoza.Ralnevio.App
                         }
                         else
                             Lib.StaticLib.PromptMsg("退票信息保存数据库失败，原因：" + result);
+                        return;
                     }
 
 					// Disable save before printing so the Closing handler treats the refund as
@@ -632,7 +626,7 @@ namespace Selvoza.Ralnevio.App
 		{
             // Switch the page unit to millimetres before drawing. SetInvoiceData places the
             // invoice fields in millimetre coordinates.
-            e.Graphics.PageUnit = GraphicsUnit.Millimeter;
+            Selvoza.Common.UserControlInvioce.SetPrintPageUnit(e.Graphics, ((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview);
 			userControlInvioce.SetInvoiceData( e.Graphics );
 		}
 

@@ -880,6 +880,78 @@ namespace Selvoza.Ralnevio.Home
         }
 
         /// <summary>
+        /// 建立命令：SQL 中的值写作 @p0、@p1…，按顺序作为参数传入
+        /// </summary>
+        private static OleDbCommand CreateCommand(string sql, object[] values, int start, OleDbConnection connection, OleDbTransaction transaction)
+        {
+            OleDbCommand command = new OleDbCommand(sql, connection, transaction);
+            for (int i = start; i < values.Length; i++)
+            {
+                OleDbParameter parameter = command.CreateParameter();
+                parameter.ParameterName = "@p" + (i - start);
+                parameter.Value = values[i];
+                command.Parameters.Add(parameter);
+            }
+            return command;
+        }
+
+        /// <summary>
+        /// 带参数的查询，返回第一行第一列
+        /// </summary>
+        public object ExecuteScalar(string sql, params object[] values)
+        {
+            using (OleDbConnection connection = new OleDbConnection(database.ConnectionString))
+            {
+                connection.Open();
+                return CreateCommand(sql, values, 0, connection, null).ExecuteScalar();
+            }
+        }
+
+        /// <summary>
+        /// 在一个事务中执行多条带参数的 SQL，每项为 { 表名, SQL, 值… }；
+        /// 成功后写开票日志（把值写入 SQL），第一项为主记录，其余为子记录
+        /// </summary>
+        public void ExecuteSql(ArrayList items)
+        {
+            Selvoza.Data.DataKPLog.KPLog log = null;
+            using (OleDbConnection connection = new OleDbConnection(database.ConnectionString))
+            {
+                connection.Open();
+                OleDbTransaction transaction = connection.BeginTransaction();
+                try
+                {
+                    foreach (object[] item in items)
+                    {
+                        string sql = (string)item[1];
+                        CreateCommand(sql, item, 2, connection, transaction).ExecuteNonQuery();
+                        //从后往前替换，@p1 不会替换掉 @p10 的开头
+                        for (int i = item.Length - 1; i >= 2; i--)
+                        {
+                            string value = Convert.ToString(item[i], CultureInfo.InvariantCulture);
+                            if (item[i] is DateTime)
+                                value = "'" + ((DateTime)item[i]).ToString("yyyy-MM-dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo) + "'";
+                            else if (item[i] is string)
+                                value = "'" + EscapeSql(value) + "'";
+                            sql = sql.Replace("@p" + (i - 2), value);
+                        }
+                        Selvoza.Data.DataKPLog.KPLog itemLog = new Selvoza.Data.DataKPLog.KPLog((string)item[0], sql);
+                        if (log == null)
+                            log = itemLog;
+                        else
+                            log.ChildKpLogs.Add(itemLog);
+                    }
+                    transaction.Commit();
+                }
+                catch
+                {
+                    transaction.Rollback();
+                    throw;
+                }
+            }
+            Selvoza.Data.Database.WriteSqlLog(log);
+        }
+
+        /// <summary>
         /// 加载发票购领相关的表
         /// </summary>
         public void LoadDMTable()

@@ -831,7 +831,7 @@ namespace Selvoza.Ralnevio.Home
 			if (!ClassCommonPELSADEX.CheckSysTimeInYd("领购发票簿"))
 				return;
 
-			FormZJGPJL formZJGPJL = new FormZJGPJL();
+			Invoice.Home.AddPurchaseRecordForm formZJGPJL = new Invoice.Home.AddPurchaseRecordForm();
 			formZJGPJL.DataTableFpbTz = this.FPBTZDataTable;
 
 			DialogResult result = formZJGPJL.ShowDialog(this.FindForm());

@@ -327,6 +327,7 @@ namespace Selvoza.Ralnevio.Home
             // This forms the year followed by the week number, for example 2024 and week 7 give
             // 20247.
             ApplicationManager.Instance.CurrWeekofYear = int.Parse(DateTime.Now.Year+""+CalendarUtil.GetWeekOfYear(DateTime.Now));
+            ApplicationManager.Instance.UnSBWeek = LoadUnSBWeek();
             // When a declaration is pending, registration is allowed only during the week stored
             // in UnSBWeek.
             if (ApplicationManager.Instance.NeedSBZSJ &&
@@ -336,7 +337,7 @@ namespace Selvoza.Ralnevio.Home
             }
             else
             {
-                FormJXDJ frmJXDJ = new FormJXDJ();
+                Invoice.Home.InvoiceVoidRegistrationForm frmJXDJ = new Invoice.Home.InvoiceVoidRegistrationForm();
                 if (frmJXDJ.ShowDialog(FindForm()) == DialogResult.OK)
                 {
                     RefreshData();
@@ -503,6 +504,7 @@ namespace Selvoza.Ralnevio.Home
 					plSql.Add(sql);
 					//添加操作日志
 					KPLog updateLog = new KPLog("FP_TZ", sql);
+					deleteLog.ChildKpLogs.Add(updateLog);
 
 					try
 					{

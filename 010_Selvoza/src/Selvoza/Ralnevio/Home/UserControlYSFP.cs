@@ -353,6 +353,7 @@ namespace Selvoza.Ralnevio.Home
 			// The week key joins the year and the week number as digits, e.g. 2024 and week 5 give
 			// 20245. It is compared with UnSBWeek.
 			ApplicationManager.Instance.CurrWeekofYear = int.Parse(DateTime.Now.Year+""+Selvoza.Common.App.Util.CalendarUtil.GetWeekOfYear(DateTime.Now));
+			ApplicationManager.Instance.UnSBWeek = LoadUnSBWeek();
 
 			// When declaration is required, registering a loss is blocked until the pending week
 			// has been declared.
@@ -362,7 +363,7 @@ namespace Selvoza.Ralnevio.Home
 				return;
 			}
 
-			FormYSDJ dialog =new FormYSDJ();
+			Invoice.Home.FormYSDJ dialog =new Invoice.Home.FormYSDJ();
 			if(dialog.ShowDialog(FindForm())== DialogResult.OK)
 			{
 				RefreshData();

@@ -188,7 +188,7 @@ namespace Selvoza.Ralnevio.Setup
                 {
                     // Loaded from the HD_FPZL table on first access and cached, so later reads
                     // return the same DataSet without querying the database again.
-                    dataSetHdxx = Data.Database.Instance.LoadTable("HD_FPZL");
+                    dataSetHdxx = Selvoza.Data.Database.Instance.LoadTable("HD_FPZL");
                 }
                 return dataSetHdxx;
             }

@@ -11,6 +11,7 @@ using DevExpress.Data;
 using System.Data.OleDb;
 using System.Data;
 using Selvoza.Data;
+using DataKPLog = Selvoza.Data.DataKPLog;
 using Selvoza.Ralnevio.Home;
 
 namespace Selvoza.Ralnevio.Setup

@@ -619,6 +619,7 @@ namespace Selvoza.Ralnevio.Setup
         private void buttonDR_Click(object sender, System.EventArgs e)
         {
             Selvoza.Ralnevio.DataImport.FormKHImport DRForm = new Selvoza.Ralnevio.DataImport.FormKHImport();
+            DRForm.SHBZ = this.intShbz;
             if (DRForm.ShowDialog(this.FindForm()) == DialogResult.OK)
             {
                 Selvoza.Ralnevio.DataImport.FormDRResult resultForm = new Selvoza.Ralnevio.DataImport.FormDRResult();

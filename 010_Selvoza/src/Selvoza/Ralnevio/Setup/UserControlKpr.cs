@@ -72,7 +72,6 @@ namespace Selvoza.Ralnevio.Setup
 		/// </summary>
 		private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(UserControlKpr));
             this.pictureBoxHead = new System.Windows.Forms.PictureBox();
             this.linkLabelGGTX = new System.Windows.Forms.LinkLabel();
             this.label1 = new System.Windows.Forms.Label();
@@ -90,7 +89,6 @@ namespace Selvoza.Ralnevio.Setup
             // 
             // pictureBoxHead
             // 
-            this.pictureBoxHead.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxHead.Image")));
             this.pictureBoxHead.Location = new System.Drawing.Point(1, 1);
             this.pictureBoxHead.Name = "pictureBoxHead";
             this.pictureBoxHead.Size = new System.Drawing.Size(79, 76);

@@ -352,7 +352,7 @@ namespace Selvoza.Ralnevio.Setup
                     this.FindForm().DialogResult = DialogResult.Retry;
                     StaticLib.PromptMsg("登录人的基本信息已更改， 需重新登录。");
                     FormMain.Instance.StartUpdator = true;
-                    this.FindForm().Owner.Close();
+                    //主窗口在设置窗口返回Retry后自行关闭（Mono中在模式窗口里关闭主窗口会使消息循环无法结束）
                 }
             }
         }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Selvoza.Lib;
 using Selvoza.Data;
+using DataKPLog = Selvoza.Data.DataKPLog;
 
 namespace Selvoza.Ralnevio.Setup
 {
@@ -270,7 +271,7 @@ namespace Selvoza.Ralnevio.Setup
 			this.linkLabelBj.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.linkLabelBj.Location = new System.Drawing.Point(232, 279);
 			this.linkLabelBj.Name = "linkLabelBj";
-			this.linkLabelBj.Size = new System.Drawing.Size(32, 13);
+			this.linkLabelBj.Size = new System.Drawing.Size(32, 16);
 			this.linkLabelBj.TabIndex = 18;
 			this.linkLabelBj.TabStop = true;
 			this.linkLabelBj.Text = "编辑";
@@ -361,6 +362,8 @@ namespace Selvoza.Ralnevio.Setup
 					return;
 				}
 
+				//显示的是ApplicationManager中的企业信息，保存后重新读取
+				ApplicationManager.Instance.LoadKPZH();
 				ReBindData();
 			}
 		}
