@@ -74,7 +74,7 @@ namespace Selvoza.Data.DataFPP
 					kpLog.ChildKpLogs.Add(cKpLog1);
                     
 					sql = @"insert into FPB_LS(KPJID, FPDM, FPHS, FPHZ, FS, DQKYH, JCFS, CZLX, CZRXM, CZRQ) values(" + ApplicationManager.Instance.KPJID.ToString () + @", '" + 
-						EscapeSql(FPDM) + @"', '" + EscapeSql(FPHS) + @"', '" + EscapeSql(FPHZ) + @"', " + fsValue + @", '" + EscapeSql(FPHS) + @"', " + fsValue + @", 1, ' " + EscapeSql(ApplicationManager.Instance.LoginUserName) + @"', Now())";
+						EscapeSql(FPDM) + @"', '" + EscapeSql(FPHS) + @"', '" + EscapeSql(FPHZ) + @"', " + fsValue + @", '" + EscapeSql(FPHS) + @"', " + fsValue + @", 1, '" + EscapeSql(ApplicationManager.Instance.LoginUserName) + @"', Now())";
 					//往发票历史日志表写数据
 					Database.Instance.ExecuteNonQuery(sql,tran);					
 					Selvoza.Data.DataKPLog.KPLog cKpLog2 = new KPLog();
