@@ -39,8 +39,8 @@ namespace Selvoza.Common.InvoiceCKZY
         private Label label4;
         private ComboBoxEx comboBoxKhmc;
         private Label label7;
-        private Label label8;
-        private Label label9;
+        protected Label label8;
+        protected Label label9;
         private Label label10;
         private Label label6;
         private Label label12;
@@ -50,7 +50,7 @@ namespace Selvoza.Common.InvoiceCKZY
         private DevExpress.XtraGrid.Columns.GridColumn gridColumnPMGG;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumnShuL;
         private DevExpress.XtraGrid.Columns.GridColumn gridColumnDanJ;
-        private Panel panelHeJ;
+        protected Panel panelHeJ;
         private Label labelHjrmbXX;
         private Label labelHjrmbDX;
         private Label label13;
@@ -63,24 +63,24 @@ namespace Selvoza.Common.InvoiceCKZY
         private Label label23;
         private TextBox textBoxHTBH;
         private TextBox textBoxFHTZS;
-        private TextBox textBoxCKTZS;
-        private TextBox textBoxCKXH;
+        protected TextBox textBoxCKTZS;
+        protected TextBox textBoxCKXH;
         private TextBox textBoxKJBM;
         private TextBox textBoxHTXH;
         private DevExpress.XtraGrid.GridControl gridControlCKZY;
-        private DevExpress.XtraGrid.Views.Grid.GridView gridViewCKZY;
+        protected DevExpress.XtraGrid.Views.Grid.GridView gridViewCKZY;
         private Label labelSW;
         private Label labelAccountN;
         private Label label15;
-        private Label label27;
+        protected Label label27;
         private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit1;
         private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit2;
         private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit3;
         private DevExpress.XtraEditors.Repository.RepositoryItemHyperLinkEdit repositoryItemHyperLinkEdit1;
         private DevExpress.XtraEditors.Repository.RepositoryItemComboBox repositoryItemComboBox1;
 
-        private DataTable dataTable;
-        private DataTable originalDataTable;
+        protected DataTable dataTable;
+        protected DataTable originalDataTable;
         private Label labelTel;
         private Label label30;
         private Label labelFax;
@@ -96,13 +96,33 @@ namespace Selvoza.Common.InvoiceCKZY
         private Label labelKHYH_ZH;
         private Label labelKHYH_EN;
 
-        private int ITEM_ROWS = 24;//货物清单的行数为24
+        protected int ITEM_ROWS = 24;//货物清单的行数为24
         private float pageWidth = 210.0f;//210mm
         private float pageHeight = 304.7f;//304.7mm
         /// <summary>
         /// Ruled lines run from leftMargin to leftMargin + printWidth.
         /// </summary>
         private float printWidth = 170.2f;
+
+        /// <summary>
+        /// 客户名称、品名及规格的最大长度（CountStrLength，中文算 2）和打印配置的资源名；
+        /// 发票种类 9（UserControlInvoiceQNMY）换成自己的
+        /// </summary>
+        protected int khmcMaxLength = 170;
+        protected int pmggMaxLength = 60;
+        protected string printConfigName = "Selvoza.Common.CKZY.InvoiceCKZY.Config.PrintConfig.xml";
+        /// <summary>
+        /// 第三行两栏（出口通知书、出口序号）：票面 XML 的元素名、批量开票数据的列名、打印的标题
+        /// </summary>
+        protected string[,] exportFields = { { "CKTZSBH", "CKTZS", "出口通知书：\nOutput No." }, { "CKXH", "CKXH", "出口序号：\nCX" } };
+        /// <summary>
+        /// 打印在左上角框里的字；空串时不打印这个框
+        /// </summary>
+        protected string stampText = "出口专用";
+        /// <summary>
+        /// 项目区数量栏右边按金额打印的栏，最后一栏为金额
+        /// </summary>
+        protected DevExpress.XtraGrid.Columns.GridColumn[] printAmountColumns;
 
         #region 打印配置变量
         private float leftMargin;
@@ -166,10 +186,10 @@ namespace Selvoza.Common.InvoiceCKZY
         private float hexdhHeigh;
         private float hexdhWidth;
 
-        private float feiyxmjjeTop;
-        private float feiyxmjjeLeft;
-        private float feiyxmjjeHeigh;
-        private float feiyxmjjeWidth;
+        protected float feiyxmjjeTop;
+        protected float feiyxmjjeLeft;
+        protected float feiyxmjjeHeigh;
+        protected float feiyxmjjeWidth;
 
         private float rmbHjDXTop;
         private float rmbHjDXLeft;
@@ -229,6 +249,7 @@ namespace Selvoza.Common.InvoiceCKZY
         public UserControlInvoiceCKZY()
         {
             InitializeComponent();
+            printAmountColumns = new DevExpress.XtraGrid.Columns.GridColumn[] { gridColumnDanJ, gridColumnJE };
 
             labelHYFL.Text = ApplicationManager.Instance.HYFLMC;
             this.repositoryItemComboBox1.Modified += new EventHandler(repositoryItemComboBox1_Modified); 
@@ -350,11 +371,9 @@ namespace Selvoza.Common.InvoiceCKZY
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
             // 
             // imageList2
             // 
-            this.imageList2.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList2.ImageStream")));
             // 
             // pictureBox1
             // 
@@ -387,7 +406,7 @@ namespace Selvoza.Common.InvoiceCKZY
             // 
             // pictureBoxBz
             // 
-            this.pictureBoxBz.Image = ((System.Drawing.Image)(resources.GetObject("pictureBoxBz.Image")));
+            this.pictureBoxBz.Image = this.imageList1.Images[0];
             this.pictureBoxBz.Location = new System.Drawing.Point(0, 579);
             this.pictureBoxBz.Name = "pictureBoxBz";
             this.pictureBoxBz.Size = new System.Drawing.Size(16, 16);
@@ -1098,7 +1117,7 @@ namespace Selvoza.Common.InvoiceCKZY
             // 
             this.label8.Location = new System.Drawing.Point(5, 81);
             this.label8.Name = "label8";
-            this.label8.Size = new System.Drawing.Size(159, 14);
+            this.label8.Size = new System.Drawing.Size(159, 16);
             this.label8.TabIndex = 14;
             this.label8.Text = "出口通知书(Outport No.)：";
             this.label8.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -1259,7 +1278,6 @@ namespace Selvoza.Common.InvoiceCKZY
             // labelHeader
             // 
             this.labelHeader.Font = new System.Drawing.Font("仿宋", 14F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.labelHeader.Image = ((System.Drawing.Image)(resources.GetObject("labelHeader.Image")));
             this.labelHeader.Location = new System.Drawing.Point(213, 4);
             this.labelHeader.Name = "labelHeader";
             this.labelHeader.Size = new System.Drawing.Size(437, 88);
@@ -1356,9 +1374,9 @@ namespace Selvoza.Common.InvoiceCKZY
                 }
                 // CountStrLength counts a Chinese character as two, so 170 units is the 85
                 // characters named in the message.
-                if (PMXXUtil.CountStrLength(comboBoxKhmc.Text) > 170)
+                if (PMXXUtil.CountStrLength(comboBoxKhmc.Text) > khmcMaxLength)
                 {
-                    StaticLib.PromptMsg("“客户名称”长度不应大于（85）个中文字符！");
+                    StaticLib.PromptMsg("“客户名称”长度不应大于（" + khmcMaxLength / 2 + "）个中文字符！");
                     comboBoxKhmc.Focus();
                     return false;
                 }
@@ -1423,10 +1441,10 @@ namespace Selvoza.Common.InvoiceCKZY
                         charCount = Common.App.Util.PMXXUtil.CountStrLength(pmdj.ToString());
                         // 60 units equals the 30 Chinese characters named in the message. Every
                         // row over the limit gets its own prompt, and the result becomes false.
-                        if (charCount > 60)
+                        if (charCount > pmggMaxLength)
                         {
                             result = false;
-                            StaticLib.PromptMsg("第" + (i + 1) + "条“品目及规格”长度不应大于30个（中文）字符！");
+                            StaticLib.PromptMsg("第" + (i + 1) + "条“品目及规格”长度不应大于" + pmggMaxLength / 2 + "个（中文）字符！");
                         }
                     }
                 }
@@ -1486,8 +1504,8 @@ namespace Selvoza.Common.InvoiceCKZY
                 xml.Append("<ZFRXM>" + PMXXUtil.EscapingXmlSpecialChar(InvoiceCommomDatas.Zuofrxm) + "</ZFRXM>"); //作废人姓名
             }
             xml.Append("<FHTZSBH>" + PMXXUtil.EscapingXmlSpecialChar(textBoxFHTZS.Text) + "</FHTZSBH>"); //发货通知书编号
-            xml.Append("<CKTZSBH>" + PMXXUtil.EscapingXmlSpecialChar(textBoxCKTZS.Text) + "</CKTZSBH>"); //出口通知书编号
-            xml.Append("<CKXH>" + PMXXUtil.EscapingXmlSpecialChar(textBoxCKXH.Text) + "</CKXH>"); //出口序号
+            xml.Append("<" + exportFields[0, 0] + ">" + PMXXUtil.EscapingXmlSpecialChar(textBoxCKTZS.Text) + "</" + exportFields[0, 0] + ">"); //出口通知书编号
+            xml.Append("<" + exportFields[1, 0] + ">" + PMXXUtil.EscapingXmlSpecialChar(textBoxCKXH.Text) + "</" + exportFields[1, 0] + ">"); //出口序号
             xml.Append("<KJBH>" + PMXXUtil.EscapingXmlSpecialChar(textBoxKJBM.Text) + "</KJBH>"); //会计编号
             xml.Append("<HXDH>" + PMXXUtil.EscapingXmlSpecialChar(textBoxHTXH.Text) + "</HXDH>"); //核销单号
             xml.Append("<GSZCH>" + PMXXUtil.EscapingXmlSpecialChar(labelGSZCH.Text) + "</GSZCH>"); // 工商注册号
@@ -1552,8 +1570,8 @@ namespace Selvoza.Common.InvoiceCKZY
 
             textBoxHTBH.Text = node.SelectSingleNode("HTBH").InnerText.Replace("\r\n", ""); //合同编号
             textBoxFHTZS.Text = node.SelectSingleNode("FHTZSBH").InnerText.Replace("\r\n", ""); //发货通知书
-            textBoxCKTZS.Text = node.SelectSingleNode("CKTZSBH").InnerText.Replace("\r\n", "");//出口通知书
-            textBoxCKXH.Text = node.SelectSingleNode("CKXH").InnerText.Replace("\r\n", "");//出口序号
+            textBoxCKTZS.Text = node.SelectSingleNode(exportFields[0, 0]).InnerText.Replace("\r\n", "");//出口通知书
+            textBoxCKXH.Text = node.SelectSingleNode(exportFields[1, 0]).InnerText.Replace("\r\n", "");//出口序号
             textBoxKJBM.Text = node.SelectSingleNode("KJBH").InnerText.Replace("\r\n", ""); //会计编码
             textBoxHTXH.Text = node.SelectSingleNode("HXDH").InnerText.Replace("\r\n", ""); //核销单号  
 
@@ -1611,15 +1629,16 @@ namespace Selvoza.Common.InvoiceCKZY
 
             textBoxHTBH.Text = kpjlRow["HTBH"].ToString();
             textBoxFHTZS.Text = kpjlRow["FHTZS"].ToString();
-            textBoxCKTZS.Text = kpjlRow["CKTZS"].ToString();
-            textBoxCKXH.Text = kpjlRow["CKXH"].ToString();
+            textBoxCKTZS.Text = kpjlRow[exportFields[0, 1]].ToString();
+            textBoxCKXH.Text = kpjlRow[exportFields[1, 1]].ToString();
             textBoxKJBM.Text = kpjlRow["KJBM"].ToString();
             textBoxHTXH.Text = kpjlRow["HXDH"].ToString();
             textBoxBeiZ1.Text = kpjlRow["BZ1"].ToString();
             textBoxBeiZ2.Text = kpjlRow["BZ2"].ToString();
             textBoxBeiZ3.Text = kpjlRow["BZ3"].ToString();
-            textBoxBeiZ4.Text = kpjlRow["BZ4"].ToString();
-            textBoxBeiZ5.Text = kpjlRow["BZ5"].ToString();
+            // 发票种类 9 的批量数据只有三行备注
+            textBoxBeiZ4.Text = kpjlRow.Table.Columns.Contains("BZ4") ? kpjlRow["BZ4"].ToString() : string.Empty;
+            textBoxBeiZ5.Text = kpjlRow.Table.Columns.Contains("BZ5") ? kpjlRow["BZ5"].ToString() : string.Empty;
             dataTable.Clear();
             DataRow dr;
             foreach (DataRow drTemp in xmmxRows)
@@ -1749,8 +1768,8 @@ namespace Selvoza.Common.InvoiceCKZY
 
         private void LoadPrintConfig()
         {
-            Assembly asm = Assembly.Load("Selvoza.Common.CKZY");
-            using (Stream fileStream = asm.GetManifestResourceStream("Selvoza.Common.CKZY.InvoiceCKZY.Config.PrintConfig.xml"))
+            Assembly asm = GetType().Assembly;
+            using (Stream fileStream = asm.GetManifestResourceStream(printConfigName))
             {
                 try
                 {
@@ -1990,34 +2009,37 @@ namespace Selvoza.Common.InvoiceCKZY
                 // The layout is reloaded on every print, so changed printer offsets take effect.
                 LoadPrintConfig();
                 string strValue = string.Empty;
-                Pen drawline = new Pen(Color.Black, 0.4f);
-                // These four lines draw the box around the "出口专用" stamp. It is 23 wide (leftMargin
-                // + 2 to + 25) and 7 tall from beizFZTop.
-                g.DrawLine(drawline,
-                    leftMargin + 2.0f,
-                    beizFZTop,
-                    leftMargin + 25.0f,
-                    beizFZTop);
-                g.DrawLine(drawline,
-                    leftMargin + 25.0f,
-                    beizFZTop,
-                    leftMargin + 25.0f,
-                    beizFZTop + 7.0f);
-                g.DrawLine(drawline,
-                    leftMargin + 2.0f,
-                    beizFZTop + 7.0f,
-                    leftMargin + 25.0f,
-                    beizFZTop + 7.0f);
-                g.DrawLine(drawline,
-                    leftMargin + 2.0f,
-                    beizFZTop + 0f,
-                    leftMargin + 2.0f,
-                    beizFZTop + 7.0f);
-                strValue = "出口专用";
-                g.DrawString(strValue, PMInfoHTFont, BlackBlush,
-                    leftMargin + 6.5f,
-                    beizFZTop + 2.0f);
-                drawline.Dispose();
+                if (stampText.Length > 0)
+                {
+                    Pen drawline = new Pen(Color.Black, 0.4f);
+                    // These four lines draw the box around the "出口专用" stamp. It is 23 wide (leftMargin
+                    // + 2 to + 25) and 7 tall from beizFZTop.
+                    g.DrawLine(drawline,
+                        leftMargin + 2.0f,
+                        beizFZTop,
+                        leftMargin + 25.0f,
+                        beizFZTop);
+                    g.DrawLine(drawline,
+                        leftMargin + 25.0f,
+                        beizFZTop,
+                        leftMargin + 25.0f,
+                        beizFZTop + 7.0f);
+                    g.DrawLine(drawline,
+                        leftMargin + 2.0f,
+                        beizFZTop + 7.0f,
+                        leftMargin + 25.0f,
+                        beizFZTop + 7.0f);
+                    g.DrawLine(drawline,
+                        leftMargin + 2.0f,
+                        beizFZTop + 0f,
+                        leftMargin + 2.0f,
+                        beizFZTop + 7.0f);
+                    strValue = stampText;
+                    g.DrawString(strValue, PMInfoHTFont, BlackBlush,
+                        leftMargin + 6.5f,
+                        beizFZTop + 2.0f);
+                    drawline.Dispose();
+                }
 
                 Pen drawline1 = new Pen(Color.Black, 0.2f);
                 #region 打印基本信息区
@@ -2072,7 +2094,7 @@ namespace Selvoza.Common.InvoiceCKZY
                 g.DrawString(strValue, PMInfoValueFont, BlackBlush,
                     fahtzsLeft + WidthHJ, fahtzsTop);
 
-                strValue = "出口通知书：\nOutput No.";
+                strValue = exportFields[0, 2];
                 g.DrawString(strValue, PMInfoFont, BlackBlush,
                     new RectangleF(chuktzsLeft, chuktzsTop, 25.0f, chuktzsHeigh));
                 WidthHJ = 25.0f;
@@ -2080,7 +2102,7 @@ namespace Selvoza.Common.InvoiceCKZY
                 g.DrawString(strValue, PMInfoValueFont, BlackBlush,
                     chuktzsLeft + WidthHJ, chuktzsTop);
 
-                strValue = "出口序号：\nCX";
+                strValue = exportFields[1, 2];
                 g.DrawString(strValue, PMInfoFont, BlackBlush,
                     new RectangleF(chukxhLeft, chukxhTop, 20.0f, chukxhHeigh));
                 WidthHJ = 18.0f;
@@ -2287,28 +2309,28 @@ namespace Selvoza.Common.InvoiceCKZY
             float tempWidth = CountFiledValueWidth(g, str, PMInfoValueFont) + 4.0f;
             g.DrawString("品种及规格 Stock Description", PMInfoValueFont, Brushes.Black,
                 this.feiyxmjjeLeft + 26.0f, feiyxmjjeTop);
+            // 数量栏右边每个金额栏宽 tempWidth，标题用表格的列标题
+            int n = printAmountColumns.Length;
             g.DrawString("数量 Qty", PMInfoValueFont, BlackBlush,
-                this.feiyxmjjeLeft + feiyxmjjeWidth - 2 * tempWidth - 18.0f, feiyxmjjeTop);
-            g.DrawString("单价 Unit", PMInfoValueFont, Brushes.Black,
-                this.feiyxmjjeLeft + feiyxmjjeWidth - 2 * tempWidth + 4.0f, feiyxmjjeTop);
-            g.DrawString("金额 Account", PMInfoValueFont, BlackBlush,
-                this.feiyxmjjeLeft + feiyxmjjeWidth - tempWidth + 2.5f, feiyxmjjeTop);
+                this.feiyxmjjeLeft + feiyxmjjeWidth - n * tempWidth - 18.0f, feiyxmjjeTop);
+            for (int k = 0; k < n; k++)
+                g.DrawString(printAmountColumns[k].Caption, PMInfoValueFont, BlackBlush,
+                    this.feiyxmjjeLeft + feiyxmjjeWidth - (n - k) * tempWidth + 2.5f, feiyxmjjeTop);
             g.DrawLine(drawline,
                 feiyxmjjeLeft, feiyxmjjeTop + 4.0f,
                 leftMargin + printWidth, feiyxmjjeTop + 4.0f);
 
-            float lineLeft = this.feiyxmjjeLeft + feiyxmjjeWidth - 2 * tempWidth - 22.0f;
+            float lineLeft = this.feiyxmjjeLeft + feiyxmjjeWidth - n * tempWidth - 22.0f;
             g.DrawLine(drawline,
                 lineLeft, feiyxmjjeTop - 1.0f,
                 lineLeft, feiyxmjjeTop + feiyxmjjeHeigh - 1.0f);
-            lineLeft = this.feiyxmjjeLeft + feiyxmjjeWidth - 2 * tempWidth;
-            g.DrawLine(drawline,
-                lineLeft, feiyxmjjeTop - 1.0f,
-                lineLeft, feiyxmjjeTop + feiyxmjjeHeigh - 1.0f);
-            lineLeft = this.feiyxmjjeLeft + feiyxmjjeWidth - tempWidth;
-            g.DrawLine(drawline,
-                lineLeft, feiyxmjjeTop - 1.0f,
-                lineLeft, feiyxmjjeTop + feiyxmjjeHeigh - 1.0f);
+            for (int k = n; k > 0; k--)
+            {
+                lineLeft = this.feiyxmjjeLeft + feiyxmjjeWidth - k * tempWidth;
+                g.DrawLine(drawline,
+                    lineLeft, feiyxmjjeTop - 1.0f,
+                    lineLeft, feiyxmjjeTop + feiyxmjjeHeigh - 1.0f);
+            }
 
             if (gridViewCKZY.RowCount > 0)
             {
@@ -2320,30 +2342,28 @@ namespace Selvoza.Common.InvoiceCKZY
                 {
                     string pmdj = gridViewCKZY.GetRowCellDisplayText(i, this.gridColumnPMGG);
                     string sl = gridViewCKZY.GetRowCellDisplayText(i, this.gridColumnShuL);
-                    string dj = gridViewCKZY.GetRowCellDisplayText(i, this.gridColumnDanJ);
                     string je = gridViewCKZY.GetRowCellDisplayText(i, this.gridColumnJE);
                     // Rows with an empty name or amount are not printed and take no space.
                     if (pmdj != string.Empty && je != string.Empty)
                     {
                         str = pmdj;
                         g.DrawString(str, PMInfoValueFont, BlackBlush,
-                            new RectangleF(feiyxmjjeLeft + 1.0f, feiyxmjjeTop + tempHeigh, feiyxmjjeWidth - 2 * tempWidth - 23.0f, 4.0f));
+                            new RectangleF(feiyxmjjeLeft + 1.0f, feiyxmjjeTop + tempHeigh, feiyxmjjeWidth - n * tempWidth - 23.0f, 4.0f));
                         str = FormatJineStr(sl);
                         float tempWidth2 = CountFiledValueWidth(g, str, PMInfoValueFont);
                         // Each figure is right-aligned by starting its measured width before the
                         // next divider. Quantity ends at the price divider, price at the amount
                         // divider, and amount at the right edge.
                         g.DrawString(str, PMInfoValueFont, BlackBlush,
-                            new RectangleF(this.feiyxmjjeLeft + feiyxmjjeWidth - 2 * tempWidth - tempWidth2, feiyxmjjeTop + tempHeigh, tempWidth, 4.0f));
+                            new RectangleF(this.feiyxmjjeLeft + feiyxmjjeWidth - n * tempWidth - tempWidth2, feiyxmjjeTop + tempHeigh, tempWidth, 4.0f));
 
-                        str = FormatJineStr(dj);
-                        tempWidth2 = CountFiledValueWidth(g, str, PMInfoValueFont);
-                        g.DrawString(str, PMInfoValueFont, BlackBlush,
-                            new RectangleF(feiyxmjjeLeft + feiyxmjjeWidth - tempWidth - tempWidth2, feiyxmjjeTop + tempHeigh, tempWidth, 4.0f));
-                        str = FormatJineStr(je);
-                        tempWidth2 = CountFiledValueWidth(g, str, PMInfoValueFont);
-                        g.DrawString(str, PMInfoValueFont, BlackBlush,
-                            new RectangleF(feiyxmjjeLeft + feiyxmjjeWidth - tempWidth2, feiyxmjjeTop + tempHeigh, tempWidth, 4.0f));
+                        for (int k = 0; k < n; k++)
+                        {
+                            str = FormatJineStr(gridViewCKZY.GetRowCellDisplayText(i, printAmountColumns[k]));
+                            tempWidth2 = CountFiledValueWidth(g, str, PMInfoValueFont);
+                            g.DrawString(str, PMInfoValueFont, BlackBlush,
+                                new RectangleF(feiyxmjjeLeft + feiyxmjjeWidth - (n - 1 - k) * tempWidth - tempWidth2, feiyxmjjeTop + tempHeigh, tempWidth, 4.0f));
+                        }
 
                         // Rows are 4 apart, starting 5 below the header. Printing stops once the
                         // next row would reach feiyxmjjeHeigh − 2: height 60 fits rows at 5, 9, …,
@@ -2395,7 +2415,7 @@ namespace Selvoza.Common.InvoiceCKZY
             OnState();
         }
 
-        private decimal CountJine()
+        protected virtual decimal CountJine()
         {
             decimal value = 0L;
             for (int i = 0; i < gridViewCKZY.RowCount; i++)
@@ -2792,13 +2812,21 @@ namespace Selvoza.Common.InvoiceCKZY
                         {
                             decimal iSl = decimal.Parse(sl.ToString());
                             decimal iDj = decimal.Parse(dj.ToString());
-                            // The amount is quantity times unit price with two decimals: 2.5 × 4.2
-                            // gives "10.50". The decimal JE column converts the text back.
-                            gridViewCKZY.SetRowCellValue(rowhandle, this.gridViewCKZY.Columns["JE"], (iSl * iDj).ToString("n2"));
+                            CountRowJine(rowhandle, iSl, iDj);
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// 一行的金额（发票种类 9 先算外币金额，再乘汇率）
+        /// </summary>
+        protected virtual void CountRowJine(int rowhandle, decimal sl, decimal dj)
+        {
+            // The amount is quantity times unit price with two decimals: 2.5 × 4.2
+            // gives "10.50". The decimal JE column converts the text back.
+            gridViewCKZY.SetRowCellValue(rowhandle, this.gridViewCKZY.Columns["JE"], (sl * dj).ToString("n2"));
         }
 
         private void gridViewCKZY_InvalidRowException(object sender, DevExpress.XtraGrid.Views.Base.InvalidRowExceptionEventArgs e)

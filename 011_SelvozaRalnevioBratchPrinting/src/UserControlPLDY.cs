@@ -82,7 +82,7 @@ namespace Selvoza.Ralnevio.BratchPrinting
             this.label1.Font = new System.Drawing.Font("宋体", 10F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(134)));
             this.label1.Location = new System.Drawing.Point(32, 16);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(64, 16);
+            this.label1.Size = new System.Drawing.Size(64, 20);
             this.label1.TabIndex = 1;
             this.label1.Text = "批量打印";
             // 
@@ -129,7 +129,7 @@ namespace Selvoza.Ralnevio.BratchPrinting
             this.label3.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(134)));
             this.label3.Location = new System.Drawing.Point(72, 131);
             this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(96, 16);
+            this.label3.Size = new System.Drawing.Size(96, 20);
             this.label3.TabIndex = 9;
             this.label3.Text = "发票开始号码";
             this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -345,13 +345,7 @@ namespace Selvoza.Ralnevio.BratchPrinting
 
         private System.Drawing.Printing.PaperSize GetFaPiaoPaperSize()
         {
-            foreach (System.Drawing.Printing.PaperSize ps in this.printDocumentPLDY.PrinterSettings.PaperSizes)
-            {
-                if (ps.PaperName == Selvoza.Data.ApplicationManager.Instance.PaperName)
-                    return ps;
-            }
-            // Returns null when the printer has no paper with the configured name.
-            return null;
+            return Selvoza.Common.App.Util.MJMCustomPrintForm.GetPaperSize(this.printDocumentPLDY.PrinterSettings, Selvoza.Data.ApplicationManager.Instance.PaperName);
         }
 
         /// <summary>

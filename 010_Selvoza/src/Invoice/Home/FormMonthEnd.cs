@@ -7,6 +7,8 @@ using System.Data;
 using Selvoza.Data;
 using Selvoza.Ralnevio;
 using Selvoza.Ralnevio.Data;
+using Selvoza.Ralnevio.Home;
+using DataKPLog = Selvoza.Data.DataKPLog;
 
 namespace Invoice.Home
 {
@@ -630,7 +632,7 @@ namespace Invoice.Home
 			string sql = "";
 			sql = "update YD set QCJCFS=" + this.textBoxQCJCFS.Value + ",ZPFS=" + this.textBoxZPFS.Value + ",BQRKFS=" + this.textBoxBQRKFS.Value +
                 ",QMJSFS=" + this.textBoxQMJCFS.Value + ",ZPJE=" + this.textBoxZPJE.Value + ",FPFS=" + this.textBoxFeiPFS.Value + ",TPFS=" + this.textBoxTPFS.Value
-                + ",TPJE=" + this.textBoxTPJE.Value + ",YSFS=" + this.textBoxSJFS.Value + ",SJFS=" + this.textBoxYSFS.Value + ",JZSJ=now where YD='" + ApplicationManager.Instance.YD + "'";
+                + ",TPJE=" + this.textBoxTPJE.Value + ",YSFS=" + this.textBoxYSFS.Value + ",SJFS=" + this.textBoxSJFS.Value + ",JZSJ=now where YD='" + ApplicationManager.Instance.YD + "'";
 			sqlList.Add(sql);
 			
 			// The statement goes into sqlList before this Replace, so the database runs it with

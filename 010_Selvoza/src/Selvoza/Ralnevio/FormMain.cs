@@ -28,6 +28,7 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.ToolStripMenuItem menuItemTools;
 		private System.Windows.Forms.ToolStripMenuItem menuItemUpdate;
 		private System.Windows.Forms.ToolStripMenuItem menuItemRestore;
+		private System.Windows.Forms.ToolStripMenuItem menuItemBratchPrinting;
 		private System.Windows.Forms.StatusStrip statusStripMain;
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelUser;
 		private System.Windows.Forms.ToolStripStatusLabel statusLabelYD;
@@ -48,6 +49,10 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.ToolStripMenuItem menuItemJieS;
 		private System.Windows.Forms.ToolStripMenuItem menuItemAddYsfp;
 		private System.Windows.Forms.ToolStripMenuItem menuItemAddJxfp;
+		private System.Windows.Forms.ToolStripMenuItem menuItemPlzf;
+		private System.Windows.Forms.ToolStripMenuItem menuItemYjz;
+		private System.Windows.Forms.ToolStripMenuItem menuItemYht;
+		private System.Windows.Forms.ToolStripMenuItem menuItemRepair;
 		/// <summary>
 		/// 显示在 panelMain 中的主页模块
 		/// </summary>
@@ -74,6 +79,10 @@ namespace Selvoza.Ralnevio
 			menuItemJieS.Visible = grant[EAuthority.主页_发票库存_发票簿解锁];
 			menuItemAddYsfp.Visible = grant[EAuthority.EAuthPZGL];
 			menuItemAddJxfp.Visible = grant[EAuthority.USER_FPJX];
+			menuItemPlzf.Visible = grant[EAuthority.fa_piao_zuo_fei];
+			menuItemYjz.Visible = grant[EAuthority.yue_jie_zhuan];
+			menuItemYht.Visible = grant[EAuthority.yue_jie_zhuan];
+			menuItemBratchPrinting.Visible = grant[EAuthority.pi_liang_da_piao];
 		}
 
 		public static FormMain Instance
@@ -97,6 +106,7 @@ namespace Selvoza.Ralnevio
 			this.menuItemTools = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemUpdate = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemRestore = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemBratchPrinting = new System.Windows.Forms.ToolStripMenuItem();
 			this.statusStripMain = new System.Windows.Forms.StatusStrip();
 			this.statusLabelUser = new System.Windows.Forms.ToolStripStatusLabel();
 			this.statusLabelYD = new System.Windows.Forms.ToolStripStatusLabel();
@@ -117,6 +127,10 @@ namespace Selvoza.Ralnevio
 			this.menuItemJieS = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemAddYsfp = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemAddJxfp = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemPlzf = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemYjz = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemYht = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemRepair = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuStripMain.SuspendLayout();
 			this.statusStripMain.SuspendLayout();
 			this.SuspendLayout();
@@ -222,7 +236,10 @@ namespace Selvoza.Ralnevio
 			this.menuItemJiaS,
 			this.menuItemJieS,
 			this.menuItemAddYsfp,
-			this.menuItemAddJxfp});
+			this.menuItemAddJxfp,
+			this.menuItemPlzf,
+			this.menuItemYjz,
+			this.menuItemYht});
 			this.menuItemFpgl.Name = "menuItemFpgl";
 			this.menuItemFpgl.Text = "发票管理";
 			// 
@@ -262,11 +279,31 @@ namespace Selvoza.Ralnevio
 			this.menuItemAddJxfp.Text = "缴销登记";
 			this.menuItemAddJxfp.Click += new System.EventHandler(this.menuItemAddJxfp_Click);
 			// 
+			// menuItemPlzf
+			// 
+			this.menuItemPlzf.Name = "menuItemPlzf";
+			this.menuItemPlzf.Text = "批量作废";
+			this.menuItemPlzf.Click += new System.EventHandler(this.menuItemPlzf_Click);
+			// 
+			// menuItemYjz
+			// 
+			this.menuItemYjz.Name = "menuItemYjz";
+			this.menuItemYjz.Text = "月结转";
+			this.menuItemYjz.Click += new System.EventHandler(this.menuItemYjz_Click);
+			// 
+			// menuItemYht
+			// 
+			this.menuItemYht.Name = "menuItemYht";
+			this.menuItemYht.Text = "月度回退";
+			this.menuItemYht.Click += new System.EventHandler(this.menuItemYht_Click);
+			// 
 			// menuItemTools
 			// 
 			this.menuItemTools.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.menuItemUpdate,
-			this.menuItemRestore});
+			this.menuItemRestore,
+			this.menuItemRepair,
+			this.menuItemBratchPrinting});
 			this.menuItemTools.Name = "menuItemTools";
 			this.menuItemTools.Text = "工具";
 			// 
@@ -281,6 +318,18 @@ namespace Selvoza.Ralnevio
 			this.menuItemRestore.Name = "menuItemRestore";
 			this.menuItemRestore.Text = "数据恢复";
 			this.menuItemRestore.Click += new System.EventHandler(this.menuItemRestore_Click);
+			// 
+			// menuItemRepair
+			// 
+			this.menuItemRepair.Name = "menuItemRepair";
+			this.menuItemRepair.Text = "数据库修复";
+			this.menuItemRepair.Click += new System.EventHandler(this.menuItemRepair_Click);
+			// 
+			// menuItemBratchPrinting
+			// 
+			this.menuItemBratchPrinting.Name = "menuItemBratchPrinting";
+			this.menuItemBratchPrinting.Text = "批量打印";
+			this.menuItemBratchPrinting.Click += new System.EventHandler(this.menuItemBratchPrinting_Click);
 			// 
 			// statusStripMain
 			// 
@@ -444,6 +493,46 @@ namespace Selvoza.Ralnevio
 			UserControlJiaoXiaoFP.Instance.LoadDialogAddJxfp();
 		}
 
+		private void menuItemPlzf_Click(object sender, System.EventArgs e)
+		{
+			using (BratchCancel.FormPLZF plzf = new BratchCancel.FormPLZF())
+			{
+				if (plzf.ShowDialog(this) != DialogResult.OK)
+					return;
+				using (BratchCancel.FormPlzfMain form = new BratchCancel.FormPlzfMain())
+				{
+					form.SetDataSource(plzf.PlzfFpList);
+					form.ShowDialog(this);
+				}
+			}
+		}
+
+		private void menuItemYjz_Click(object sender, System.EventArgs e)
+		{
+			//月结转成功后 ApplicationManager.YD 已是新的月度
+			using (Invoice.Home.FormMonthEnd form = new Invoice.Home.FormMonthEnd())
+				form.ShowDialog(this);
+			statusLabelYD.Text = "开票月度：" + Manager.YD;
+		}
+
+		private void menuItemYht_Click(object sender, System.EventArgs e)
+		{
+			using (Invoice.Home.FormYHT form = new Invoice.Home.FormYHT())
+			{
+				if (form.ShowDialog(this) != DialogResult.OK)
+					return;
+			}
+			//月度回退不改 ApplicationManager.YD，重新读取
+			Manager.LoadKPZH();
+			statusLabelYD.Text = "开票月度：" + Manager.YD;
+		}
+
+		private void menuItemRepair_Click(object sender, System.EventArgs e)
+		{
+			using (RepairForm form = new RepairForm())
+				form.ShowDialog(this);
+		}
+
 		private void menuItemExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
@@ -479,6 +568,11 @@ namespace Selvoza.Ralnevio
 			//恢复程序覆盖数据库，开票程序先退出
 			Process.Start(Path.Combine(Application.StartupPath, "SelvozaRestore.exe"));
 			this.Close();
+		}
+
+		private void menuItemBratchPrinting_Click(object sender, System.EventArgs e)
+		{
+			Process.Start(Path.Combine(Application.StartupPath, "Selvoza.Ralnevio.BratchPrinting.exe"));
 		}
 
 		protected override void OnClosed(EventArgs e)

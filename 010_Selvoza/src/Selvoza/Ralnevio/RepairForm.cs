@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Selvoza.Lib;
 using Selvoza.Data;
 using Selvoza.Common;
+using DataKPLog = Selvoza.Data.DataKPLog;
 
 namespace Selvoza.Ralnevio
 {

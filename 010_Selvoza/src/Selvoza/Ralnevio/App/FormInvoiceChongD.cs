@@ -216,6 +216,7 @@ namespace Selvoza.Ralnevio.App
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "发票重打 - eTax@SH 电脑开票";
             this.Activated += new System.EventHandler(this.FormInvoiceChongD_Activated);
+            this.Shown += new System.EventHandler(this.FormInvoiceChongD_Activated);	//Mono 没有窗口管理器时不引发 Activated，显示后也做首次激活的处理
             this.ResumeLayout(false);
 
         }

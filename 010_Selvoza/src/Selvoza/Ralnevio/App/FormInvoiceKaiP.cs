@@ -222,6 +222,7 @@ namespace Selvoza.Ralnevio.App
             this.Closing += new System.ComponentModel.CancelEventHandler(this.FormInvoiceKaiP_Closing);
             this.Load += new System.EventHandler(this.FormInvoice_Load);
             this.Activated += new System.EventHandler(this.FormInvoiceKaiP_Activated);
+            this.Shown += new System.EventHandler(this.FormInvoiceKaiP_Activated);	//Mono 没有窗口管理器时不引发 Activated，显示后也做首次激活的处理
             this.ResumeLayout(false);
 
         }

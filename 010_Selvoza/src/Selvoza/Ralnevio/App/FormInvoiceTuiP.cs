@@ -206,6 +206,7 @@ namespace Selvoza.Ralnevio.App
             this.Closing += new System.ComponentModel.CancelEventHandler(this.FormInvoiceTuiP_Closing);
             this.Load += new System.EventHandler(this.FormInvoiceTuiP_Load);
             this.Activated += new System.EventHandler(this.FormInvoiceTuiP_Activated);
+            this.Shown += new System.EventHandler(this.FormInvoiceTuiP_Activated);	//Mono 没有窗口管理器时不引发 Activated，显示后也做首次激活的处理
             this.ResumeLayout(false);
         }
         #endregion

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.Windows.Forms;
 using Selvoza.Lib;
 using Selvoza.Common.TYPMBig;
-using Selvoza.Common.TYPMSmall;
 using Selvoza.Common.JTYSY;
 using Selvoza.Common.CKZY;
 using Selvoza.Common.YTJY;
@@ -145,7 +144,7 @@ namespace Selvoza.Ralnevio.BratchCancel
             this.labelFS.Font = new System.Drawing.Font("宋体", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.labelFS.Location = new System.Drawing.Point(425, 12);
             this.labelFS.Name = "labelFS";
-            this.labelFS.Size = new System.Drawing.Size(79, 16);
+            this.labelFS.Size = new System.Drawing.Size(79, 22);
             this.labelFS.TabIndex = 4;
             this.labelFS.Text = "20";
             // 
@@ -155,7 +154,7 @@ namespace Selvoza.Ralnevio.BratchCancel
             this.labelHJJE.ForeColor = System.Drawing.Color.Red;
             this.labelHJJE.Location = new System.Drawing.Point(577, 12);
             this.labelHJJE.Name = "labelHJJE";
-            this.labelHJJE.Size = new System.Drawing.Size(144, 16);
+            this.labelHJJE.Size = new System.Drawing.Size(144, 22);
             this.labelHJJE.TabIndex = 5;
             this.labelHJJE.Text = "￥20600.00";
             // 

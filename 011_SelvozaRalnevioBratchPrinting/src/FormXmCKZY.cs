@@ -1,0 +1,29 @@
+using System;
+using System.Data;
+
+namespace Selvoza.Ralnevio.BratchPrinting
+{
+	/// <summary>
+	/// 开票种类 6 导入数据的项目明细
+	/// </summary>
+	public class FormXmCKZY : FormXmBase
+	{
+		public FormXmCKZY() : base("LSH")
+		{
+			AddColumn("XMMC", "品名及规格", null);
+			AddColumn("SL", "数量", null);
+			AddColumn("DJ", "单价", null);
+			AddColumn("JE", "金额", "n2");
+		}
+
+		public string Liush
+		{
+			set { this.KeyValue = value; }
+		}
+
+		public DataTable UserControlDataTable
+		{
+			set { this.XmTable = value; }
+		}
+	}
+}

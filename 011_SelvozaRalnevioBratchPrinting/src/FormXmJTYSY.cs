@@ -1,0 +1,27 @@
+using System;
+using System.Data;
+
+namespace Selvoza.Ralnevio.BratchPrinting
+{
+	/// <summary>
+	/// 交通运输发票（开票种类 5）导入数据的费用项目
+	/// </summary>
+	public class FormXmJTYSY : FormXmBase
+	{
+		public FormXmJTYSY() : base("LSH")
+		{
+			AddColumn("XMMC", "费用项目", null);
+			AddColumn("JE", "费用金额", "n2");
+		}
+
+		public string Liush
+		{
+			set { this.KeyValue = value; }
+		}
+
+		public DataTable UserControlDataTable
+		{
+			set { this.XmTable = value; }
+		}
+	}
+}

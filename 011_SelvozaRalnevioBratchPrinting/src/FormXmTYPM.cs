@@ -1,0 +1,30 @@
+using System;
+using System.Data;
+
+namespace Selvoza.Ralnevio.BratchPrinting
+{
+	/// <summary>
+	/// 普通发票（开票种类 1、2、3、4、8）导入数据的项目明细
+	/// </summary>
+	public class FormXmTYPM : FormXmBase
+	{
+		public FormXmTYPM() : base("LSH")
+		{
+			AddColumn("XMMC", "项目名称", null);
+			AddColumn("JLDW", "计量单位", null);
+			AddColumn("SL", "数量", null);
+			AddColumn("DJ", "单价", null);
+			AddColumn("JE", "金额", "n2");
+		}
+
+		public string Liush
+		{
+			set { this.KeyValue = value; }
+		}
+
+		public DataTable UserControlDataTable
+		{
+			set { this.XmTable = value; }
+		}
+	}
+}
