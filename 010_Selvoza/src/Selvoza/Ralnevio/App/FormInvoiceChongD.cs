@@ -321,6 +321,7 @@ namespace Selvoza.Ralnevio.App
             SetInvoiceCommomDatas(invoiceCommonDatas);
 
             userControlInvioce.SetInvoiceForShown(xmlDoc.InnerXml, invoiceCommonDatas.PMXXBB);
+            userControlInvioce.DisabledUIInputControl();	//重打的是已开的发票，不能修改
 
             // If the stored code is empty it is rebuilt from code, number, the raw date text,
             // taxpayer number and the JE amount.

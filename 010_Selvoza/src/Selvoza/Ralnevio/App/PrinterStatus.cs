@@ -2,7 +2,6 @@ using System.Drawing.Printing;
 using System.Management;
 using Microsoft.Win32; // for Registry access
 using Microsoft.Win32.SafeHandles;
-using System.Web.Services.Protocols;
 
 namespace Selvoza.Ralnevio.App
 {
