@@ -1089,7 +1089,7 @@ namespace Selvoza.Common.InvoiceJTYSY
 			// comboBoxShoukr
 			// 
 			this.comboBoxShoukr.Location = new System.Drawing.Point(64, 4);
-			this.comboBoxShoukr.MaxLength = 20;
+			this.comboBoxShoukr.MaxLength = 10;
 			this.comboBoxShoukr.Name = "comboBoxShoukr";
 			this.comboBoxShoukr.Size = new System.Drawing.Size(120, 20);
 			this.comboBoxShoukr.TabIndex = 0;
@@ -1112,7 +1112,7 @@ namespace Selvoza.Common.InvoiceJTYSY
 			// comboBoxFuhr
 			// 
 			this.comboBoxFuhr.Location = new System.Drawing.Point(264, 4);
-			this.comboBoxFuhr.MaxLength = 20;
+			this.comboBoxFuhr.MaxLength = 10;
 			this.comboBoxFuhr.Name = "comboBoxFuhr";
 			this.comboBoxFuhr.Size = new System.Drawing.Size(120, 20);
 			this.comboBoxFuhr.TabIndex = 1;

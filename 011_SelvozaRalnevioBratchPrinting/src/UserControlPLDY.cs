@@ -396,7 +396,7 @@ namespace Selvoza.Ralnevio.BratchPrinting
         private void printDocumentPLDY_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             // The form control draws in millimetres on the custom paper.
-            e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Millimeter;
+            Selvoza.Common.UserControlInvioce.SetPrintPageUnit(e.Graphics, ((System.Drawing.Printing.PrintDocument)sender).PrintController.IsPreview);
             userControlInvoice.SetInvoiceData(e.Graphics);
         }
     }

@@ -94,19 +94,14 @@ namespace Selvoza.Common
 
 		private void FormXmBase_Load(object sender, EventArgs e)
 		{
-			OleDbConnection connection = new OleDbConnection(Database.Instance.ConnectionString);
-			try
-			{
-				OleDbDataAdapter adapter = new OleDbDataAdapter("select * from KPJL_MX where KPJLID = @KPJLID order by XH, JLID", connection);
-				ClassCommonPELSADEX.AddParameters(adapter.SelectCommand, new object[] { "@KPJLID", int.Parse(this.jlid) });
-				DataTable table = new DataTable("KPJL_MX");
-				adapter.Fill(table);
-				this.dataGridViewXm.DataSource = table;
-			}
-			finally
-			{
-				connection.Close();
-			}
+			OleDbDataAdapter adapter = new OleDbDataAdapter("select * from KPJL_MX where KPJLID = @KPJLID order by XH, JLID", Database.Instance.ConnectionString);
+			OleDbParameter parameter = adapter.SelectCommand.CreateParameter();
+			parameter.ParameterName = "@KPJLID";
+			parameter.Value = int.Parse(this.jlid);
+			adapter.SelectCommand.Parameters.Add(parameter);
+			DataTable table = new DataTable("KPJL_MX");
+			adapter.Fill(table);
+			this.dataGridViewXm.DataSource = table;
 		}
 	}
 }
