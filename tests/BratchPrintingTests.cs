@@ -45,13 +45,13 @@ namespace Selvoza.Tests
 			{
 				form.Show();
 				form.Controls.Find("textBoxFile", true)[0].Text = xls;
-				Assert.Empty(Messages(() => Click(form, "buttonNext")));
+				Assert.Empty(TestDatabase.Answering(() => Click(form, "buttonNext")));
 				BP.UserControlQrsjBase qrsj = (BP.UserControlQrsjBase)form.Controls.Find("UserControlQrsjTYPM", true)[0];
 				Assert.Equal(2, qrsj.DataTableKPJL().Rows.Count);
 				Assert.Equal(3, qrsj.DataTableXMMX().Rows.Count);
-				Assert.Empty(Messages(() => Click(form, "buttonNext")));
+				Assert.Empty(TestDatabase.Answering(() => Click(form, "buttonNext")));
 				Assert.Equal("00000001", form.Controls.Find("textBoxFPKSH", true)[0].Text);
-				Assert.Empty(Messages(() => Click(form, "buttonPrint")));
+				Assert.Empty(TestDatabase.Answering(() => Click(form, "buttonPrint")));
 			}
 
 			DataSet ds = new DataSet();
@@ -149,26 +149,5 @@ namespace Selvoza.Tests
 			((Button)form.Controls.Find(name, true)[0]).PerformClick();
 		}
 
-		/// <summary>做一件事，点掉其间的提示框，返回提示的文字</summary>
-		private static List<string> Messages(Action action)
-		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
-			return messages;
-		}
 	}
 }

@@ -22,28 +22,6 @@ namespace Selvoza.Tests
 			TestDatabase.Fresh();
 		}
 
-		/// <summary>Runs the action, answers every message box with OK and returns their texts.</summary>
-		private static List<string> Answering(Action action)
-		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
-			return messages;
-		}
-
 		private static T Find<T>(Control root, string name) where T : Control
 		{
 			return (T)root.Controls.Find(name, true)[0];
@@ -84,7 +62,7 @@ namespace Selvoza.Tests
 		/// <summary>Clicks OK of a dialog and returns the message it shows (null when it closes).</summary>
 		private static string ClickOK(Form form)
 		{
-			List<string> messages = Answering(delegate
+			List<string> messages = TestDatabase.Answering(delegate
 			{
 				form.GetType().GetMethod("buttonOK_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
 			});
@@ -145,13 +123,13 @@ namespace Selvoza.Tests
 		{
 			UserControlJbszDj jbsz = new UserControlJbszDj();
 			bool valid = true;
-			Assert.Equal(new string[] { "请输入纳税人识别号！" }, Answering(delegate { valid = jbsz.IsValidate; }));
+			Assert.Equal(new string[] { "请输入纳税人识别号！" }, TestDatabase.Answering(delegate { valid = jbsz.IsValidate; }));
 			Assert.False(valid);
 			Find<TextBox>(jbsz, "textBoxNsrsbm").Text = "31010112";
-			Assert.Equal(new string[] { "纳税人识别号应为15到20位数字或字母！" }, Answering(delegate { valid = jbsz.IsValidate; }));
+			Assert.Equal(new string[] { "纳税人识别号应为15到20位数字或字母！" }, TestDatabase.Answering(delegate { valid = jbsz.IsValidate; }));
 			FillJbsz(jbsz, "310101123456789", "测试贸易公司");
 			Find<CheckBox>(jbsz, "checkBoxWz").Checked = true;
-			Assert.Equal(new string[] { "请选择外资类型！" }, Answering(delegate { valid = jbsz.IsValidate; }));
+			Assert.Equal(new string[] { "请选择外资类型！" }, TestDatabase.Answering(delegate { valid = jbsz.IsValidate; }));
 			Find<ComboBox>(jbsz, "comboBoxWzxx").SelectedIndex = 0;
 			Assert.True(jbsz.IsValidate);
 			jbsz.Dispose();
@@ -167,11 +145,11 @@ namespace Selvoza.Tests
 				form.Show();
 				Application.DoEvents();
 				bool valid = true;
-				Assert.Equal(new string[] { "除了admin外，至少增加一个开票人！" }, Answering(delegate { valid = zskpr.IsValidate; }));
+				Assert.Equal(new string[] { "除了admin外，至少增加一个开票人！" }, TestDatabase.Answering(delegate { valid = zskpr.IsValidate; }));
 				Assert.False(valid);
 				DataTable kpr = zskpr.DataSetKpr.Tables["KPR"];
 				AddKpr(kpr, "zhangsan", "123");
-				Assert.Single(Answering(delegate { valid = zskpr.IsValidate; }));
+				Assert.Single(TestDatabase.Answering(delegate { valid = zskpr.IsValidate; }));
 				Assert.False(valid);
 				kpr.Select("DLM = 'admin'")[0]["MMWTID"] = (short)1;
 				Assert.True(zskpr.IsValidate);

@@ -52,33 +52,11 @@ namespace Selvoza.Tests
 			}
 		}
 
-		/// <summary>Runs the action, answers every message box with OK and returns their texts.</summary>
-		private static string Answering(Action action)
-		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
-			return string.Join("|", messages.ToArray());
-		}
-
 		/// <summary>The messages of CheckingInvoiceData ("" when it accepts the invoice).</summary>
 		private static string Refusal(UserControlInvioce face)
 		{
 			bool valid = false;
-			string messages = Answering(delegate { valid = face.CheckingInvoiceData(true); });
+			string messages = string.Join("|", TestDatabase.Answering(delegate { valid = face.CheckingInvoiceData(true); }).ToArray());
 			Assert.Equal(valid, messages.Length == 0);
 			return messages;
 		}
@@ -106,7 +84,7 @@ namespace Selvoza.Tests
 			Find(face, "comboBoxKhmc").Text = "";
 			Assert.Equal("“客户名称”不能为空！", Refusal(face));
 			face = Face<UserControlInvoiceCKZY>(2000m);
-			Assert.Equal("开票金额不能大于2,000.00元！", Answering(delegate { Fill(face); }));
+			Assert.Equal("开票金额不能大于2,000.00元！", string.Join("|", TestDatabase.Answering(delegate { Fill(face); }).ToArray()));
 			Assert.EndsWith("开票金额不能大于2,000.00元！", Refusal(face));
 		}
 
@@ -162,7 +140,7 @@ namespace Selvoza.Tests
 			face = Face<UserControlInvoiceQNMY>(13000m);
 			Find(face, "textBoxCKTZS").Text = "USD";
 			Find(face, "textBoxCKXH").Text = "6.5";
-			Assert.Equal("开票金额不能大于13,000.00元！", Answering(delegate { Fill(face); }));
+			Assert.Equal("开票金额不能大于13,000.00元！", string.Join("|", TestDatabase.Answering(delegate { Fill(face); }).ToArray()));
 			Assert.EndsWith("开票金额不能大于13,000.00元！", Refusal(face));
 		}
 

@@ -39,28 +39,6 @@ namespace Selvoza.Tests
 			return (T)face.Controls.Find(name, true)[0];
 		}
 
-		/// <summary>Runs the action, answers every message box with OK and returns their texts.</summary>
-		private static List<string> Answering(Action action)
-		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
-			action();
-			timer.Dispose();
-			return messages;
-		}
-
 		private static void Call(object face, string handler, object e)
 		{
 			face.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(face, new object[] { face, e });
@@ -93,10 +71,10 @@ namespace Selvoza.Tests
 			UserControlInvoiceJTYSY face = Face(100000m);
 			bool valid = true;
 			Find<TextBox>(face, "textBoxNsrsbm3").Text = "3101011234";
-			Assert.Equal(new string[] { "“收货人的纳税人识别号（证件号）录入错误，请重新输入！" }, Answering(delegate { valid = face.CheckingInvoiceData(true); }));
+			Assert.Equal(new string[] { "“收货人的纳税人识别号（证件号）录入错误，请重新输入！" }, TestDatabase.Answering(delegate { valid = face.CheckingInvoiceData(true); }));
 			Assert.False(valid);
 			face = Face(1000m);
-			Assert.Equal(new string[] { "开票金额不能大于1,000.00元！" }, Answering(delegate { valid = face.CheckingInvoiceData(true); }));
+			Assert.Equal(new string[] { "开票金额不能大于1,000.00元！" }, TestDatabase.Answering(delegate { valid = face.CheckingInvoiceData(true); }));
 			Assert.False(valid);
 		}
 
@@ -106,7 +84,7 @@ namespace Selvoza.Tests
 			UserControlInvoiceJTYSY face = Face(100000m);
 			ComboBox shuil = Find<ComboBox>(face, "comboBoxShuiL");
 			shuil.Text = "x";
-			Assert.Equal(new string[] { "税率输入格式不正确！" }, Answering(delegate { Call(face, "comboBoxShuiL_SelectionChangeCommitted", EventArgs.Empty); }));
+			Assert.Equal(new string[] { "税率输入格式不正确！" }, TestDatabase.Answering(delegate { Call(face, "comboBoxShuiL_SelectionChangeCommitted", EventArgs.Empty); }));
 			Assert.Equal("135.80", Find<Label>(face, "labelShuie").Text);
 			shuil.Text = "3";
 			Call(face, "comboBoxShuiL_SelectionChangeCommitted", EventArgs.Empty);

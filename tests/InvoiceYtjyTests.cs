@@ -31,22 +31,8 @@ namespace Selvoza.Tests
 		/// <summary>校验发票，点掉其间的提示框，返回提示的文字（通过时为空）</summary>
 		private static List<string> Check(UserControlInvoiceYTJY face)
 		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
-			bool ok = face.CheckingInvoiceData(false);
-			timer.Dispose();
+			bool ok = false;
+			List<string> messages = TestDatabase.Answering(delegate { ok = face.CheckingInvoiceData(false); });
 			Assert.Equal(ok, messages.Count == 0);
 			return messages;
 		}

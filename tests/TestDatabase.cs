@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Selvoza.Data;
 using Xunit;
 
@@ -34,7 +37,31 @@ namespace Selvoza.Tests
 			foreach (string suffix in new string[] { "", "-wal", "-shm" })
 				File.Delete(Path.Combine(Root, "Data", Database.DataBaseFileName + suffix));
 			ApplicationManager.Instance.HashtableJsYmgrant.Clear();
+			// a company loaded by an earlier test may have set the self-issuing flag
+			ApplicationManager.Instance.DKDWBZ = 0;
 			ApplicationManager.Instance.NeedInitialization();
+		}
+
+		/// <summary>Runs the action, answers every message box with OK and returns their texts.</summary>
+		public static List<string> Answering(Action action)
+		{
+			List<string> messages = new List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
+					{
+						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
+						open.DialogResult = DialogResult.OK;
+						return;
+					}
+			};
+			timer.Start();
+			action();
+			timer.Dispose();
+			return messages;
 		}
 	}
 }

@@ -53,6 +53,12 @@ namespace Selvoza.Ralnevio
 		private System.Windows.Forms.ToolStripMenuItem menuItemYjz;
 		private System.Windows.Forms.ToolStripMenuItem menuItemYht;
 		private System.Windows.Forms.ToolStripMenuItem menuItemRepair;
+		private System.Windows.Forms.ToolStripMenuItem menuItemKp;
+		private System.Windows.Forms.ToolStripMenuItem menuItemKaiP;
+		private System.Windows.Forms.ToolStripMenuItem menuItemKaiPShown;
+		private System.Windows.Forms.ToolStripMenuItem menuItemTuiP;
+		private System.Windows.Forms.ToolStripMenuItem menuItemTSTuiP;
+		private System.Windows.Forms.ToolStripMenuItem menuItemChongD;
 		/// <summary>
 		/// 显示在 panelMain 中的主页模块
 		/// </summary>
@@ -83,6 +89,11 @@ namespace Selvoza.Ralnevio
 			menuItemYjz.Visible = grant[EAuthority.yue_jie_zhuan];
 			menuItemYht.Visible = grant[EAuthority.yue_jie_zhuan];
 			menuItemBratchPrinting.Visible = grant[EAuthority.pi_liang_da_piao];
+			menuItemKaiP.Visible = grant[EAuthority.zheng_chang_kai_piao];
+			menuItemKaiPShown.Visible = grant[EAuthority.kai_piao_cha_xun];
+			menuItemTuiP.Visible = grant[EAuthority.kai_tui_piao];
+			menuItemTSTuiP.Visible = grant[EAuthority.te_shu_tui_piao];
+			menuItemChongD.Visible = grant[EAuthority.fa_piao_chong_da];
 		}
 
 		public static FormMain Instance
@@ -131,6 +142,12 @@ namespace Selvoza.Ralnevio
 			this.menuItemYjz = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemYht = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemRepair = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemKp = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemKaiP = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemKaiPShown = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemTuiP = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemTSTuiP = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemChongD = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuStripMain.SuspendLayout();
 			this.statusStripMain.SuspendLayout();
 			this.SuspendLayout();
@@ -140,6 +157,7 @@ namespace Selvoza.Ralnevio
 			this.menuStripMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.menuItemSystem,
 			this.menuItemHome,
+			this.menuItemKp,
 			this.menuItemFpgl,
 			this.menuItemSettings,
 			this.menuItemTools});
@@ -296,6 +314,47 @@ namespace Selvoza.Ralnevio
 			this.menuItemYht.Name = "menuItemYht";
 			this.menuItemYht.Text = "月度回退";
 			this.menuItemYht.Click += new System.EventHandler(this.menuItemYht_Click);
+			// 
+			// menuItemKp
+			// 
+			this.menuItemKp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.menuItemKaiP,
+			this.menuItemKaiPShown,
+			this.menuItemTuiP,
+			this.menuItemTSTuiP,
+			this.menuItemChongD});
+			this.menuItemKp.Name = "menuItemKp";
+			this.menuItemKp.Text = "开票";
+			// 
+			// menuItemKaiP
+			// 
+			this.menuItemKaiP.Name = "menuItemKaiP";
+			this.menuItemKaiP.Text = "发票开具";
+			this.menuItemKaiP.Click += new System.EventHandler(this.menuItemKaiP_Click);
+			// 
+			// menuItemKaiPShown
+			// 
+			this.menuItemKaiPShown.Name = "menuItemKaiPShown";
+			this.menuItemKaiPShown.Text = "发票查询";
+			this.menuItemKaiPShown.Click += new System.EventHandler(this.menuItemKaiPShown_Click);
+			// 
+			// menuItemTuiP
+			// 
+			this.menuItemTuiP.Name = "menuItemTuiP";
+			this.menuItemTuiP.Text = "退票（红字发票）";
+			this.menuItemTuiP.Click += new System.EventHandler(this.menuItemTuiP_Click);
+			// 
+			// menuItemTSTuiP
+			// 
+			this.menuItemTSTuiP.Name = "menuItemTSTuiP";
+			this.menuItemTSTuiP.Text = "特殊退票";
+			this.menuItemTSTuiP.Click += new System.EventHandler(this.menuItemTSTuiP_Click);
+			// 
+			// menuItemChongD
+			// 
+			this.menuItemChongD.Name = "menuItemChongD";
+			this.menuItemChongD.Text = "发票重打";
+			this.menuItemChongD.Click += new System.EventHandler(this.menuItemChongD_Click);
 			// 
 			// menuItemTools
 			// 
@@ -573,6 +632,34 @@ namespace Selvoza.Ralnevio
 		private void menuItemBratchPrinting_Click(object sender, System.EventArgs e)
 		{
 			Process.Start(Path.Combine(Application.StartupPath, "Selvoza.Ralnevio.BratchPrinting.exe"));
+		}
+
+		private void menuItemKaiP_Click(object sender, System.EventArgs e)
+		{
+			App.ClassPELSADEX.Instance.ShowKaiP(this, false);
+			menuItemRefresh_Click(sender, e);
+		}
+
+		private void menuItemKaiPShown_Click(object sender, System.EventArgs e)
+		{
+			App.ClassPELSADEX.Instance.ShowKaiP(this, true);
+		}
+
+		private void menuItemTuiP_Click(object sender, System.EventArgs e)
+		{
+			App.ClassPELSADEX.Instance.ShowTuiP(this, false);
+			menuItemRefresh_Click(sender, e);
+		}
+
+		private void menuItemTSTuiP_Click(object sender, System.EventArgs e)
+		{
+			App.ClassPELSADEX.Instance.ShowTuiP(this, true);
+			menuItemRefresh_Click(sender, e);
+		}
+
+		private void menuItemChongD_Click(object sender, System.EventArgs e)
+		{
+			App.ClassPELSADEX.Instance.ShowChongD(this);
 		}
 
 		protected override void OnClosed(EventArgs e)
