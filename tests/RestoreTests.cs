@@ -56,6 +56,34 @@ namespace Selvoza.Tests
 		}
 
 		[Fact]
+		public void AnInvoiceIssuedAfterTheBackupIsReplayed()
+		{
+			string logFolder = Path.Combine(Application.StartupPath, "Log", "KPLog", Nsrsbm);
+			if (Directory.Exists(logFolder)) Directory.Delete(logFolder, true);
+			Database.Instance.ExecuteNonQuery("INSERT INTO KPZH (NSRSBM, NSRMC, KPJID, KPZLID, HYFLID) VALUES ('" + Nsrsbm + "', '测试公司', 1, 1, 6)");
+			Database.Instance.ExecuteNonQuery("INSERT INTO FPB_TZ (FPBID, KPJID, FPDM, FPHS, FPHZ, FS, JCFS, DQKYH, ZTID) VALUES (1, 1, '131001260101', '00000101', '00000102', 2, 2, '00000101', 3)");
+			Database.Instance.ExecuteNonQuery("INSERT INTO FP_TZ (FPBID, FPDM, FPHM, KPJID, ZTID) VALUES (1, '131001260101', '00000101', 1, 0)");
+			ApplicationManager.Instance.LoadKPZH();
+			// the month's log begins before the backup
+			Logged("SFJL", "INSERT INTO SFJL (YD) VALUES ('202612')", "YD", "'202612'");
+			string backup = Path.Combine(TestDatabase.Root, "DB_KP_invoice.zip");
+			ZipUtility.ZipFiles(new string[] { Path.Combine(ApplicationManager.DataDirectory, Database.DataBaseFileName) }, backup);
+
+			string kpid = null;
+			Selvoza.Common.ClassCommonPELSADEX.Instance.SaveFPToDb("<SK_KPJL><FPDM>131001260101</FPDM><FPHM>00000101</FPHM><KPLXID>0</KPLXID><FKRMC>上海甲公司</FKRMC>"
+				+ "<JE>300.00</JE><MX><Row HPMC=\"咨询服务\" SL=\"1\" DJ=\"300\" JE=\"300\"/></MX></SK_KPJL>", ref kpid, null);
+			Selvoza.Common.ClassCommonPELSADEX.Instance.UpdateFPBTZAfterKP("1", "00000101", "00000101", "1", "00000102", null);
+			ApplicationManager.Instance.NSRSBM = null;
+
+			ClickRestore(backup);
+			Assert.Equal("上海甲公司", Database.Instance.ExecuteScalar2("SELECT FKRMC FROM KPJL WHERE JLID = " + kpid, null));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("KPJL_MX", "KPJLID = " + kpid, null));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("FP_TZ", "ZTID = 1", null));
+			Assert.Equal(1, Database.Instance.ExecuteScalar("FPB_TZ", "JCFS = 1 AND DQKYH = '00000102'", null));
+			Directory.Delete(logFolder, true);
+		}
+
+		[Fact]
 		public void AFileThatIsNoBackupIsRefused()
 		{
 			string notBackup = Path.Combine(TestDatabase.Root, "notes.txt");

@@ -127,6 +127,9 @@ namespace Selvoza.Common
 		{
 			Execute(transaction, false, "UPDATE FPB_TZ SET DQKYH = @DQKYH, JCFS = @JCFS WHERE FPBID = @FPBID",
 				"@DQKYH", nextFphm, "@JCFS", int.Parse(syfs), "@FPBID", int.Parse(fpbid));
+			KPLog kpLog = new KPLog("FPB_TZ", string.Format("UPDATE FPB_TZ SET DQKYH = '{0}', JCFS = {1} WHERE FPBID = {2}", nextFphm.Replace("'", "''"), int.Parse(syfs), int.Parse(fpbid)));
+			kpLog.PrimaryKeys = new PrimaryKey[] { new PrimaryKey("FPBID", int.Parse(fpbid).ToString()) };
+			Database.WriteSqlLog(kpLog);
 		}
 
 		/// <summary>
@@ -185,6 +188,12 @@ namespace Selvoza.Common
 			int id = Database.Instance.InsertIdentityRows(kpjl, new DataRow[] { row }, (string[])columns.ToArray(typeof(string)), transaction);
 			kpid = id.ToString();
 
+			//开票日志：数据恢复时按记录号重做开票记录、明细和发票台账
+			row["JLID"] = id;
+			columns.Insert(0, "JLID");
+			KPLog kpLog = new KPLog("KPJL", Database.Instance.GetInsertCommandSqlString(kpjl, row, (string[])columns.ToArray(typeof(string))));
+			kpLog.PrimaryKeys = new PrimaryKey[] { new PrimaryKey("JLID", kpid) };
+
 			//明细：项目名称 HPMC 记入 XMMC，其余同名
 			DataTable mx = ds.Tables["KPJL_MX"];
 			foreach (XmlNode item in root.SelectNodes("MX/Row"))
@@ -199,7 +208,11 @@ namespace Selvoza.Common
 						SetValue(mxRow, mxColumns, column, attribute.Value.Trim());
 				}
 				Database.Instance.InsertIdentityRows(mx, new DataRow[] { mxRow }, (string[])mxColumns.ToArray(typeof(string)), transaction);
+				kpLog.ChildKpLogs.Add(new KPLog("KPJL_MX", Database.Instance.GetInsertCommandSqlString(mx, mxRow, (string[])mxColumns.ToArray(typeof(string)))));
 			}
+			kpLog.ChildKpLogs.Add(new KPLog("FP_TZ", string.Format("UPDATE FP_TZ SET ZTID = 1, BGRQ = '{0}' WHERE FPDM = '{1}' AND FPHM = '{2}'",
+				DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), fpdm.Replace("'", "''"), fphm.Replace("'", "''"))));
+			Database.WriteSqlLog(kpLog);
 		}
 
 		/// <summary>
