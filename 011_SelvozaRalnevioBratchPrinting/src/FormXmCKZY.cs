@@ -8,12 +8,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
 	/// </summary>
 	public class FormXmCKZY : FormXmBase
 	{
-		public FormXmCKZY() : base("LSH")
+		public FormXmCKZY() : base("LSH", "XMMC", "品名及规格", "SL", "数量", "DJ", "单价", "JE", "金额")
 		{
-			AddColumn("XMMC", "品名及规格", null);
-			AddColumn("SL", "数量", null);
-			AddColumn("DJ", "单价", null);
-			AddColumn("JE", "金额", "n2");
 		}
 
 		public string Liush

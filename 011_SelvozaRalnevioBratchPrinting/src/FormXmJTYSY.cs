@@ -8,10 +8,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
 	/// </summary>
 	public class FormXmJTYSY : FormXmBase
 	{
-		public FormXmJTYSY() : base("LSH")
+		public FormXmJTYSY() : base("LSH", "XMMC", "费用项目", "JE", "费用金额")
 		{
-			AddColumn("XMMC", "费用项目", null);
-			AddColumn("JE", "费用金额", "n2");
 		}
 
 		public string Liush

@@ -8,13 +8,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
 	/// </summary>
 	public class FormXmQNMY : FormXmBase
 	{
-		public FormXmQNMY() : base("LSH")
+		public FormXmQNMY() : base("LSH", "XMMC", "品名及规格", "SL", "数量", "DJ", "单价", "WBJE", "外币金额", "JE", "金额")
 		{
-			AddColumn("XMMC", "品名及规格", null);
-			AddColumn("SL", "数量", null);
-			AddColumn("DJ", "单价", null);
-			AddColumn("WBJE", "外币金额", "n2");
-			AddColumn("JE", "金额", "n2");
 		}
 
 		public string Liush

@@ -8,13 +8,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
 	/// </summary>
 	public class FormXmTYPM : FormXmBase
 	{
-		public FormXmTYPM() : base("LSH")
+		public FormXmTYPM() : base("LSH", "XMMC", "项目名称", "JLDW", "计量单位", "SL", "数量", "DJ", "单价", "JE", "金额")
 		{
-			AddColumn("XMMC", "项目名称", null);
-			AddColumn("JLDW", "计量单位", null);
-			AddColumn("SL", "数量", null);
-			AddColumn("DJ", "单价", null);
-			AddColumn("JE", "金额", "n2");
 		}
 
 		public string Liush

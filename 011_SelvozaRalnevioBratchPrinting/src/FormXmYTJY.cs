@@ -8,10 +8,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
 	/// </summary>
 	public class FormXmYTJY : FormXmBase
 	{
-		public FormXmYTJY() : base("XH")
+		public FormXmYTJY() : base("XH", "XMMC", "代办费项目", "JE", "金额")
 		{
-			AddColumn("XMMC", "代办费项目", null);
-			AddColumn("JE", "金额", "n2");
 		}
 
 		public string XH

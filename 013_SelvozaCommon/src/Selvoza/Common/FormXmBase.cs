@@ -94,6 +94,14 @@ namespace Selvoza.Common
 
 		private void FormXmBase_Load(object sender, EventArgs e)
 		{
+			this.dataGridViewXm.DataSource = Rows();
+		}
+
+		/// <summary>
+		/// 要显示的明细：开票记录 JLID 的项目明细
+		/// </summary>
+		protected virtual object Rows()
+		{
 			OleDbDataAdapter adapter = new OleDbDataAdapter("select * from KPJL_MX where KPJLID = @KPJLID order by XH, JLID", Database.Instance.ConnectionString);
 			OleDbParameter parameter = adapter.SelectCommand.CreateParameter();
 			parameter.ParameterName = "@KPJLID";
@@ -101,7 +109,7 @@ namespace Selvoza.Common
 			adapter.SelectCommand.Parameters.Add(parameter);
 			DataTable table = new DataTable("KPJL_MX");
 			adapter.Fill(table);
-			this.dataGridViewXm.DataSource = table;
+			return table;
 		}
 	}
 }
