@@ -256,6 +256,22 @@ namespace Selvoza.Common
 		}
 
 		/// <summary>
+		/// 带参数（名称、值成对给出）的查询
+		/// </summary>
+		internal static DataTable Select(string sql, params object[] parameters)
+		{
+			DataTable table = new DataTable();
+			using (OleDbConnection connection = new OleDbConnection(Database.Instance.ConnectionString))
+			{
+				OleDbDataAdapter adapter = new OleDbDataAdapter();
+				adapter.SelectCommand = new OleDbCommand(sql, connection);
+				AddParameters(adapter.SelectCommand, parameters);
+				adapter.Fill(table);
+			}
+			return table;
+		}
+
+		/// <summary>
 		/// 给语句加参数（名称、值成对给出）
 		/// </summary>
 		internal static void AddParameters(OleDbCommand command, object[] parameters)

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
 using System.Windows.Forms;
 using Selvoza.Data;
 
@@ -102,14 +101,7 @@ namespace Selvoza.Common
 		/// </summary>
 		protected virtual object Rows()
 		{
-			OleDbDataAdapter adapter = new OleDbDataAdapter("select * from KPJL_MX where KPJLID = @KPJLID order by XH, JLID", Database.Instance.ConnectionString);
-			OleDbParameter parameter = adapter.SelectCommand.CreateParameter();
-			parameter.ParameterName = "@KPJLID";
-			parameter.Value = int.Parse(this.jlid);
-			adapter.SelectCommand.Parameters.Add(parameter);
-			DataTable table = new DataTable("KPJL_MX");
-			adapter.Fill(table);
-			return table;
+			return ClassCommonPELSADEX.Select("select * from KPJL_MX where KPJLID = @KPJLID order by XH, JLID", "@KPJLID", int.Parse(this.jlid));
 		}
 	}
 }

@@ -66,7 +66,7 @@ namespace Selvoza.Ralnevio.App
 		/// </summary>
 		public string[] GetFapdmAndFaphm()
 		{
-			DataTable fpb = Select("SELECT FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID ORDER BY FPBID", "@KPJID", ApplicationManager.Instance.KPJID);
+			DataTable fpb = ClassCommonPELSADEX.Select("SELECT FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID ORDER BY FPBID", "@KPJID", ApplicationManager.Instance.KPJID);
 			foreach (DataRow row in fpb.Rows)
 			{
 				string fphm = ClassCommonPELSADEX.Instance.GetFPTZMinKYH(row["FPDM"].ToString(), row["FPHS"].ToString(), row["FPHZ"].ToString(), null);
@@ -175,7 +175,7 @@ namespace Selvoza.Ralnevio.App
 				message = CheckYfp(root.SelectSingleNode("YFPDM").InnerText, root.SelectSingleNode("YFPHM").InnerText, je);
 			if (message != string.Empty)
 				return message;
-			DataTable fpb = Select("SELECT FPBID, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID AND FPDM = @FPDM AND FPHS <= @FPHM AND FPHZ >= @FPHM",
+			DataTable fpb = ClassCommonPELSADEX.Select("SELECT FPBID, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID AND FPDM = @FPDM AND FPHS <= @FPHM AND FPHZ >= @FPHM",
 				"@KPJID", ApplicationManager.Instance.KPJID, "@FPDM", fpdm, "@FPHM", fphm);
 			if (fpb.Rows.Count == 0)
 				return "发票" + fpdm + " " + fphm + "不在启用的发票簿中！";
@@ -224,7 +224,7 @@ namespace Selvoza.Ralnevio.App
 		/// </summary>
 		private static string CheckKaiJ(string fpdm, string kplx, decimal je, string fkrmc)
 		{
-			foreach (DataRow row in Select("SELECT KPJZRQ, KPJZBZ FROM HD_FPZL WHERE FPDM = @FPDM", "@FPDM", fpdm).Rows)
+			foreach (DataRow row in ClassCommonPELSADEX.Select("SELECT KPJZRQ, KPJZBZ FROM HD_FPZL WHERE FPDM = @FPDM", "@FPDM", fpdm).Rows)
 			{
 				if (row["KPJZBZ"].ToString() == "1")
 					return "发票代码" + fpdm + "已被禁止开票！";
@@ -245,31 +245,16 @@ namespace Selvoza.Ralnevio.App
 		/// </summary>
 		private static string CheckYfp(string yfpdm, string yfphm, decimal je)
 		{
-			DataTable yfp = Select("SELECT JE FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID = 0", "@FPDM", yfpdm, "@FPHM", yfphm);
+			DataTable yfp = ClassCommonPELSADEX.Select("SELECT JE FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID = 0", "@FPDM", yfpdm, "@FPHM", yfphm);
 			if (yfp.Rows.Count == 0)
 				return "原发票" + yfpdm + " " + yfphm + "不是已开具的正常发票！";
-			if (Select("SELECT JLID FROM KPJL WHERE YFPDM = @FPDM AND YFPHM = @FPHM AND KPLXID = 2", "@FPDM", yfpdm, "@FPHM", yfphm).Rows.Count > 0)
+			if (ClassCommonPELSADEX.Select("SELECT JLID FROM KPJL WHERE YFPDM = @FPDM AND YFPHM = @FPHM AND KPLXID = 2", "@FPDM", yfpdm, "@FPHM", yfphm).Rows.Count > 0)
 				return "原发票" + yfpdm + " " + yfphm + "已开过退票！";
 			if (-je > Convert.ToDecimal(yfp.Rows[0]["JE"]))
 				return "退票金额不能超过原发票金额" + Convert.ToDecimal(yfp.Rows[0]["JE"]).ToString("n2") + "元！";
 			return string.Empty;
 		}
 
-		/// <summary>
-		/// 带参数（名称、值成对给出）的查询
-		/// </summary>
-		private static DataTable Select(string sql, params object[] parameters)
-		{
-			DataTable table = new DataTable();
-			using (OleDbConnection connection = new OleDbConnection(Database.Instance.ConnectionString))
-			{
-				OleDbDataAdapter adapter = new OleDbDataAdapter();
-				adapter.SelectCommand = new OleDbCommand(sql, connection);
-				ClassCommonPELSADEX.AddParameters(adapter.SelectCommand, parameters);
-				adapter.Fill(table);
-			}
-			return table;
-		}
 		#endregion
 
 		#region 创建开票窗口
@@ -330,7 +315,7 @@ namespace Selvoza.Ralnevio.App
 		public FormInvoiceKaiP CreateKaiPShown()
 		{
 			object fpdm = ClassCommonPELSADEX.Execute(null, true, "SELECT FPDM FROM KPJL WHERE JLID = (SELECT MAX(JLID) FROM KPJL WHERE KPJID = @KPJID)", "@KPJID", ApplicationManager.Instance.KPJID);
-			DataTable kpjl = Select("SELECT FPHM, KPZLID, KPLXID, KPRQ, PMXX FROM KPJL WHERE FPDM = @FPDM ORDER BY FPHM", "@FPDM", fpdm);
+			DataTable kpjl = ClassCommonPELSADEX.Select("SELECT FPHM, KPZLID, KPLXID, KPRQ, PMXX FROM KPJL WHERE FPDM = @FPDM ORDER BY FPHM", "@FPDM", fpdm);
 			if (kpjl.Rows.Count == 0)
 			{
 				StaticLib.PromptMsg("还没有开具发票！");
@@ -385,7 +370,7 @@ namespace Selvoza.Ralnevio.App
 			}
 			if (datas.InvoicePmxx == string.Empty && !tstp)
 			{
-				datas.InvoicePmxx = Select("SELECT PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM", "@FPDM", yfpdm, "@FPHM", yfphm).Rows[0]["PMXX"].ToString();
+				datas.InvoicePmxx = ClassCommonPELSADEX.Select("SELECT PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM", "@FPDM", yfpdm, "@FPHM", yfphm).Rows[0]["PMXX"].ToString();
 				dbPmxx = true;
 			}
 			FormInvoiceTuiP form = new FormInvoiceTuiP();
@@ -402,7 +387,7 @@ namespace Selvoza.Ralnevio.App
 		/// </summary>
 		public FormInvoiceChongD CreateChongD(string fpdm, string fphm)
 		{
-			DataTable kpjl = Select("SELECT KPZLID, PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID <> 1", "@FPDM", fpdm, "@FPHM", fphm);
+			DataTable kpjl = ClassCommonPELSADEX.Select("SELECT KPZLID, PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID <> 1", "@FPDM", fpdm, "@FPHM", fphm);
 			if (kpjl.Rows.Count == 0)
 			{
 				StaticLib.PromptMsg("没有找到可重打的发票：" + fpdm + " " + fphm);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Data.OleDb;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Xml;
@@ -166,15 +165,8 @@ namespace Selvoza.Common.App
 		/// </summary>
 		protected void ShowOldInvoice(string fphm)
 		{
-			object pmxx;
-			using (OleDbConnection connection = new OleDbConnection(Database.Instance.ConnectionString))
-			{
-				connection.Open();
-				OleDbCommand command = new OleDbCommand("SELECT PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM", connection);
-				AddParameter(command, "@FPDM", invoiceCommonDatas.Fapdm);
-				AddParameter(command, "@FPHM", fphm);
-				pmxx = command.ExecuteScalar();
-			}
+			object pmxx = ClassCommonPELSADEX.Execute(null, true, "SELECT PMXX FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM",
+				"@FPDM", invoiceCommonDatas.Fapdm, "@FPHM", fphm);
 			if (pmxx == null || pmxx == DBNull.Value)
 				return;
 
@@ -188,14 +180,6 @@ namespace Selvoza.Common.App
 			SetInvoiceCommomDatas(invoiceCommonDatas);
 			userControlInvioce.SetInvoiceForShown(invoiceCommonDatas.InvoicePmxx, invoiceCommonDatas.PMXXBB);
 			userControlInvioce.DisabledUIInputControl();
-		}
-
-		private static void AddParameter(OleDbCommand command, string name, object value)
-		{
-			OleDbParameter parameter = command.CreateParameter();
-			parameter.ParameterName = name;
-			parameter.Value = value;
-			command.Parameters.Add(parameter);
 		}
 	}
 }
