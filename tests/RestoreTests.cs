@@ -124,24 +124,12 @@ namespace Selvoza.Tests
 		/// <summary>Clicks 恢复 with the file named, answers every message box with Yes/OK and returns their texts.</summary>
 		private static string[] ClickRestore(string fileName)
 		{
-			List<string> messages = new List<string>();
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form open in Application.OpenForms)
-					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
-					{
-						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.Yes;
-						return;
-					}
-			};
-			timer.Start();
 			FormRestore form = new FormRestore();
 			form.Controls["textBoxFileName"].Text = fileName;
-			typeof(FormRestore).GetMethod("buttonOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-			timer.Dispose();
+			List<string> messages = TestDatabase.Answering(delegate
+			{
+				typeof(FormRestore).GetMethod("buttonOk_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+			}, DialogResult.Yes);
 			form.Dispose();
 			return messages.ToArray();
 		}

@@ -45,6 +45,12 @@ namespace Selvoza.Tests
 		/// <summary>Runs the action, answers every message box with OK and returns their texts.</summary>
 		public static List<string> Answering(Action action)
 		{
+			return Answering(action, DialogResult.OK);
+		}
+
+		/// <summary>Runs the action, answers every message box with the given answer and returns their texts.</summary>
+		public static List<string> Answering(Action action, DialogResult answer)
+		{
 			List<string> messages = new List<string>();
 			Timer timer = new Timer();
 			timer.Interval = 50;
@@ -54,7 +60,7 @@ namespace Selvoza.Tests
 					if (open.GetType().Name == "MessageBoxForm" && open.DialogResult == DialogResult.None)
 					{
 						messages.Add((string)open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open));
-						open.DialogResult = DialogResult.OK;
+						open.DialogResult = answer;
 						return;
 					}
 			};

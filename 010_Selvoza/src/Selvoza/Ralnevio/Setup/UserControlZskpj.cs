@@ -181,24 +181,34 @@ namespace Selvoza.Ralnevio.Setup
 			row["KPJBH"] = f.BJBH;
 			row["KPJMC"] = f.BJMC;
 			string[] columns = new string[] { "KPJID", "KPJBH", "KPJMC" };
+			if (!SaveKpj(ESysExcepInfos.SAVE_FAIL))
+				return;
+			string sql = isNew ? Database.Instance.GetInsertCommandSqlString(tab, row, columns)
+				: Database.Instance.GetUpdateCommandSqlString(tab, row, new string[] { "KPJBH", "KPJMC" }, new string[] { "KPJID" });
+			Database.WriteSqlLog(new KPLog("KPJ", sql));
+			row.AcceptChanges();
+		}
+
+		/// <summary>
+		/// 保存开票机表的修改；失败时提示、撤销修改并返回 false
+		/// </summary>
+		private bool SaveKpj(ESysExcepInfos failKey)
+		{
 			try
 			{
 				Database.Instance.UpdateDataSet(dataSetKpj, "KPJ");
+				return true;
 			}
 			catch (Exception ex)
 			{
-				string msg = ApplicationManager.Instance.FindExcepInfosByKey(ESysExcepInfos.SAVE_FAIL.ToString("G"));
+				string msg = ApplicationManager.Instance.FindExcepInfosByKey(failKey.ToString("G"));
 				if (msg == string.Empty)
 					msg = ex.Message;
 				StaticLib.PromptMsg(msg, this.FindForm());
 				StaticLib.WrtieErrorLog(ex.Message + "\r\n" + ex.StackTrace);
 				dataSetKpj.RejectChanges();
-				return;
+				return false;
 			}
-			string sql = isNew ? Database.Instance.GetInsertCommandSqlString(tab, row, columns)
-				: Database.Instance.GetUpdateCommandSqlString(tab, row, new string[] { "KPJBH", "KPJMC" }, new string[] { "KPJID" });
-			Database.WriteSqlLog(new KPLog("KPJ", sql));
-			row.AcceptChanges();
 		}
 
 		private void buttonAdd_Click(object sender, System.EventArgs e)
@@ -230,20 +240,8 @@ namespace Selvoza.Ralnevio.Setup
 			if (StaticLib.OptionMsg("请问是否删除该开票机？") != DialogResult.Yes)
 				return;
 			row.Delete();
-			try
-			{
-				Database.Instance.UpdateDataSet(dataSetKpj, "KPJ");
-			}
-			catch (Exception ex)
-			{
-				string msg = ApplicationManager.Instance.FindExcepInfosByKey(ESysExcepInfos.DEL_FAIL.ToString("G"));
-				if (msg == string.Empty)
-					msg = ex.Message;
-				StaticLib.PromptMsg(msg, this.FindForm());
-				StaticLib.WrtieErrorLog(ex.Message + "\r\n" + ex.StackTrace);
-				dataSetKpj.RejectChanges();
+			if (!SaveKpj(ESysExcepInfos.DEL_FAIL))
 				return;
-			}
 			Database.WriteSqlLog(new KPLog("KPJ", string.Format("delete from KPJ where KPJID = {0}", kpjid)));
 		}
 	}
