@@ -79,7 +79,11 @@ namespace Selvoza.Tests
 			Assert.Equal(100, Count("FP_TZ", "ZTID = 0"));
 			Assert.Equal("加锁", View(fpkc).GetDataRow(0)["ZT"]);
 
-			Run(delegate { Click(fpkc, "buttonQiY"); }, Pick(0));
+			// 启用 offers only books of no kind yet or of the current kind
+			Database.Instance.ExecuteNonQuery("UPDATE FPB_TZ SET KPZLID = 2 WHERE FPHS <> '00000001'");
+			int offered = -1;
+			Run(delegate { Click(fpkc, "buttonQiY"); }, delegate(Form f) { offered = ((ListBox)f.Controls.Find("listBoxFPB", true)[0]).Items.Count; Pick(0)(f); });
+			Assert.Equal(1, offered);
 			Assert.Equal(1, Count("FPB_TZ", "ZTID = 3 AND FPHS = '00000001' AND KPZLID = 1"));
 			Assert.Equal(1, Count("FPB_LS", "CZLX = 2"));
 			Assert.Equal("启用", View(fpkc).GetDataRow(0)["ZT"]);

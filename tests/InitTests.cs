@@ -115,7 +115,9 @@ namespace Selvoza.Tests
 			Assert.Equal(1, Database.Instance.ExecuteScalar("KPJ"));
 			Assert.Equal(1, Database.Instance.ExecuteScalar("FPB_TZ", "FPDM = '131011260101' AND KPJID = 1 AND GPJLID IS NOT NULL", null));
 			Assert.Equal(50, Database.Instance.ExecuteScalar("FP_TZ", "FPHM BETWEEN '00000101' AND '00000150' AND ZTID = 0", null));
-			Assert.Equal(50, Convert.ToInt32(Database.Instance.ExecuteScalar2("SELECT QCJCFS FROM YD", null)));
+			// the opening books are this month's stock-in, counted once: none in the opening stock
+			Assert.Equal(50, Convert.ToInt32(Database.Instance.ExecuteScalar2("SELECT SUM(FS) FROM FPB_TZ WHERE RKYD = '" + manager.YD + "'", null)));
+			Assert.Equal(0, Convert.ToInt32(Database.Instance.ExecuteScalar2("SELECT QCJCFS FROM YD", null)));
 		}
 
 		[Fact]

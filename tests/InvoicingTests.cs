@@ -113,6 +113,24 @@ namespace Selvoza.Tests
 				Assert.Equal("上海乙公司", Field<ComboBox>(face, "comboBoxFukdwmc").Text);
 				form.GetType().GetMethod("buttonUp_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
 				Assert.Equal("上海甲公司", Field<ComboBox>(face, "comboBoxFukdwmc").Text);
+				// an issued invoice is only shown: closing offers no draft to save
+				Assert.False(face.NeedPromptOnClose());
+			}
+		}
+
+		[Fact]
+		public void ADraftIsReadBackOnlyIntoAFaceOfItsKind()
+		{
+			Assert.Equal("", ClassPELSADEX.Instance.SaveFPToXml(FaceXml("上海甲公司", "100", "0").Replace("<HY>", "<KPZLID>1</KPZLID><KPLXID>0</KPLXID><HY>")));
+			ApplicationManager.Instance.KPZLID = 5;
+			using (FormInvoiceKaiP form = ClassPELSADEX.Instance.CreateKaiP())
+			{
+				Exception error = null;
+				System.Threading.ThreadExceptionEventHandler failed = delegate(object sender, System.Threading.ThreadExceptionEventArgs e) { error = e.Exception; };
+				Application.ThreadException += failed;
+				Open(form, null);
+				Application.ThreadException -= failed;
+				Assert.Null(error);
 			}
 		}
 
@@ -137,6 +155,8 @@ namespace Selvoza.Tests
 		[Fact]
 		public void ReprintCountsThePrints()
 		{
+			string log = System.IO.Path.Combine(Application.StartupPath, "Log", "KPLog", "310101000000001", "kplog" + DateTime.Now.ToString("yyyyMM") + ".txt");
+			System.IO.File.Delete(log);
 			Assert.Equal("", Issue("上海甲公司", 100m));
 			ClassPELSADEX.Instance.UpdateKaipzt(ClassPELSADEX.Instance.FAPZT_PRINTED);
 			using (FormInvoiceChongD form = ClassPELSADEX.Instance.CreateChongD(Fpdm, "00000101"))
@@ -148,6 +168,8 @@ namespace Selvoza.Tests
 			}
 			Assert.Single(pages);
 			Assert.Equal(2, Convert.ToInt32(Scalar("SELECT DYCS FROM KPJL WHERE FPHM = '00000101'")));
+			// the count goes into the month's issuing log, which a restore replays
+			Assert.Contains("UPDATE KPJL SET DYCS = 2 WHERE FPDM = '" + Fpdm + "' AND FPHM = '00000101'", System.IO.File.ReadAllText(log));
 		}
 
 		[Fact]

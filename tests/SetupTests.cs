@@ -187,6 +187,17 @@ namespace Selvoza.Tests
 		}
 
 		[Fact]
+		public void EditingTheAdministratorKeepsItsRole()
+		{
+			form.Dispose();
+			Database.Instance.ExecuteNonQuery("INSERT INTO KPR (XM, DLM, PASSWORD, KPRJS) VALUES ('赵六', 'zl', '" + StaticLib.Encrypt("1") + "', 1)");
+			form = Login("zl", "1");
+			Answer<FormKpr>(f => { f.XingM = "管理员甲"; f.AcceptButton.PerformClick(); });
+			Click(Find<UserControlKpr>(Open<UserControlKprsz>("KPRSZ"), k => k.LoginName == "admin"), "修改");
+			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT KPRJS FROM KPR WHERE XM = '管理员甲'")));
+		}
+
+		[Fact]
 		public void GoodsAreAddedEditedAndDeleted()
 		{
 			UserControlHpxm panel = Open<UserControlHpxm>("HPXMSZ");
@@ -253,6 +264,15 @@ namespace Selvoza.Tests
 			import(Open<UserControlKh>("KHXXSZ"), typeof(FormKHImport));
 			Assert.Equal(new string[] { "新增 2 条，覆盖 0 条，失败 1 条。", "第4行：纳税人识别号应为15、18或20位字母或数字！" }, results);
 			Assert.Equal(1, Count("KH", "KHMC = '甲公司' AND NSRSBM = '310101000000002' AND LXR = '张三' AND SHBZ = 0"));
+
+			// the goods as 导出 writes them import again
+			results.Clear();
+			xls = Path.Combine(TestDatabase.Root, "HPXM.xls");
+			Selvoza.Ralnevio.Home.SJSC.ExportExcel(xls, (GridView)Find<GridControl>(Open<UserControlHpxm>("HPXMSZ"), g => true).MainView);
+			string error;
+			Assert.Equal(2, DataBaseExcel.LoadHPDataSet(xls, out error).Tables["HP"].Rows.Count);
+			import(Open<UserControlHpxm>("HPXMSZ"), typeof(FormHPImport));
+			Assert.Equal(new string[] { "新增 0 条，覆盖 2 条，失败 0 条。" }, results);
 		}
 
 		[Fact]
@@ -318,6 +338,13 @@ namespace Selvoza.Tests
 			Assert.Equal("国税统一发票（大票面）", kinds.Text);
 			kinds.SelectedIndex = kinds.FindStringExact("交通运输业发票");
 			Click(kind, "确定");
+			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
+
+			// the new kind is taken up at once: by new goods, and by 基本设置 saved afterwards
+			Answer<FormHpxm>(f => { f.HPMC = "运费"; f.AcceptButton.PerformClick(); });
+			Click(Open<UserControlHpxm>("HPXMSZ"), "增加货品");
+			Assert.Equal(1, Count("HP", "HPMC = '运费' AND KPZLID = 5"));
+			Click(Open<UserControlJbszDj>("JBSZ"), "保存");
 			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
 		}
 

@@ -597,7 +597,11 @@ namespace Selvoza.Data
                 DJKPBZ = (reader["DJKPBZ"] == DBNull.Value)? (short)0 : short.Parse(reader["DJKPBZ"].ToString());
                 ZJBZ = reader["ZJBZ"] != DBNull.Value ? (short)reader["ZJBZ"] : 0;
                 DKDWBZ = reader["DKDWBZ"] != DBNull.Value ? (short)reader["DKDWBZ"] : (short)0;
-                KPZLID = (reader["KPZLID"] == DBNull.Value) ? (short)0 : (short)reader["KPZLID"];
+                short kpzlid = (reader["KPZLID"] == DBNull.Value) ? (short)0 : (short)reader["KPZLID"];
+                //开票种类变了，发票纸尺寸随新的开票种类
+                if (kpzlid != KPZLID)
+                    this.fpSizeHeight = this.fpSizeWidth = 0;
+                KPZLID = kpzlid;
                 // 最新开票时间
                 ZXKPSJ = (reader["ZXKPSJ"] == DBNull.Value) ? DateTime.Now : (DateTime)reader["ZXKPSJ"];
                 
@@ -1233,10 +1237,15 @@ namespace Selvoza.Data
         /// <summary>
         /// 外资信息保存到配置文件
         /// </summary>
-        /// <param name="wzxx">string[]为所获取的结果,0位是外资代码1位是外资名称</param>
+        /// <param name="wzxx">string[]为所获取的结果,0位是外资代码1位是外资名称；null表示不是外资企业，删除外资信息</param>
         public void SaveWzxxInfoToConfigFile(string[] wzxx)
         {
-            if (wzxx == null || wzxx.Length < 2) return;
+            if (wzxx == null)
+            {
+                OptionXmlUtil.RemoveNode(SysConfigFilePath, "Wz/NSRSBM_" + this.NSRSBM);
+                return;
+            }
+            if (wzxx.Length < 2) return;
 
             string wzdm = wzxx[0];
             OptionXmlUtil.SetNodeValue(SysConfigFilePath, "Wz/NSRSBM_" + this.NSRSBM + "/WZDM", wzdm);

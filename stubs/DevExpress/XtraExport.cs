@@ -1,12 +1,11 @@
 // Stand-in for the DevExpress suite (over plain WinForms): DevExpress.XtraExport and
 // DevExpress.XtraGrid.Export, the export of a grid view's rows (visible columns, view order) to
-// an Excel workbook (SpreadsheetML .xls), a tab-separated text file or an HTML table.
+// an Excel worksheet (.xls, Excel 4.0 format), a tab-separated text file or an HTML table.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using System.Xml;
 using DevExpress.XtraExport;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
@@ -109,47 +108,55 @@ namespace DevExpress.XtraGrid.Export
 			return code >= TypeCode.SByte && code <= TypeCode.Decimal;
 		}
 
+		/// <summary>
+		/// Excel 4.0 工作表（BIFF4，Excel 与 Jet 的 Excel 驱动都能读）：第一行是列标题，
+		/// 文本按代码页 936（简体中文）写，数字写成数字。
+		/// </summary>
 		private static void WriteXls(string fileName, List<GridColumn> columns, List<object[]> rows)
 		{
-			const string ns = "urn:schemas-microsoft-com:office:spreadsheet";
-			XmlWriterSettings settings = new XmlWriterSettings();
-			settings.Indent = true;
-			settings.Encoding = new UTF8Encoding(false);
-			using (XmlWriter writer = XmlWriter.Create(fileName, settings))
+			Encoding gbk = Encoding.GetEncoding(936);
+			List<object[]> all = new List<object[]>();
+			object[] header = new object[columns.Count];
+			for (int j = 0; j < columns.Count; j++)
+				header[j] = columns[j].Caption;
+			all.Add(header);
+			all.AddRange(rows);
+			using (BinaryWriter writer = new BinaryWriter(File.Create(fileName)))
 			{
-				writer.WriteStartDocument();
-				writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
-				writer.WriteStartElement(string.Empty, "Workbook", ns);
-				writer.WriteAttributeString("xmlns", "ss", null, ns);
-				writer.WriteStartElement(string.Empty, "Worksheet", ns);
-				writer.WriteAttributeString("ss", "Name", ns, "Sheet1");
-				writer.WriteStartElement(string.Empty, "Table", ns);
-				List<object[]> all = new List<object[]>();
-				object[] header = new object[columns.Count];
-				for (int j = 0; j < columns.Count; j++)
-					header[j] = columns[j].Caption;
-				all.Add(header);
-				all.AddRange(rows);
-				foreach (object[] row in all)
+				WriteRecord(writer, 0x0409, new byte[] { 0, 0, 0x10, 0, 0, 0 });	// BOF：工作表
+				WriteRecord(writer, 0x0042, BitConverter.GetBytes((ushort)936));	// CODEPAGE
+				for (int r = 0; r < all.Count; r++)
 				{
-					writer.WriteStartElement(string.Empty, "Row", ns);
-					foreach (object value in row)
+					for (int c = 0; c < all[r].Length; c++)
 					{
-						writer.WriteStartElement(string.Empty, "Cell", ns);
-						if (value != null && value != DBNull.Value)
+						object value = all[r][c];
+						if (value == null || value == DBNull.Value)
+							continue;
+						MemoryStream cell = new MemoryStream();
+						BinaryWriter data = new BinaryWriter(cell);
+						data.Write((ushort)r);
+						data.Write((ushort)c);
+						data.Write((ushort)0);
+						if (IsNumber(value))
+							data.Write(Convert.ToDouble(value));
+						else
 						{
-							writer.WriteStartElement(string.Empty, "Data", ns);
-							writer.WriteAttributeString("ss", "Type", ns, IsNumber(value) ? "Number" : "String");
-							writer.WriteString(IsNumber(value) ? Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)
-								: Text(value));
-							writer.WriteEndElement();
+							byte[] text = gbk.GetBytes(Text(value));
+							data.Write((ushort)text.Length);
+							data.Write(text);
 						}
-						writer.WriteEndElement();
+						WriteRecord(writer, IsNumber(value) ? 0x0203 : 0x0204, cell.ToArray());	// NUMBER 或 LABEL
 					}
-					writer.WriteEndElement();
 				}
-				writer.WriteEndDocument();
+				WriteRecord(writer, 0x000A, new byte[0]);	// EOF
 			}
+		}
+
+		private static void WriteRecord(BinaryWriter writer, int id, byte[] data)
+		{
+			writer.Write((ushort)id);
+			writer.Write((ushort)data.Length);
+			writer.Write(data);
 		}
 
 		private static void WriteText(string fileName, List<GridColumn> columns, List<object[]> rows, bool html)

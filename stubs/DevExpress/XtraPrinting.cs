@@ -386,6 +386,22 @@ namespace DevExpress.XtraPrinting.Preview
 	/// </summary>
 	public class PrintPreviewForm : PrintPreviewDialog
 	{
+		/// <summary>
+		/// Mono 的预览窗口的打印按钮（工具栏第一个按钮）不打印：在这里把文档打印到它的打印机。
+		/// </summary>
+		public PrintPreviewForm()
+		{
+			foreach (Control control in this.Controls)
+			{
+				ToolBar toolBar = control as ToolBar;
+				if (toolBar != null)
+					toolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
+					{
+						if (toolBar.Buttons.IndexOf(e.Button) == 0)
+							this.Document.Print();
+					};
+			}
+		}
 	}
 }
 

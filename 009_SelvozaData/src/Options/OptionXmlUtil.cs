@@ -167,6 +167,26 @@ namespace Selvoza.Data.Options
 
 
 		/// <summary>
+		/// 删除节点（连同其子节点）
+		/// </summary>
+		public static void RemoveNode(string filePath,string nodeName)
+		{
+			if (!File.Exists(filePath))
+			{
+				return;
+			}
+			XmlDocument xdoc = new XmlDocument();
+			xdoc.XmlResolver = null;
+			xdoc.Load(filePath);
+			XmlNode xNode = xdoc.DocumentElement.SelectSingleNode(nodeName);
+			if (xNode != null)
+			{
+				xNode.ParentNode.RemoveChild(xNode);
+				xdoc.Save(filePath);
+			}
+		}
+
+		/// <summary>
 		/// 取节点值
 		/// </summary>
 		/// <param name="filePath"></param>

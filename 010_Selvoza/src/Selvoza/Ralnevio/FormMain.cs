@@ -89,6 +89,8 @@ namespace Selvoza.Ralnevio
 			menuItemYjz.Visible = grant[EAuthority.yue_jie_zhuan];
 			menuItemYht.Visible = grant[EAuthority.yue_jie_zhuan];
 			menuItemBratchPrinting.Visible = grant[EAuthority.pi_liang_da_piao];
+			menuItemUpdate.Visible = grant[EAuthority.ruan_jian_geng_xin];
+			menuItemRestore.Visible = grant[EAuthority.shu_ju_hui_fu];
 			menuItemKaiP.Visible = grant[EAuthority.zheng_chang_kai_piao];
 			menuItemKaiPShown.Visible = grant[EAuthority.kai_piao_cha_xun];
 			menuItemTuiP.Visible = grant[EAuthority.kai_tui_piao];

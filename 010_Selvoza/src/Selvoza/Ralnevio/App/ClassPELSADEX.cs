@@ -9,6 +9,7 @@ using System.Xml;
 using Selvoza.Common;
 using Selvoza.Common.App.Entities;
 using Selvoza.Data;
+using Selvoza.Data.DataKPLog;
 using Selvoza.Lib;
 
 namespace Selvoza.Ralnevio.App
@@ -88,7 +89,9 @@ namespace Selvoza.Ralnevio.App
 
 		private static string ReadDraft(string kplx)
 		{
-			return File.Exists(DraftFile(kplx)) ? File.ReadAllText(DraftFile(kplx), Encoding.UTF8) : string.Empty;
+			string draft = File.Exists(DraftFile(kplx)) ? File.ReadAllText(DraftFile(kplx), Encoding.UTF8) : string.Empty;
+			//草稿只读回同一开票种类的票面
+			return draft.Contains("<KPZLID>" + ApplicationManager.Instance.KPZLID + "</KPZLID>") ? draft : string.Empty;
 		}
 
 		/// <summary>
@@ -118,7 +121,10 @@ namespace Selvoza.Ralnevio.App
 			if (kaipzt != FAPZT_PRINTED)
 				return;
 			if (kpFphm != string.Empty)
+			{
 				ClassCommonPELSADEX.Execute(null, false, "UPDATE KPJL SET DYCS = 1 WHERE FPDM = @FPDM AND FPHM = @FPHM", "@FPDM", kpFpdm, "@FPHM", kpFphm);
+				WriteDycsLog(kpFpdm, kpFphm, 1);
+			}
 			if (draftFile != string.Empty)
 				File.Delete(draftFile);
 		}
@@ -158,7 +164,18 @@ namespace Selvoza.Ralnevio.App
 		public string RePrintFP(string fpdm, string fphm)
 		{
 			object count = ClassCommonPELSADEX.Execute(null, false, "UPDATE KPJL SET DYCS = DYCS + 1 WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID <> 1", "@FPDM", fpdm, "@FPHM", fphm);
-			return Convert.ToInt32(count) == 0 ? "没有找到可重打的发票：" + fpdm + " " + fphm : string.Empty;
+			if (Convert.ToInt32(count) == 0)
+				return "没有找到可重打的发票：" + fpdm + " " + fphm;
+			WriteDycsLog(fpdm, fphm, Convert.ToInt32(ClassCommonPELSADEX.Execute(null, true, "SELECT DYCS FROM KPJL WHERE FPDM = @FPDM AND FPHM = @FPHM AND KPLXID <> 1", "@FPDM", fpdm, "@FPHM", fphm)));
+			return string.Empty;
+		}
+
+		/// <summary>
+		/// 开票日志：数据恢复时重做发票的打印次数
+		/// </summary>
+		private static void WriteDycsLog(string fpdm, string fphm, int dycs)
+		{
+			Database.WriteSqlLog(new KPLog("KPJL", string.Format("UPDATE KPJL SET DYCS = {0} WHERE FPDM = '{1}' AND FPHM = '{2}'", dycs, fpdm.Replace("'", "''"), fphm.Replace("'", "''"))));
 		}
 
 		private string KaiJ(string fpdm, string fphm, string xml, bool tstp)

@@ -17,7 +17,8 @@ namespace Selvoza.Ralnevio.Home
 
 		protected override string FPBFilter
 		{
-			get { return "ZTID = 2 and KPJID = " + ApplicationManager.Instance.KPJID; }
+			//还没有开票种类或属于当前开票种类的发票簿
+			get { return "ZTID = 2 and KPJID = " + ApplicationManager.Instance.KPJID + " and (KPZLID IS NULL or KPZLID = " + ApplicationManager.Instance.KPZLID + ")"; }
 		}
 
 		protected override string Operate(DataRow rowFPB)

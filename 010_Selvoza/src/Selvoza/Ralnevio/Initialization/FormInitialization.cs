@@ -189,12 +189,10 @@ namespace Selvoza.Ralnevio.Initialization
 
 				//期初发票簿
 				step = ESysExcepInfos.CSH_AddNewFpb_Excep;
-				int qcjcfs = 0;
 				DataTable fpb = this.userControlQcsjlr.DataSetFpb.Tables["FPB_TZ"].Copy();
 				foreach (DataRow row in fpb.Select())
 				{
 					ClassKpszManager.InsertFpb(row, transaction);
-					qcjcfs += int.Parse(row["FS"].ToString());
 				}
 
 				//开票限额和第一个开票月度
@@ -208,7 +206,8 @@ namespace Selvoza.Ralnevio.Initialization
 				ydRow["YD"] = yd;
 				ydRow["KSSJ"] = sj[0];
 				ydRow["JSSJ"] = sj[1];
-				ydRow["QCJCFS"] = qcjcfs;
+				//期初发票簿已记为本月入库（RKYD），月初结存为0
+				ydRow["QCJCFS"] = 0;
 				ds.Tables["YD"].Rows.Add(ydRow);
 				Database.Instance.UpdateDataSet(ds, new string[] { "YD" }, transaction);
 

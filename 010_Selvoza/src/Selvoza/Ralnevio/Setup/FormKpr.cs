@@ -37,11 +37,11 @@ namespace Selvoza.Ralnevio.Setup
 		{
 			InitializeComponent();
 			DataSet ds = new DataSet();
-			//企业管理员角色只属于admin
-			Database.Instance.LoadTable(ds, "DM_KPRJS", "SELECT JSID, JSMC FROM DM_KPRJS WHERE JSID <> 0 ORDER BY JSID", null);
+			//企业管理员角色只属于admin：新增时不列出，修改时只列出开票人原有的角色
+			Database.Instance.LoadTable(ds, "DM_KPRJS", "SELECT JSID, JSMC FROM DM_KPRJS ORDER BY JSID", null);
 			this.comboBoxJs.DisplayMember = "JSMC";
 			this.comboBoxJs.ValueMember = "JSID";
-			this.comboBoxJs.DataSource = ds.Tables["DM_KPRJS"];
+			this.comboBoxJs.DataSource = new DataView(ds.Tables["DM_KPRJS"], "JSID <> 0", "JSID", DataViewRowState.CurrentRows);
 			this.JueS = "2";
 		}
 
@@ -254,7 +254,10 @@ namespace Selvoza.Ralnevio.Setup
 			{
 				int jsid;
 				if (int.TryParse(value, out jsid))
+				{
+					((DataView)this.comboBoxJs.DataSource).RowFilter = "JSID <> 0 OR JSID = " + jsid;
 					this.comboBoxJs.SelectedValue = jsid;
+				}
 			}
 		}
 

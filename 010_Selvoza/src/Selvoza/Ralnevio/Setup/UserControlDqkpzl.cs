@@ -105,6 +105,7 @@ namespace Selvoza.Ralnevio.Setup
 				return;
 			}
 			Database.WriteSqlLog(new KPLog("KPZH", Database.Instance.GetUpdateCommandSqlString(dt, dt.Rows[0], new string[] { "KPZLID" }, null)));
+			ApplicationManager.Instance.LoadKPZH();
 			StaticLib.PromptMsg("当前开票种类已更换为“" + this.comboBoxKpzl.Text + "”。", this.FindForm());
 		}
 	}

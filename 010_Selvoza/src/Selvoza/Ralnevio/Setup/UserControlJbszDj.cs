@@ -160,6 +160,7 @@ namespace Selvoza.Ralnevio.Setup
 			// UserControlJbszDj
 			// 
 			this.Name = "UserControlJbszDj";
+			this.ParentChanged += new System.EventHandler(this.UserControlJbszDj_ParentChanged);
 			this.panelMain.ResumeLayout(false);
 			this.panelMain.PerformLayout();
 			this.ResumeLayout(false);
@@ -331,8 +332,17 @@ namespace Selvoza.Ralnevio.Setup
 
 			ApplicationManager.Instance.NSRSBM = this.textBoxNsrsbm.Text.Trim();
 			TypeWzxx wz = this.comboBoxWzxx.SelectedItem as TypeWzxx;
-			if (this.checkBoxWz.Checked && wz != null)
-				ApplicationManager.Instance.SaveWzxxInfoToConfigFile(new string[] { wz.WZDM, wz.WZMC });
+			ApplicationManager.Instance.SaveWzxxInfoToConfigFile(this.checkBoxWz.Checked && wz != null ? new string[] { wz.WZDM, wz.WZMC } : null);
+		}
+
+		/// <summary>
+		/// 设置窗口中再次显示时，开票种类取已保存的（可能已在“当前开票种类”中更换）
+		/// </summary>
+		private void UserControlJbszDj_ParentChanged(object sender, System.EventArgs e)
+		{
+			object kpzlid = Database.Instance.ExecuteScalar2("SELECT KPZLID FROM KPZH", null);
+			if (this.Parent != null && kpzlid != null && kpzlid != DBNull.Value)
+				this.comboBoxKpzl.SelectedValue = kpzlid;
 		}
 
 		private void checkBoxWz_CheckedChanged(object sender, System.EventArgs e)

@@ -144,8 +144,8 @@ namespace Selvoza.Common.App
 		/// </summary>
 		protected void SetFaPiaoPaperSize(PrintDocument printDocument)
 		{
-			if (Manager.PrinterName != null && Manager.PrinterName != string.Empty)
-				printDocument.PrinterSettings.PrinterName = Manager.PrinterName;
+			//没有设置过打印机时用系统默认的打印机
+			printDocument.PrinterSettings.PrinterName = Manager.PrinterName != null && Manager.PrinterName != string.Empty ? Manager.PrinterName : new PrinterSettings().PrinterName;
 			MJMCustomPrintForm.AddCustomPaperSize(printDocument.PrinterSettings.PrinterName, Manager.PaperName, Manager.CurrentFPSizeWidth, Manager.CurrentFPSizeHeight, false);
 			PaperSize paperSize = MJMCustomPrintForm.GetPaperSize(printDocument.PrinterSettings, Manager.PaperName);
 			printDocument.PrinterSettings.DefaultPageSettings.PaperSize = paperSize;
@@ -180,6 +180,8 @@ namespace Selvoza.Common.App
 			SetInvoiceCommomDatas(invoiceCommonDatas);
 			userControlInvioce.SetInvoiceForShown(invoiceCommonDatas.InvoicePmxx, invoiceCommonDatas.PMXXBB);
 			userControlInvioce.DisabledUIInputControl();
+			//已开发票只供查看，没有要保存的内容
+			userControlInvioce.SyncNewMxToOriginalTable();
 		}
 	}
 }
