@@ -130,13 +130,13 @@ namespace DevExpress.XtraPrinting
 		}
 
 		/// <summary>
-		/// 区高（打印单位 1/100 英寸）：给定的高度（屏幕像素）与文字实际所需的高度取大者。
+		/// 区高（页面单位，每 1/100 英寸 scale 个）：给定的高度（屏幕像素）与文字实际所需的高度取大者。
 		/// </summary>
-		internal float Height(Graphics graphics, float width)
+		internal float Height(Graphics graphics, float width, float scale)
 		{
 			float height = 0;
 			foreach (PageInfoBrick brick in this.bricks)
-				height = Math.Max(height, Math.Max(brick.height * 100f / 96f,
+				height = Math.Max(height, Math.Max(brick.height * 100f / 96f * scale,
 					graphics.MeasureString(Text(brick, 1, 1), brick.font, (int)width).Height));
 			return height;
 		}
@@ -330,10 +330,16 @@ namespace DevExpress.XtraPrinting
 		{
 			PrintableComponentLink link = this.link == null ? new PrintableComponentLink() : this.link;
 			Graphics graphics = e.Graphics;
-			RectangleF area = e.MarginBounds;
-			float rowHeight = link.font.GetHeight(graphics) + 6;
-			float headerHeight = link.header.Height(graphics, area.Width);
-			float footerHeight = link.footer.Height(graphics, area.Width);
+			//libgdiplus 画文字时不换算 PageUnit，文字按设备单位落下（打印机为磅，预览图为像素）：
+			//页面单位取设备单位，边距（1/100 英寸）随之换算，线条和文字才对齐
+			bool preview = ((PrintDocument)sender).PrintController.IsPreview;
+			graphics.PageUnit = preview ? GraphicsUnit.Pixel : GraphicsUnit.Point;
+			float scale = (preview ? graphics.DpiX : 72f) / 100f;
+			Rectangle margin = e.MarginBounds;
+			RectangleF area = new RectangleF(margin.X * scale, margin.Y * scale, margin.Width * scale, margin.Height * scale);
+			float rowHeight = link.font.GetHeight(graphics) + 6 * scale;
+			float headerHeight = link.header.Height(graphics, area.Width, scale);
+			float footerHeight = link.footer.Height(graphics, area.Width, scale);
 			float body = area.Height - headerHeight - footerHeight - rowHeight;
 			int perPage = Math.Max(1, (int)(body / rowHeight));
 			if (this.pages == 0)
@@ -387,7 +393,8 @@ namespace DevExpress.XtraPrinting.Preview
 	public class PrintPreviewForm : PrintPreviewDialog
 	{
 		/// <summary>
-		/// Mono 的预览窗口的打印按钮（工具栏第一个按钮）不打印：在这里把文档打印到它的打印机。
+		/// Mono 的预览窗口的打印按钮（工具栏第一个按钮）不打印：在这里把文档打印到它的打印机
+		/// （预览时文档的打印控制器换成了预览用的，打印前换回标准的）。
 		/// </summary>
 		public PrintPreviewForm()
 		{
@@ -398,7 +405,10 @@ namespace DevExpress.XtraPrinting.Preview
 					toolBar.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
 					{
 						if (toolBar.Buttons.IndexOf(e.Button) == 0)
+						{
+							this.Document.PrintController = new StandardPrintController();
 							this.Document.Print();
+						}
 					};
 			}
 		}
