@@ -340,8 +340,10 @@ namespace Selvoza.Ralnevio.Setup
 		/// </summary>
 		private void UserControlJbszDj_ParentChanged(object sender, System.EventArgs e)
 		{
+			if (this.Parent == null)
+				return;
 			object kpzlid = Database.Instance.ExecuteScalar2("SELECT KPZLID FROM KPZH", null);
-			if (this.Parent != null && kpzlid != null && kpzlid != DBNull.Value)
+			if (kpzlid != null && kpzlid != DBNull.Value)
 				this.comboBoxKpzl.SelectedValue = kpzlid;
 		}
 
