@@ -123,6 +123,7 @@ namespace Selvoza.Tests
 		{
 			Assert.Equal("", ClassPELSADEX.Instance.SaveFPToXml(FaceXml("上海甲公司", "100", "0").Replace("<HY>", "<KPZLID>1</KPZLID><KPLXID>0</KPLXID><HY>")));
 			ApplicationManager.Instance.KPZLID = 5;
+			Database.Instance.ExecuteNonQuery("UPDATE FPB_TZ SET KPZLID = 5");
 			using (FormInvoiceKaiP form = ClassPELSADEX.Instance.CreateKaiP())
 			{
 				Exception error = null;
@@ -186,6 +187,18 @@ namespace Selvoza.Tests
 			FormInvoiceKaiP form = null;
 			Assert.Contains("没有可用的发票", TestDatabase.Answering(delegate { form = ClassPELSADEX.Instance.CreateKaiP(); })[0]);
 			Assert.Null(form);
+		}
+
+		[Fact]
+		public void NumbersComeOnlyFromTheEnabledBookOfTheCurrentKind()
+		{
+			Database.Instance.ExecuteNonQuery("UPDATE KPZH SET KPZLID = 5");
+			ApplicationManager.Instance.LoadKPZH();
+			FormInvoiceKaiP form = null;
+			Assert.Contains("没有可用的发票", TestDatabase.Answering(delegate { form = ClassPELSADEX.Instance.CreateKaiP(); })[0]);
+			Assert.Null(form);
+			Database.Instance.ExecuteNonQuery("UPDATE FPB_TZ SET KPZLID = 5");
+			Assert.Equal(new string[] { Fpdm, "00000101" }, ClassPELSADEX.Instance.GetFapdmAndFaphm());
 		}
 
 		[Fact]

@@ -1,4 +1,7 @@
+extern alias Restore;
+
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -158,10 +161,17 @@ namespace Selvoza.Tests
 		public void CompanyInfoIsEditedAndShown()
 		{
 			UserControlQyxx panel = Open<UserControlQyxx>("QYXX");
+			// the kind changed in another panel after this one was opened stays
+			UserControlDqkpzl kind = Open<UserControlDqkpzl>("DQKPZL");
+			ComboBox kinds = Find<ComboBox>(kind, c => true);
+			kinds.SelectedIndex = kinds.FindStringExact("交通运输业发票");
+			Click(kind, "确定");
+			Assert.Same(panel, Open<UserControlQyxx>("QYXX"));
 			Answer<FormQyxx>(f => { f.GSZCH = "GS-310101"; f.TEL = "021-5555"; f.AcceptButton.PerformClick(); });
 			Click(panel, "编辑");
 			Assert.Equal("GS-310101", Scalar("SELECT GSZCH FROM KPZH"));
 			Assert.NotNull(Find<TextBox>(panel, t => t.Text == "021-5555"));
+			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
 		}
 
 		[Fact]
@@ -195,6 +205,24 @@ namespace Selvoza.Tests
 			Answer<FormKpr>(f => { f.XingM = "管理员甲"; f.AcceptButton.PerformClick(); });
 			Click(Find<UserControlKpr>(Open<UserControlKprsz>("KPRSZ"), k => k.LoginName == "admin"), "修改");
 			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT KPRJS FROM KPR WHERE XM = '管理员甲'")));
+		}
+
+		[Fact]
+		public void AnIssuerEditReplayedByRestoreChangesOnlyThatIssuer()
+		{
+			string logFolder = Path.Combine(Application.StartupPath, "Log", "KPLog", "310101000000001");
+			if (Directory.Exists(logFolder)) Directory.Delete(logFolder, true);
+			Database.Instance.ExecuteNonQuery("INSERT INTO KPR (XM, DLM, PASSWORD, KPRJS) VALUES ('张三', 'zs', '" + StaticLib.Encrypt("1") + "', 2)");
+			Answer<FormKpr>(f => { f.XingM = "李四"; f.AcceptButton.PerformClick(); });
+			Click(Find<UserControlKpr>(Open<UserControlKprsz>("KPRSZ"), k => k.LoginName == "zs"), "修改");
+
+			// 数据恢复 replays the month's log
+			Restore::Selvoza.Data.ApplicationManager.RootDirectory = TestDatabase.Root;
+			typeof(Restore::Selvoza.Restore.FormRestore).GetMethod("UpdateDataBase", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(new Restore::Selvoza.Restore.FormRestore(), new object[] { new ArrayList(Directory.GetFiles(logFolder)) });
+			Assert.Equal(1, Count("KPR", "XM = '李四'"));
+			Assert.Equal(1, Count("KPR", "DLM = 'admin' AND KPRJS = 0"));
+			Directory.Delete(logFolder, true);
 		}
 
 		[Fact]
@@ -346,6 +374,12 @@ namespace Selvoza.Tests
 			Assert.Equal(1, Count("HP", "HPMC = '运费' AND KPZLID = 5"));
 			Click(Open<UserControlJbszDj>("JBSZ"), "保存");
 			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
+			// and 当前开票种类 shows a kind saved in 基本设置
+			UserControlJbszDj basic = Open<UserControlJbszDj>("JBSZ");
+			ComboBox basicKinds = Find<ComboBox>(basic, c => c.Name == "comboBoxKpzl");
+			basicKinds.SelectedIndex = basicKinds.FindStringExact("国税统一发票（大票面）");
+			Click(basic, "保存");
+			Assert.Equal("国税统一发票（大票面）", Find<ComboBox>(Open<UserControlDqkpzl>("DQKPZL"), c => true).Text);
 		}
 
 		[Fact]

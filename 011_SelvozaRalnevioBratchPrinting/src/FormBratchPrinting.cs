@@ -261,14 +261,14 @@ namespace Selvoza.Ralnevio.BratchPrinting
 		/// </summary>
 		private void ShowPrint()
 		{
-			DataSet dataSet = new DataSet();
-			Database.Instance.LoadTable(dataSet, "FPB_TZ", "SELECT FPBID, FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3", null);
-			if (dataSet.Tables["FPB_TZ"].Rows.Count == 0)
+			//只取当前开票种类启用的发票簿
+			DataTable fpbTable = Selvoza.Common.ClassCommonPELSADEX.Select("SELECT FPBID, FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPZLID = @KPZLID", "@KPZLID", ApplicationManager.Instance.KPZLID);
+			if (fpbTable.Rows.Count == 0)
 			{
 				StaticLib.PromptMsg("没有启用的发票簿，请先在开票程序中启用发票簿！", this);
 				return;
 			}
-			DataRow fpb = dataSet.Tables["FPB_TZ"].Rows[0];
+			DataRow fpb = fpbTable.Rows[0];
 			//从发票簿中最小的未用号码开始打印
 			string ksh = Selvoza.Common.ClassCommonPELSADEX.Instance.GetFPTZMinKYH(fpb["FPDM"].ToString(), fpb["FPHS"].ToString(), fpb["FPHZ"].ToString(), null);
 			if (ksh == string.Empty)

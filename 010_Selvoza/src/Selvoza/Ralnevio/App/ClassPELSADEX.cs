@@ -63,11 +63,11 @@ namespace Selvoza.Ralnevio.App
 
 		#region 发票号码
 		/// <summary>
-		/// 下一张发票的代码和号码（本机启用的发票簿中最小的未用号码）；没有可用发票时都为空串
+		/// 下一张发票的代码和号码（本机启用的当前开票种类发票簿中最小的未用号码）；没有可用发票时都为空串
 		/// </summary>
 		public string[] GetFapdmAndFaphm()
 		{
-			DataTable fpb = ClassCommonPELSADEX.Select("SELECT FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID ORDER BY FPBID", "@KPJID", ApplicationManager.Instance.KPJID);
+			DataTable fpb = ClassCommonPELSADEX.Select("SELECT FPDM, FPHS, FPHZ FROM FPB_TZ WHERE ZTID = 3 AND KPJID = @KPJID AND KPZLID = @KPZLID ORDER BY FPBID", "@KPJID", ApplicationManager.Instance.KPJID, "@KPZLID", ApplicationManager.Instance.KPZLID);
 			foreach (DataRow row in fpb.Rows)
 			{
 				string fphm = ClassCommonPELSADEX.Instance.GetFPTZMinKYH(row["FPDM"].ToString(), row["FPHS"].ToString(), row["FPHZ"].ToString(), null);

@@ -69,6 +69,7 @@ namespace Selvoza.Ralnevio.Setup
 			// 
 			this.Name = "UserControlDqkpzl";
 			this.Load += new System.EventHandler(this.UserControlDqkpzl_Load);
+			this.ParentChanged += new System.EventHandler(this.UserControlDqkpzl_ParentChanged);
 			this.panelMain.ResumeLayout(false);
 		}
 		#endregion
@@ -82,6 +83,15 @@ namespace Selvoza.Ralnevio.Setup
 			this.comboBoxKpzl.ValueMember = "KPZLID";
 			this.comboBoxKpzl.DataSource = tab.DefaultView;
 			this.comboBoxKpzl.SelectedValue = ApplicationManager.Instance.KPZLID;
+		}
+
+		/// <summary>
+		/// 设置窗口中再次显示时，选中当前的开票种类（可能已在“基本设置”中更换）
+		/// </summary>
+		private void UserControlDqkpzl_ParentChanged(object sender, System.EventArgs e)
+		{
+			if (this.Parent != null && this.comboBoxKpzl.DataSource != null)
+				this.comboBoxKpzl.SelectedValue = ApplicationManager.Instance.KPZLID;
 		}
 
 		private void buttonOk_Click(object sender, System.EventArgs e)

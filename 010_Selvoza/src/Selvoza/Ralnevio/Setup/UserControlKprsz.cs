@@ -281,6 +281,8 @@ namespace Selvoza.Ralnevio.Setup
         private void kpr_OnEdit(object sender, System.EventArgs e)
         {
             UserControlKpr Kpr = (UserControlKpr)sender;
+            //从库中保存的行开始修改，不覆盖别处（如密码保护）已保存的更改
+            datasetKpr = Database.Instance.LoadTable("KPR");
             DataRow[] drs = datasetKpr.Tables["KPR"].Select("KPRID = " + Kpr.KPRID);
             if (drs.Length > 0)
             {
@@ -329,16 +331,17 @@ namespace Selvoza.Ralnevio.Setup
                 }
 
                 string opdate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
-                // The logged statement has no WHERE clause, and both MMCZRQ and CJRQ get one
-                // shared timestamp.
-                string strSql = string.Format("update KPR set XM = '{0}', DLM = '{1}', PASSWORD = '{2}', MMCZRQ = '{3}', KPRJS = {4}, CJRQ = '{5}', TX = {6}",
+                // The logged statement changes only the edited issuer's row, and both MMCZRQ and
+                // CJRQ get one shared timestamp.
+                string strSql = string.Format("update KPR set XM = '{0}', DLM = '{1}', PASSWORD = '{2}', MMCZRQ = '{3}', KPRJS = {4}, CJRQ = '{5}', TX = {6} where KPRID = {7}",
                                                 dr["XM"].ToString(),
                                                 dr["DLM"].ToString(),
                                                 dr["PASSWORD"].ToString(),
                                                 opdate,
                                                 dr["KPRJS"].ToString(),
                                                 opdate,
-                                                headFileStr);
+                                                headFileStr,
+                                                Kpr.KPRID);
 
                 KPLog kpLog = new KPLog("KPR", strSql);
                 Database.WriteSqlLog(kpLog);

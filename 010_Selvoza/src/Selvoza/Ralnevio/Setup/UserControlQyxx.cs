@@ -38,8 +38,8 @@ namespace Selvoza.Ralnevio.Setup
 		{
 			InitializeComponent();
 			
-			// The table is loaded once, when the control is created; every later save writes
-			// through this same dataset.
+			// The table is loaded when the control is created and again before each save, so a
+			// save starts from the stored row.
 			kpzhDataSet = Database.Instance.LoadTable("KPZH");
 		}
 
@@ -323,6 +323,7 @@ namespace Selvoza.Ralnevio.Setup
 			{
 				// Only the first row of KPZH is read and written; this code treats that row as the
 				// account record.
+				this.kpzhDataSet = Database.Instance.LoadTable("KPZH");
 				System.Data.DataTable dt = this.kpzhDataSet.Tables["KPZH"];
 				dt.Rows[0]["GSZCH"] = f.GSZCH;
 				dt.Rows[0]["KHYH_ZH"] = f.KHYH_ZH;
