@@ -37,10 +37,6 @@ namespace Selvoza.Ralnevio.Setup
 		public UserControlQyxx()
 		{
 			InitializeComponent();
-			
-			// The table is loaded when the control is created and again before each save, so a
-			// save starts from the stored row.
-			kpzhDataSet = Database.Instance.LoadTable("KPZH");
 		}
 
 		/// <summary> 
@@ -322,7 +318,7 @@ namespace Selvoza.Ralnevio.Setup
 			if(f.ShowDialog(this.FindForm()) == System.Windows.Forms.DialogResult.OK)
 			{
 				// Only the first row of KPZH is read and written; this code treats that row as the
-				// account record.
+				// account record. It is read just before the save, so the save starts from the stored row.
 				this.kpzhDataSet = Database.Instance.LoadTable("KPZH");
 				System.Data.DataTable dt = this.kpzhDataSet.Tables["KPZH"];
 				dt.Rows[0]["GSZCH"] = f.GSZCH;
