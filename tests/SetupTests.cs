@@ -208,20 +208,30 @@ namespace Selvoza.Tests
 		}
 
 		[Fact]
-		public void AnIssuerEditReplayedByRestoreChangesOnlyThatIssuer()
+		public void IssuerAndBasicSettingChangesAreReplayedOnceByRestore()
 		{
 			string logFolder = Path.Combine(Application.StartupPath, "Log", "KPLog", "310101000000001");
 			if (Directory.Exists(logFolder)) Directory.Delete(logFolder, true);
-			Database.Instance.ExecuteNonQuery("INSERT INTO KPR (XM, DLM, PASSWORD, KPRJS) VALUES ('张三', 'zs', '" + StaticLib.Encrypt("1") + "', 2)");
+			UserControlKprsz panel = Open<UserControlKprsz>("KPRSZ");
+			Answer<FormKpr>(f => { f.XingM = "张三"; f.LoginName = "zs"; f.PassWord = "1"; f.JueS = "2"; f.AcceptButton.PerformClick(); });
+			Click(panel, "增加开票人");
 			Answer<FormKpr>(f => { f.XingM = "李四"; f.AcceptButton.PerformClick(); });
-			Click(Find<UserControlKpr>(Open<UserControlKprsz>("KPRSZ"), k => k.LoginName == "zs"), "修改");
+			Click(Find<UserControlKpr>(panel, k => k.LoginName == "zs"), "修改");
+			UserControlJbszDj basic = Open<UserControlJbszDj>("JBSZ");
+			ComboBox kinds = Find<ComboBox>(basic, c => c.Name == "comboBoxKpzl");
+			kinds.SelectedIndex = kinds.FindStringExact("交通运输业发票");
+			Click(basic, "保存");
+			// the restored backup holds the new issuer, but still the old kind
+			Database.Instance.ExecuteNonQuery("UPDATE KPZH SET KPZLID = 2");
 
 			// 数据恢复 replays the month's log
 			Restore::Selvoza.Data.ApplicationManager.RootDirectory = TestDatabase.Root;
 			typeof(Restore::Selvoza.Restore.FormRestore).GetMethod("UpdateDataBase", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(new Restore::Selvoza.Restore.FormRestore(), new object[] { new ArrayList(Directory.GetFiles(logFolder)) });
+			Assert.Equal(1, Count("KPR", "DLM = 'zs'"));
 			Assert.Equal(1, Count("KPR", "XM = '李四'"));
 			Assert.Equal(1, Count("KPR", "DLM = 'admin' AND KPRJS = 0"));
+			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
 			Directory.Delete(logFolder, true);
 		}
 

@@ -329,6 +329,9 @@ namespace Selvoza.Ralnevio.Setup
 			row["HYFLMC"] = this.comboBoxHyfl.Text;
 			row["KPZLID"] = Convert.ToInt16(this.comboBoxKpzl.SelectedValue);
 			Database.Instance.UpdateDataSet(ds, new string[] { "KPZH" }, transaction);
+			// 系统设置中保存时记入开票日志（同企业信息、当前开票种类），数据恢复时重放
+			if (transaction == null)
+				Database.WriteSqlLog(new Selvoza.Data.DataKPLog.KPLog("KPZH", Database.Instance.GetUpdateCommandSqlString(kpzh, row, new string[] { "NSRSBM", "NSRMC", "HYFLID", "HYFLMC", "KPZLID" }, null)));
 
 			ApplicationManager.Instance.NSRSBM = this.textBoxNsrsbm.Text.Trim();
 			TypeWzxx wz = this.comboBoxWzxx.SelectedItem as TypeWzxx;

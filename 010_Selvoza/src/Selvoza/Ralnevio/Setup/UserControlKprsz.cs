@@ -214,7 +214,10 @@ namespace Selvoza.Ralnevio.Setup
                     dr["KPRID"] = Database.Instance.InsertIdentityRows(dr.Table, new DataRow[] { dr }, targetCoumnArray);
 
 					string insertSql = Database.Instance.GetInsertCommandSqlString("KPR", targetCoumnArray, dr);
-					Database.WriteSqlLog(new KPLog("KPR", insertSql));
+					KPLog insertLog = new KPLog("KPR", insertSql);
+					// 带主键KPRID记录，数据恢复时备份中已有该开票人则不再插入
+					insertLog.PrimaryKeys = new PrimaryKey[] { new PrimaryKey("KPRID", dr["KPRID"].ToString()) };
+					Database.WriteSqlLog(insertLog);
 					// Gives the new issuer the operation rights linked to the logged-in issuer's
 					// KPRID, written only to the sync log rather than executed here.
 					Database.WriteSqlLog(new KPLog("kprqxgl", string.Format("insert into kprqxgl (kprid, qxcz) select {0}, czid from czb where fxid = {1}", (int)dr["KPRID"], ApplicationManager.Instance.LoginKPRID)));
