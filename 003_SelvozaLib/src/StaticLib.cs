@@ -445,7 +445,7 @@ namespace Selvoza.Lib
 		/// <param name="loglevel"></param>
 		public static void WriteLog(string logstring, LogLevel loglevel)
 		{
-			if(loglevel<MyLogLevel) return;
+			if(MyLogLevel!=LogLevel.NotSet && loglevel>MyLogLevel) return;
 			
 			string logpath=Path.Combine(Application.StartupPath,"Log");
 			if(!Directory.Exists(logpath)) Directory.CreateDirectory(logpath);
@@ -1106,7 +1106,7 @@ namespace Selvoza.Lib
 		/// <returns></returns>
 		public static string GetCPUType()
 		{
-			RegistryKey rKey=Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0",true);
+			RegistryKey rKey=Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0",false);
 			string retStr=string.Empty;
 
 			if (rKey==null)
@@ -1129,7 +1129,7 @@ namespace Selvoza.Lib
 		/// <returns></returns>
 		public static string GetCPUSpeed()
 		{
-			RegistryKey rKey=Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0",true);
+			RegistryKey rKey=Registry.LocalMachine.OpenSubKey("HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0",false);
 			string retStr=string.Empty;
 
 			if (rKey==null)
