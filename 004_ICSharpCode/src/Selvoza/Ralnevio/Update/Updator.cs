@@ -272,13 +272,13 @@ namespace Selvoza.Ralnevio.Update
 				}
 
 				string str = string.Empty ;
-				// Arguments are joined with no separator. The batch-printing exe name changes
+				// Arguments are joined with a single space. The batch-printing exe name changes
 				// which client starts and is not passed on.
 				foreach(string s in args)
 					if(s == "Selvoza.Ralnevio.BratchPrinting.exe")
 						clientExeName = s;
 					else
-						str += s;
+						str += (str.Length > 0 ? " " : string.Empty) + s;
 
 				if(hasUpdate || ! check)
 					str += " -u";
