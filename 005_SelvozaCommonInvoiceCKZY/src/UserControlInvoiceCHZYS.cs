@@ -2398,11 +2398,11 @@ namespace Selvoza.Common.InvoiceCKZY
 
         private void DeleteCurrentItem()
         {
-            // GetSelectedRows()[0] needs a selected row. A handle below the table's row count is a
-            // stored row and is removed from dataTable. Any other handle is the new-item row being
-            // typed, and the view deletes it.
+            // GetSelectedRows()[0] needs a selected row. A non-negative handle below the table's row
+            // count is a stored row and is removed from dataTable. Any other handle is the new-item
+            // row being typed, and the view deletes it.
             int rowhandle = gridViewCKZY.GetSelectedRows()[0];
-            if (rowhandle < dataTable.Rows.Count)
+            if (rowhandle >= 0 && rowhandle < dataTable.Rows.Count)
             {
                 dataTable.Rows.RemoveAt(rowhandle);
                 gridControlCKZY.Refresh();
@@ -2779,7 +2779,7 @@ namespace Selvoza.Common.InvoiceCKZY
 
         private void gridViewCKZY_ValidateRow(object sender, DevExpress.XtraGrid.Views.Base.ValidateRowEventArgs e)
         {
-            int rowhandle = gridViewCKZY.GetSelectedRows()[0];
+            int rowhandle = e.RowHandle;
             // Only rows other than the last grid row are checked.
             if (rowhandle != gridViewCKZY.RowCount - 1 && rowhandle < gridViewCKZY.RowCount)
             {
