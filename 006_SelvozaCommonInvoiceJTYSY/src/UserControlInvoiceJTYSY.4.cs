@@ -448,7 +448,7 @@ namespace Selvoza.Common.InvoiceJTYSY
 		{
 			// The last row is skipped, so the blank new-item row never fails validation. The name
 			// is checked before the amount.
-			int count = gridView1.GetSelectedRows()[0];
+			int count = e.RowHandle;
 			if (count != gridView1.RowCount - 1 && count < gridView1.RowCount)
 			{
 				object spmc = gridView1.GetRowCellValue(count, gridView1.Columns["XMMC"]);
