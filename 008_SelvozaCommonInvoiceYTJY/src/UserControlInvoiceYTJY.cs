@@ -1288,10 +1288,9 @@ namespace Selvoza.Common.InvoiceYTJY
             this.textBoxTuoyglf.Enabled = (InvoiceCommomDatas.Faplx == 0 || bTstuip) && !this.bShown;
             this.textBoxWanbfwf.Enabled = (InvoiceCommomDatas.Faplx == 0 || bTstuip) && !this.bShown;
             this.textBoxShuangxfwf.Enabled = (InvoiceCommomDatas.Faplx == 0 || bTstuip) && !this.bShown;
-            // Grid editing and the new-item row follow bTstuip alone. This is true even for an
-            // ordinary invoice.
-            this.gridViewYTJY.OptionsBehavior.Editable = bTstuip;
-            this.gridViewYTJY.OptionsView.ShowNewItemRow = bTstuip;
+            // Grid editing and the new-item row follow the same rule as the other inputs.
+            this.gridViewYTJY.OptionsBehavior.Editable = (InvoiceCommomDatas.Faplx == 0 || bTstuip) && !this.bShown;
+            this.gridViewYTJY.OptionsView.ShowNewItemRow = (InvoiceCommomDatas.Faplx == 0 || bTstuip) && !this.bShown;
         }
 
         /// <summary>
@@ -1497,7 +1496,7 @@ namespace Selvoza.Common.InvoiceYTJY
             int rowhandle = gridViewYTJY.GetSelectedRows()[0];
             // A handle beyond the data-table rows is the grid's new-item row. It has no table row,
             // so it is removed through the grid instead.
-            if (rowhandle < dataTable.Rows.Count)
+            if (rowhandle >= 0 && rowhandle < dataTable.Rows.Count)
             {
                 dataTable.Rows.RemoveAt(rowhandle);
                 this.gridControlYTJY.Refresh();
@@ -1853,7 +1852,7 @@ namespace Selvoza.Common.InvoiceYTJY
         /// <param name="e"></param>
         private void gridView1_ValidateRow(object sender, DevExpress.XtraGrid.Views.Base.ValidateRowEventArgs e)
         {
-            int rowHandle = gridViewYTJY.GetSelectedRows()[0];
+            int rowHandle = e.RowHandle;
             // The last handle is the new-item row and is not validated. This method also runs when
             // called directly from NeedPromptOnClose.
             if (rowHandle != gridViewYTJY.RowCount - 1 && rowHandle <gridViewYTJY.RowCount )
