@@ -278,14 +278,23 @@ namespace Selvoza.Data
             }
 
             // 增加 Jet 每个文件的最大锁数
-            RegistryKey jetKey =
-                Registry.LocalMachine.OpenSubKey(
-                    "Software\\Microsoft\\Jet\\4.0\\Engines\\Jet 4.0",
-                    true);
-            if (jetKey != null)
+            try
             {
-                jetKey.SetValue("MaxLocksPerFile", 99999999);
-                jetKey.Close();
+                RegistryKey jetKey =
+                    Registry.LocalMachine.OpenSubKey(
+                        "Software\\Microsoft\\Jet\\4.0\\Engines\\Jet 4.0",
+                        true);
+                if (jetKey != null)
+                {
+                    jetKey.SetValue("MaxLocksPerFile", 99999999);
+                    jetKey.Close();
+                }
+            }
+            catch (System.Security.SecurityException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
             }
 
             this.BoolQNMYVer = this.ReadVersionInfo();
@@ -522,7 +531,7 @@ namespace Selvoza.Data
 
             foreach (object key in Instance.HashPara.Keys)
                 writer.WriteLine(
-                    "<add key=\"" + key + "\" value=\"" + Instance.HashPara[key] + "\" />");
+                    "<add key=\"" + System.Security.SecurityElement.Escape(Convert.ToString(key)) + "\" value=\"" + System.Security.SecurityElement.Escape(Convert.ToString(Instance.HashPara[key])) + "\" />");
 
             writer.WriteLine("</appSettings>");
             // 配置结束
