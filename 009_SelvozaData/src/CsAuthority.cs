@@ -42,6 +42,7 @@ namespace Selvoza.Data
         }
 
         private System.Collections.Hashtable HashtableUserGrant = null;
+        private object _userGrantJsid = null;
 
         /// <summary>
         /// 是否需要包含特殊模块确权
@@ -136,13 +137,12 @@ namespace Selvoza.Data
                 if (!Manager.HashtableJsYmgrant.Contains(Manager.LoginKPRJS))
                     LoadLoginUserGrants();
 
-                // This lookup is built once for the whole singleton and keyed only by module id,
-                // so it keeps the first role's grants until the field is cleared. If the login
-                // role changes, the HashtableJsYmgrant entry is found for the new role but this
-                // table still answers for the old one.
-                if (HashtableUserGrant == null)
+                // This lookup is keyed only by module id and built for the current login role;
+                // it is rebuilt from the HashtableJsYmgrant entry whenever the login role changes.
+                if (HashtableUserGrant == null || !object.Equals(_userGrantJsid, Manager.LoginKPRJS))
                 {
                     HashtableUserGrant = new System.Collections.Hashtable();
+                    _userGrantJsid = Manager.LoginKPRJS;
                     TypeYMGrant[] ymGrants = (TypeYMGrant[])Manager.HashtableJsYmgrant[Manager.LoginKPRJS];
                     foreach (TypeYMGrant item in ymGrants)
                     {
