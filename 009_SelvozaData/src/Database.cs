@@ -265,7 +265,7 @@ namespace Selvoza.Data
 			connection.Open();
 			try{
 				OleDbCommand command=new OleDbCommand(sql,connection);
-				return command.ExecuteReader();
+				return command.ExecuteReader(CommandBehavior.CloseConnection);
 			}
 			catch(Exception e){
 				connection.Close();
@@ -279,7 +279,7 @@ namespace Selvoza.Data
 			if (transaction==null) connection.Open();
 			try{
 				OleDbCommand command=new OleDbCommand(sql,connection,transaction);
-				return command.ExecuteReader();
+				return command.ExecuteReader(transaction==null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
 			}
 			catch(Exception e){
 				connection.Close();
@@ -591,7 +591,7 @@ namespace Selvoza.Data
 							byte[] str=(byte[])dataRow[s];
 							string binaryString="0x";
 							foreach(byte tmp in str)
-								binaryString = binaryString + tmp;
+								binaryString = binaryString + tmp.ToString("X2");
 							ns=ns.Replace("@" + s + splitString, binaryString + splitString);
 						}
 						break;
@@ -648,7 +648,7 @@ namespace Selvoza.Data
 							byte[] str=(byte[])dataRow[s];
 							string binaryString="0x";
 							foreach(byte tmp in str)
-								binaryString = binaryString + tmp;
+								binaryString = binaryString + tmp.ToString("X2");
 							commandSql=commandSql.Replace("@" + s + splitString, binaryString + splitString);
 						}
 						break;
@@ -695,7 +695,7 @@ namespace Selvoza.Data
 								byte[] str=(byte[])dataRow[s];
 								string binaryString="0x";
 								foreach(byte tmp in str)
-									binaryString = binaryString + tmp;
+									binaryString = binaryString + tmp.ToString("X2");
 								commandSql=commandSql.Replace("@" + s + splitString, binaryString + splitString);
 							}
 							break;

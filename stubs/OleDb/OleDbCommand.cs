@@ -125,13 +125,9 @@ namespace System.Data.OleDb
 			}
 		}
 
-		/// <summary>
-		/// Without a transaction the reader closes the connection when it is closed: the program's
-		/// Database.ExecuteReader opens a connection for the reader and never closes it.
-		/// </summary>
 		public new OleDbDataReader ExecuteReader()
 		{
-			return ExecuteReader(transaction == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
+			return ExecuteReader(CommandBehavior.Default);
 		}
 
 		public new OleDbDataReader ExecuteReader(CommandBehavior behavior)
