@@ -111,6 +111,13 @@ namespace Selvoza.Tests
 				Sql("DELETE FROM " + data[i].Split(' ')[0]);
 			}
 			Assert.Equal(1, Count("YD", "YD = '" + Cur + "'"));
+
+			//本月度就是日历月时，回退到上一月度
+			string prev = Now.AddMonths(-1).ToString("yyyyMM");
+			Sql("INSERT INTO YD (YD, KSSJ, JSSJ, JZSJ, QMJSFS) VALUES ('{0}', '{1:yyyy-MM-dd HH:mm:ss}', '{1:yyyy-MM-dd HH:mm:ss}', '{1:yyyy-MM-dd HH:mm:ss}', 0)", prev, Now.AddMonths(-2));
+			Assert.Equal(new string[] { "月度已回退到：" + prev.Substring(0, 4) + "年" + prev.Substring(4) + "月！" }, Rollback());
+			Assert.Equal(0, Count("YD", "YD = '" + Cur + "'"));
+			Assert.Equal(1, Count("YD", "YD = '" + prev + "' AND JZSJ IS NULL"));
 		}
 
 		[Fact]
