@@ -387,7 +387,8 @@ namespace Invoice.Home
             // Only the logged copy of the insert gets a literal timestamp in place of now. The
             // statement already queued still uses the database's now, so a replay of the log keeps
             // the original time.
-            strSql = strSql.Replace("now", string.Format("'{0}'", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo)));
+            int iNowPos = strSql.IndexOf("VALUES (now,") + 8;
+            strSql = strSql.Remove(iNowPos, 3).Insert(iNowPos, string.Format("'{0}'", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo)));
             Selvoza.Data.DataKPLog.KPLog kpLog = new Selvoza.Data.DataKPLog.KPLog("FP_YSSJ", strSql);
             Selvoza.Data.DataKPLog.PrimaryKey primaryKeyFPDM = new Selvoza.Data.DataKPLog.PrimaryKey("FPDM", string.Format("'{0}'", strFPDM));
             Selvoza.Data.DataKPLog.PrimaryKey primaryKeyFPHM = new Selvoza.Data.DataKPLog.PrimaryKey("FPHS", string.Format("'{0}'", strBeginNum));
@@ -435,14 +436,16 @@ namespace Invoice.Home
             if (iBeginNum > iEndNum)
             {
                 StaticLib.PromptMsg("开始号码必须小于截止号码");
+                this.textBoxTotal.Text = "";
                 return;
             }
             // The range is inclusive, e.g. 00000101 to 00000150 gives 50.
             int iTotal = iEndNum - iBeginNum + 1;
-            // Ranges over 1000 are refused and no count is written.
+            // Ranges over 1000 are refused and the count is cleared.
             if (iTotal > 1000)
             {
                 StaticLib.PromptMsg("份数太大");
+                this.textBoxTotal.Text = "";
                 return;
             }
             this.textBoxTotal.Text = "" + iTotal;
