@@ -398,15 +398,17 @@ namespace Invoice.Home
 			int end = int.Parse(this.textBoxEndNum.Text);
 			if (begin > end)
 			{
+				this.textBoxTotal.Text = "";
 				StaticLib.PromptMsg("开始号码必须小于截止号码");
 				return;
 			}
 			else
 			{
 				int numcount = end - begin + 1;
-				// Over 1000 is refused, and the count box keeps its previous value.
+				// Over 1000 is refused, and the count box is cleared.
 				if (numcount > 1000) 
 				{
+					this.textBoxTotal.Text = "";
 					StaticLib.PromptMsg("份数太大");
 					return;
 				}
