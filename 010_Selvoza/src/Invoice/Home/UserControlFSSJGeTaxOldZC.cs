@@ -226,7 +226,7 @@ namespace Invoice.Home
                     continue;
                 }
                 else {
-                    this.comboBoxWeek.Items.Add(week);
+                    this.comboBoxWeek.Items.Add(dataRow["ZC"].ToString().Substring(4).Trim());
                 }
             }
         }
