@@ -435,6 +435,8 @@ namespace Selvoza.Ralnevio.App
             catch (Exception ex)
             {
                 StaticLib.WrtieErrorLog("再次打印失败 " + ex.Message + "\r\n"+ex.StackTrace);
+                this.buttonZaicdy.Enabled = true;
+                this.buttonPrintSet.Enabled = true;
                 if (Manager.IsShenjCustom)
                 {
                     TypeSystemError error = new TypeSystemError(string.Format("{0} {1}", Manager.NSRMC, Manager.NSRSBM), "开票->退票打印", "打印失败，未检测到打印机，请点击[打印设置]选择适合的打印机！");
