@@ -348,6 +348,8 @@ namespace Selvoza.Ralnevio.BratchCancel
                     else if (falseKPJLList2.Count > 0)
                         sMessage = sb1.ToString();
                 }
+                else
+                    sMessage = string.Format("作废号段中发票代码为‘{0}’的开票记录数与号段张数不符，不能作废，请重新输入。", this.textBoxFPDM.Text);
             }
             return sMessage;
         }
