@@ -20,6 +20,9 @@ namespace DevExpress.XtraGrid
 	/// </summary>
 	public class GridControl : Control, ISupportInitialize, DevExpress.XtraPrinting.IPrintable
 	{
+		/// <summary>AddNewRow 新增而尚未提交的行的行号（不是数据行）。</summary>
+		public const int NewItemRowHandle = GridView.InvalidRowHandle + 1;
+
 		internal GridCanvas canvas;
 		private BaseView mainView;
 		private object dataSource;

@@ -836,7 +836,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 
 		/// <summary>
-		/// 不做任何事：唯一的调用者（SJSC）只是为了绕开只有一行时导出出错，随后又删掉它。
+		/// 不做任何事：唯一的调用者（SJSC）只是为了绕开只有一行时导出出错，随后以 GridControl.NewItemRowHandle 删掉它。
 		/// </summary>
 		public void AddNewRow()
 		{

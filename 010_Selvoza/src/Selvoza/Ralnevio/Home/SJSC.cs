@@ -59,11 +59,13 @@ namespace Selvoza.Ralnevio.Home
                 // Only the row added above is removed, so a grid that already had several rows is
                 // left unchanged.
                 if (rowAdded)
-                    view.DeleteRow(1);
+                    view.DeleteRow(DevExpress.XtraGrid.GridControl.NewItemRowHandle);
             }
             catch (Exception e)
             {
                 string message = e.Message;
+                StaticLib.PromptMsg("导出文件失败:" + message);
+                StaticLib.WriteLog(e.ToString());
             }
         }
 
@@ -122,6 +124,8 @@ namespace Selvoza.Ralnevio.Home
             catch (Exception e)
             {
                 string message = e.Message;
+                StaticLib.PromptMsg("导出文件失败:" + message);
+                StaticLib.WriteLog(e.ToString());
             }
         }
 
