@@ -260,7 +260,7 @@ namespace Selvoza.Ralnevio.Home
             // 
             // oleDbUpdateCommandFPB_LG
             // 
-            this.oleDbUpdateCommandFPB_LG.CommandText = "UPDATE FPB_LG SET FPDM = ?, FPHS = ?, FPHZ = ?, FPSJ = ?, LGSJ = ?, FS = ?,  YWBZ = ? WHERE (JLID = ?) AND (FPDM = ?) AND (FPHS = ?) AND (FPHZ = ?) AND (FPSJ = ? OR ? IS NULL AND FPSJ IS NULL) AND (LGSJ = ?) AND (SL = ?) AND (SLDW = ?) AND (YWBZ = ? OR ? IS NULL AND YWBZ IS NULL)";
+            this.oleDbUpdateCommandFPB_LG.CommandText = "UPDATE FPB_LG SET FPDM = ?, FPHS = ?, FPHZ = ?, FPSJ = ?, LGSJ = ?, FS = ?,  YWBZ = ? WHERE (JLID = ?) AND (FPDM = ?) AND (FPHS = ?) AND (FPHZ = ?) AND (FPSJ = ? OR ? IS NULL AND FPSJ IS NULL) AND (LGSJ = ?) AND (FS = ?) AND (YWBZ = ? OR ? IS NULL AND YWBZ IS NULL)";
             this.oleDbUpdateCommandFPB_LG.Connection = this.oleDbConnection1;
             this.oleDbUpdateCommandFPB_LG.Parameters.Add(new System.Data.OleDb.OleDbParameter("FPDM", System.Data.OleDb.OleDbType.VarWChar, 20, "FPDM"));
             this.oleDbUpdateCommandFPB_LG.Parameters.Add(new System.Data.OleDb.OleDbParameter("FPHS", System.Data.OleDb.OleDbType.VarWChar, 20, "FPHS"));
@@ -976,7 +976,8 @@ namespace Selvoza.Ralnevio.Home
             string sql = "insert into FPB_LS(KPJID,FPDM,FPHS,FPHZ,FS,DQKYH,JCFS,MDKPJID,CZLX,CZRQ, CZRXM) values({0},'{1}','{2}','{3}',{4},'{5}',{6},{7},{8},NOW,'{9}')";
             sql = string.Format(sql, fpbls.KPJID, EscapeSql(fpbls.FPDM), fpbls.FPHS, fpbls.FPHZ, FS, fpbls.DQKYH, DQKYFS, fpbls.MDKPJID, fpbls.CZLX, EscapeSql(fpbls.CZRXM));
             database.ExecuteNonQuery(sql);
-            sql = sql.Replace("NOW", string.Format("'{0}'", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo)));
+            int iNowPos = sql.IndexOf(",NOW,") + 1;
+            sql = sql.Remove(iNowPos, 3).Insert(iNowPos, string.Format("'{0}'", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo)));
             Selvoza.Data.DataKPLog.KPLog log = new Selvoza.Data.DataKPLog.KPLog("FPB_LS", sql);
             Selvoza.Data.Database.WriteSqlLog(log);
             return "";
