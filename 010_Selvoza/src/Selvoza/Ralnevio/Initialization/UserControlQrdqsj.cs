@@ -124,7 +124,7 @@ namespace Selvoza.Ralnevio.Initialization
 			this.timeEditSj.Properties.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.DarkStyle;
 			this.timeEditSj.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton()});
-			this.timeEditSj.Properties.DisplayFormat.FormatString = "d";
+			this.timeEditSj.Properties.DisplayFormat.FormatString = "T";
 			this.timeEditSj.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
 			this.timeEditSj.Properties.Style = new DevExpress.Utils.ViewStyle("ControlStyle", null, new System.Drawing.Font("宋体", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0))), "", DevExpress.Utils.StyleOptions.StyleEnabled, true, false, false, DevExpress.Utils.HorzAlignment.Default, DevExpress.Utils.VertAlignment.Center, null, System.Drawing.SystemColors.Window, System.Drawing.SystemColors.WindowText);
 			this.timeEditSj.Properties.UseCtrlIncrement = false;
@@ -181,6 +181,7 @@ namespace Selvoza.Ralnevio.Initialization
 		{
 			dateTimePickerRq.Value = DateTime.Now;
 			timeEditSj.EditValue = DateTime.Now;
+			timeUpdated = false;
 		}
 
 		/// <summary>
