@@ -139,7 +139,7 @@ namespace Selvoza.Tests
 				Assert.Equal("数据库已修复，请关闭软件并重新启动。", form.Controls.Find("labelInfo", true)[0].Text);
 			}
 			Assert.Equal(1, Count("FPB_TZ", "FPBID = 1 AND ZTID = 4 AND JCFS = 0"));
-			Assert.Equal(1, Count("FPB_TZ", "FPBID = 2 AND ZTID = 2 AND DQKYH = '00000006'"));
+			Assert.Equal(1, Count("FPB_TZ", "FPBID = 2 AND ZTID = 2 AND DQKYH = '00000004'"));
 			Assert.Equal(3, Count("FP_TZ", "FPBID = 2 AND ZTID = 0 AND FPHM BETWEEN '00000004' AND '00000006'"));
 			Assert.Equal(0, Count("SK_FPBSY", "1 = 1"));
 			Assert.Equal(1, Count("KPJL", "HYFLDM = '6'"));

@@ -252,8 +252,9 @@ namespace Selvoza.Ralnevio
 					{
 						continue;
 					}
-					// Ends as the highest missing number, which becomes the booklet's DQKYH.
-					dqkyh = fphm;
+					// The lowest missing number becomes the booklet's DQKYH.
+					if (dqkyh == string.Empty)
+						dqkyh = fphm;
 					strSql = string.Format("insert into FP_TZ(FPBID, KPJID, FPDM, FPHM, ZTID, BGRQ) values({0}, {1}, '{2}', '{3}', 0, '{4}')"
 						, fpbID, kpjID, SqlText(fpdm), fphm, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 					alSql.Add(strSql);
