@@ -692,6 +692,7 @@ namespace Selvoza.Ralnevio.Setup
                 TreeNode node = (TreeNode)_operationYMNode[i];
                 TypeYMGrant ym = (TypeYMGrant)node.Tag;
                 bool isChecked = ym.Sqbz == 1;
+                if (ym.Mlbz == 1 && IsPartlyChecked(node)) continue;
                 if (isChecked != node.Checked) arrayChangedIndex.Add(i);
             }
             ArrayList arrayLog = new ArrayList();
@@ -729,12 +730,28 @@ namespace Selvoza.Ralnevio.Setup
             }            
         }
 
+        private bool IsPartlyChecked(TreeNode node)
+        {
+            bool anyChecked = false, anyUnchecked = false;
+            foreach (TreeNode child in node.Nodes)
+            {
+                if (child.Checked) anyChecked = true;
+                else anyUnchecked = true;
+            }
+            return anyChecked && anyUnchecked;
+        }
+
         /// <summary>
         /// Changes are refused for the enterprise administrator, for the logged-in user's own role,
         /// and for the fixed basic functions. Each refusal shows a message.
         /// </summary>
         private void treeViewGn_BeforeCheck(object sender, TreeViewCancelEventArgs e)
         {
+            if (listViewJs.SelectedItems.Count == 0)
+            {
+                e.Cancel = true;
+                return;
+            }
             TypeKPJS kpjs = (TypeKPJS)listViewJs.SelectedItems[0].Tag;
             if (kpjs.IsQygly)
             {
