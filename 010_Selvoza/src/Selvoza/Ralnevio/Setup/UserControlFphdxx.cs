@@ -204,6 +204,7 @@ namespace Selvoza.Ralnevio.Setup
             AddGridColumn("开票截止日期", "KPJZRQ");
             AddGridColumn("禁止开票", "KPJZBZ");
             AddGridColumn("核定日期", "HDRQ");
+            gridControlHdxx.DataSource = DataSetHdxx.Tables[0];
         }
 
         private void AddGridColumn(string caption, string mappingname)
