@@ -464,7 +464,7 @@ namespace Selvoza.Ralnevio.Setup
 			}
 			DataKPLog.KPLog logrecord=new DataKPLog.KPLog("HP",strSQL);
 			kpLogs.ChildKpLogs.Add(logrecord);
-			Database.WriteSqlLog(logrecord);
+			Database.WriteSqlLog(kpLogs);
 			// The database row is already gone. Delete plus AcceptChanges drops it from the
 			// DataTable without leaving a pending delete for a later UpdateDataSet.
 			row.Delete();	
