@@ -30,6 +30,8 @@ namespace Selvoza.Ralnevio.TE {
 			if(this.Text.Length>0)g.DrawString(this.Text,this.Font,Brushes.Black,ButtonImage.Width+10,6);
 			e.Graphics.DrawImage(mem,0,0);
 			pen.Dispose();
+			g.Dispose();
+			mem.Dispose();
 		}
 		protected override void OnMouseDown(MouseEventArgs e) {
 			base.OnMouseDown(e);
