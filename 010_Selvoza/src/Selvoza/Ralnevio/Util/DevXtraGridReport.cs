@@ -40,15 +40,15 @@ namespace Selvoza.Ralnevio.Util {
 				// the rest is notice text. Without it, IndexOf returns -1 and Substring throws.
 				int titleCount = CommonUtil.CountCertainStrNum(mReportTitle,"\n\n");
 				string mainTitle = mReportTitle.Substring(0,mReportTitle.IndexOf("\n\n"));
-				// The field keeps the remainder, which still starts with "\n\n".
-				mReportTitle = mReportTitle.Remove(0,mReportTitle.IndexOf("\n\n"));
+				// The local keeps the remainder, which still starts with "\n\n".
+				string noticeText = mReportTitle.Remove(0,mReportTitle.IndexOf("\n\n"));
 				e.Graph.Font=new Font("宋体",16,FontStyle.Bold);
 				e.Graph.ForeColor=Color.Black;
 				RectangleF r=new RectangleF(0,0,0,e.Graph.Font.Height+20.5F);
 				PageInfoBrick b=e.Graph.DrawPageInfo(PageInfo.None,"\n"+mainTitle,Color.Black,r, BorderSide.None);//生成Brick
 				b.Alignment = BrickAlignment.Center;
 				//公告内容位置
-				string subTitle = mReportTitle;
+				string subTitle = noticeText;
 				e.Graph.Font=new Font("宋体",9);
 				e.Graph.BackColor=Color.Transparent;
 				// The notice area grows with the title blocks. One "\n\n" adds 2*36 = 72, and
