@@ -425,9 +425,8 @@ namespace Selvoza.Ralnevio.BratchPrinting
                 if (errorInfo == string.Empty)
                 {
                     int feiyxmWidth = 42; //费用项目：21个(中文)字符
-                    // The height budget is set once before the loop, and CountMaxPrintRows lowers
-                    // it for every wrapped field of every row. Later invoices therefore inherit
-                    // the height already used by earlier ones.
+                    // The height budget is reset for each invoice, and CountMaxPrintRows lowers
+                    // it for every wrapped field of that invoice.
                     float feiyxmHeight = 56f;
                     int maxPrintRows = 13;
                     string lsh;
@@ -441,6 +440,7 @@ namespace Selvoza.Ralnevio.BratchPrinting
                     foreach (DataRow row in userControlTable.Rows)
                     {
                         lsh = row["LSH"].ToString();
+                        feiyxmHeight = 56f;
                         #region 实际受票方（非空）
                         if (row["SPFMC"].ToString().Trim() == string.Empty)
                         {
@@ -628,7 +628,11 @@ namespace Selvoza.Ralnevio.BratchPrinting
                             // A rate given with a decimal point is taken as a fraction and scaled
                             // by 100. "0.11" becomes 11 and "11" stays 11. But "11.0" also becomes
                             // 1100 and is rejected, and "3.5" becomes 350.
-                            jinglz = decimal.Parse(sl);
+                            if (!decimal.TryParse(sl, out jinglz))
+                            {
+                                errorInfo = "“Sheet1”中流水号为" + lsh + "的发票“税率”只能为“0%、 3%、11%”之一！";
+                                break;
+                            }
                             if (sl.IndexOf(".") > -1) //如果含有小数点
                                 jinglz = jinglz * new decimal(100);
                             if (jinglz != new decimal(0) && jinglz != new decimal(3) && jinglz != new decimal(11))
