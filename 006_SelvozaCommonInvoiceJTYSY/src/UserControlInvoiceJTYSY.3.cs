@@ -386,7 +386,7 @@ namespace Selvoza.Common.InvoiceJTYSY
             // table; any other handle, such as the grid's new-item row, is deleted through the
             // view.
             int currRow = gridView1.GetSelectedRows()[0];
-            if (currRow < dataTable.Rows.Count)
+            if (currRow >= 0 && currRow < dataTable.Rows.Count)
             {
                 dataTable.Rows.RemoveAt(currRow);
                 gridControl1.Refresh();
