@@ -2596,10 +2596,10 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 		private void DeleteCurrentItem()
 		{
 			// The first selected row is used; with no selection, indexing the empty array throws.
-			// An index below dataTable.Rows.Count is a stored row. Anything else is the new-item
-			// row and is deleted through the view.
+			// A non-negative index below dataTable.Rows.Count is a stored row. Anything else is the
+			// new-item row and is deleted through the view.
 			int _selectedRowIndex = gridView1.GetSelectedRows()[0];//选中的行号
-			if (_selectedRowIndex < dataTable.Rows.Count)
+			if (_selectedRowIndex >= 0 && _selectedRowIndex < dataTable.Rows.Count)
 			{
 				dataTable.Rows.RemoveAt(_selectedRowIndex);
 				gridControl1.Refresh();
@@ -3225,12 +3225,12 @@ namespace Selvoza.Common.InvoiceTYPMBig {
 		}
 
 		/// <summary>
-		/// The selected row is checked, not e.RowHandle, and the last row is skipped. Fields are
+		/// The validated row e.RowHandle is checked, and the last row is skipped. Fields are
 		/// checked in order: name, unit, quantity, price. Focus goes to the first empty one.
 		/// </summary>
 		private void gridView1_ValidateRow(object sender, ValidateRowEventArgs e)
 		{
-			int _currentHandle = gridView1.GetSelectedRows()[0];	//当前选中的行
+			int _currentHandle = e.RowHandle;
 
 			if (_currentHandle != gridView1.RowCount - 1								//不是最后一行
 				&& _currentHandle < gridView1.RowCount)									//且有数据
