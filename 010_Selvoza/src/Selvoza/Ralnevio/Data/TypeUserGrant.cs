@@ -43,6 +43,7 @@ namespace Selvoza.Ralnevio.Data
 
 	#region 
         private Hashtable HashtableUserGrant = null;
+        private object _userGrantJsid = null;
         
 	/// <summary>
         /// 必须授权的功能
@@ -106,12 +107,12 @@ namespace Selvoza.Ralnevio.Data
             {
                 if (!Manager.HashtableJsYmgrant.Contains(Manager.LoginKPRJS))
                     LoadLoginUserGrants();
-                if (HashtableUserGrant == null)
+                if (HashtableUserGrant == null || !object.Equals(_userGrantJsid, Manager.LoginKPRJS))
                 {
 					HashtableUserGrant = new Hashtable();
-                    // Built from whichever role's grants are cached on the first read and never
-                    // rebuilt afterwards, so a later change of LoginKPRJS does not change the
-                    // answers given here.
+                    _userGrantJsid = Manager.LoginKPRJS;
+                    // Built from the login role's cached grants, and rebuilt whenever the login
+                    // role changes.
                     foreach (TypeYMGrant grant in (TypeYMGrant[]) Manager.HashtableJsYmgrant[Manager.LoginKPRJS])
                         if (grant.Sqbz == 1)
                             HashtableUserGrant.Add(grant.Ymid, true);
