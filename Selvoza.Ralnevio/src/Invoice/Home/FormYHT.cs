@@ -195,7 +195,7 @@ namespace Invoice.Home
                     bool isCreateYd = false; 
 
                     //当前月度小于系统月度,则需要创建当前月度
-                    if (int.Parse(yd) < int.Parse(currYd) && currYd != ApplicationManager.Instance.YD.ToString())
+                    if (int.Parse(yd) < int.Parse(currYd) && currYd != ApplicationManager.Instance.YD)
                     {
                         isCreateYd = true;
                         // The new month's opening count (QCJCFS) is carried over from the previous
