@@ -217,12 +217,18 @@ namespace Selvoza.Tests
 			Click(panel, "增加开票人");
 			Answer<FormKpr>(f => { f.XingM = "李四"; f.AcceptButton.PerformClick(); });
 			Click(Find<UserControlKpr>(panel, k => k.LoginName == "zs"), "修改");
+			MemoryStream photo = new MemoryStream();
+			new System.Drawing.Bitmap(20, 20).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+			Answer<FormKpr>(f => { f.XingM = "王五"; f.LoginName = "wang"; f.PassWord = "1"; f.JueS = "2"; f.HeadFile = photo.ToArray(); f.AcceptButton.PerformClick(); });
+			Click(panel, "增加开票人");
 			UserControlJbszDj basic = Open<UserControlJbszDj>("JBSZ");
 			ComboBox kinds = Find<ComboBox>(basic, c => c.Name == "comboBoxKpzl");
 			kinds.SelectedIndex = kinds.FindStringExact("交通运输业发票");
 			Click(basic, "保存");
 			// the restored backup holds the new issuer, but still the old kind
 			Database.Instance.ExecuteNonQuery("UPDATE KPZH SET KPZLID = 2");
+			// and was made before the issuer with a photo
+			Database.Instance.ExecuteNonQuery("DELETE FROM KPR WHERE DLM = 'wang'");
 
 			// 数据恢复 replays the month's log
 			Restore::Selvoza.Data.ApplicationManager.RootDirectory = TestDatabase.Root;
@@ -231,6 +237,8 @@ namespace Selvoza.Tests
 			Assert.Equal(1, Count("KPR", "DLM = 'zs'"));
 			Assert.Equal(1, Count("KPR", "XM = '李四'"));
 			Assert.Equal(1, Count("KPR", "DLM = 'admin' AND KPRJS = 0"));
+			Assert.Equal(1, Count("KPR", "DLM = 'wang'"));
+			Assert.Equal(photo.ToArray(), (byte[])Scalar("SELECT TX FROM KPR WHERE DLM = 'wang'"));
 			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
 			Directory.Delete(logFolder, true);
 		}

@@ -23,8 +23,9 @@ namespace System.Data.OleDb
 
 		/// <summary>
 		/// Jet SQL to SQLite SQL: bare now becomes NOW(), @@IDENTITY becomes last_insert_rowid()
-		/// (both outside string literals), date literals Jet would read become ISO text, and an
-		/// UPDATE over joined or comma-listed tables becomes UPDATE … FROM.
+		/// and a binary literal 0x1FA0 becomes X'1FA0' (all outside string literals), date literals
+		/// Jet would read become ISO text, and an UPDATE over joined or comma-listed tables becomes
+		/// UPDATE … FROM.
 		/// </summary>
 		public static string Translate(string sql)
 		{
@@ -39,6 +40,7 @@ namespace System.Data.OleDb
 				{
 					parts[i] = Regex.Replace(parts[i], @"\bnow\b(?!\s*\()", "NOW()", RegexOptions.IgnoreCase);
 					parts[i] = Regex.Replace(parts[i], @"@@IDENTITY\b", "last_insert_rowid()", RegexOptions.IgnoreCase);
+					parts[i] = Regex.Replace(parts[i], @"\b0x([0-9A-Fa-f]*)\b", "X'$1'");
 				}
 			}
 			return TranslateJoinedUpdate(string.Concat(parts));
