@@ -65,6 +65,14 @@ namespace Selvoza.Tests
 			Assert.Equal("全部分配入库", view.GetDataRow(1)["ZT"]);
 			Assert.Equal("删除", view.GetDataRow(1)["OPR"]);
 			Assert.Equal(2, Count("FPB_TZ", "ZTID = 1 AND JCFS = 50"));
+
+			// a log that cannot be written after the commit is reported, not thrown
+			string log = Path.Combine(Application.StartupPath, "Log", "KPLog", "310101000000005", "kplog" + DateTime.Now.ToString("yyyyMM") + ".txt");
+			if (File.Exists(log)) File.Delete(log);
+			Directory.CreateDirectory(log);
+			try { Assert.NotEqual("", ClassDBUtil.AddGPRecord(Code, "00000101", "00000150", "50", DateTime.Now)); }
+			finally { Directory.Delete(log); }
+			Assert.Equal(3, Count("FPB_TZ", "ZTID = 1 AND JCFS = 50"));
 		}
 
 		[Fact]

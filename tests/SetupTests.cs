@@ -215,11 +215,11 @@ namespace Selvoza.Tests
 			UserControlKprsz panel = Open<UserControlKprsz>("KPRSZ");
 			Answer<FormKpr>(f => { f.XingM = "张三"; f.LoginName = "zs"; f.PassWord = "1"; f.JueS = "2"; f.AcceptButton.PerformClick(); });
 			Click(panel, "增加开票人");
-			Answer<FormKpr>(f => { f.XingM = "李四"; f.AcceptButton.PerformClick(); });
+			Answer<FormKpr>(f => { f.XingM = "李四%"; f.AcceptButton.PerformClick(); });
 			Click(Find<UserControlKpr>(panel, k => k.LoginName == "zs"), "修改");
 			MemoryStream photo = new MemoryStream();
 			new System.Drawing.Bitmap(20, 20).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
-			Answer<FormKpr>(f => { f.XingM = "王五"; f.LoginName = "wang"; f.PassWord = "1"; f.JueS = "2"; f.HeadFile = photo.ToArray(); f.AcceptButton.PerformClick(); });
+			Answer<FormKpr>(f => { f.XingM = "王五%"; f.LoginName = "wang"; f.PassWord = "1"; f.JueS = "2"; f.HeadFile = photo.ToArray(); f.AcceptButton.PerformClick(); });
 			Click(panel, "增加开票人");
 			UserControlJbszDj basic = Open<UserControlJbszDj>("JBSZ");
 			ComboBox kinds = Find<ComboBox>(basic, c => c.Name == "comboBoxKpzl");
@@ -235,9 +235,9 @@ namespace Selvoza.Tests
 			typeof(Restore::Selvoza.Restore.FormRestore).GetMethod("UpdateDataBase", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(new Restore::Selvoza.Restore.FormRestore(), new object[] { new ArrayList(Directory.GetFiles(logFolder)) });
 			Assert.Equal(1, Count("KPR", "DLM = 'zs'"));
-			Assert.Equal(1, Count("KPR", "XM = '李四'"));
+			Assert.Equal(1, Count("KPR", "XM = '李四%'"));
 			Assert.Equal(1, Count("KPR", "DLM = 'admin' AND KPRJS = 0"));
-			Assert.Equal(1, Count("KPR", "DLM = 'wang'"));
+			Assert.Equal(1, Count("KPR", "DLM = 'wang' AND XM = '王五%'"));
 			Assert.Equal(photo.ToArray(), (byte[])Scalar("SELECT TX FROM KPR WHERE DLM = 'wang'"));
 			Assert.Equal(5, Convert.ToInt32(Scalar("SELECT KPZLID FROM KPZH")));
 			Directory.Delete(logFolder, true);

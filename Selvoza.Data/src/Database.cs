@@ -570,8 +570,6 @@ namespace Selvoza.Data
 							String oldTxt=dataRow[s].ToString();
 							if(oldTxt.IndexOf('\'') >= 0)
 								oldTxt=oldTxt.Replace("'","''");
-							if(oldTxt.IndexOf('%') >= 0)
-								oldTxt = oldTxt.Replace("%","%%");
 							ns=ns.Replace("@" + s + splitString, "'"+oldTxt+"'" + splitString);
 						}
 						else
@@ -627,8 +625,6 @@ namespace Selvoza.Data
 							String oldTxt=dataRow[s].ToString();
 							if(oldTxt.IndexOf('\'') >= 0)
 								oldTxt=oldTxt.Replace("'","''");
-							if(oldTxt.IndexOf('%') >= 0)
-								oldTxt = oldTxt.Replace("%","%%");
 							commandSql=commandSql.Replace("@" + s + splitString, "'"+oldTxt+"'" + splitString);
 						}
 						else

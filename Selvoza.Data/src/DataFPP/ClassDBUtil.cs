@@ -84,8 +84,9 @@ namespace Selvoza.Data.DataFPP
 					kpLog.ChildKpLogs.Add(cKpLog2);
 				}
 				// The SQL log is written only after commit, so a rolled-back batch leaves no log
-				// entry.
+				// entry. A committed batch is not rolled back when the log write fails.
 				tran.Commit();
+				tran = null;
 				Database.WriteSqlLog(kpLog);
 
 			}

@@ -456,12 +456,13 @@ namespace Selvoza.Ralnevio.Home
 		{
 			comboBoxND.Items.Add("(不限)");
 			// Items are "(不限)" then the three most recent years oldest first, so index 3 is the
-			// current year. Changing the range or order moves the default. Setting SelectedIndex
-			// fires SelectedIndexChanged, which loads the data before the grid is bound.
+			// current year. Changing the range or order moves the default. The grid is bound
+			// first, because setting SelectedIndex fires SelectedIndexChanged, which loads the
+			// data and sums the grid's rows.
 			for (int i = -2; i <= 0; i++)
 				comboBoxND.Items.Add(""+(DateTime.Now.Year + i) + "年");
-			comboBoxND.SelectedIndex = 3;
 			gridControlJXFP.DataSource = UserControlDataSet.Instance.dataSetFpgl1.FP_YSSJ;
+			comboBoxND.SelectedIndex = 3;
 		}
 
 		private void buttonDelete_Click(object sender, System.EventArgs e)

@@ -461,10 +461,10 @@ namespace Selvoza.Ralnevio.Home
 			for(int i=-2; i<1; i++)
 				comboBoxND.Items.Add(""+(DateTime.Now.Year+i)+"年");
 			// Index 3 is the current year, because the items are "(不限)", then the years from two
-			// years ago up to now. Setting the index raises SelectedIndexChanged, which reloads
-			// the data.
-			comboBoxND.SelectedIndex=3;
+			// years ago up to now. The grid is bound first, because setting the index raises
+			// SelectedIndexChanged, which reloads the data and sums the grid's rows.
 			gridControlYSFP.DataSource=UserControlDataSet.Instance.dataSetFpgl1.FP_YSSJ;
+			comboBoxND.SelectedIndex=3;
 
 		}
 
